@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Memo : MonoBehaviour
+{
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HelperData : MonoBehaviour 
+{
+	public PlayerController _playercontroller;
+	public int _charID;
+}

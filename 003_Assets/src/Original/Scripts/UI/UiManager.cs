@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UiManager : MonoSingleton<UiManager> {
+	public GameObject _collisionUi;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UI_FriendsItem : MonoBehaviour {
+	public UILabel _Level;
+	public UILabel _Name;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UI_ItemCheckBtn : MonoBehaviour {
+	void Update()
+	{
+	}
+}
