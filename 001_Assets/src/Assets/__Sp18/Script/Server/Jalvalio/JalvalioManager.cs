@@ -2,6 +2,7 @@ using UnityEngine;
 
 using Jalvalio.Utils;
 using Jalvalio.Base;
+using Jalvalio.Run;
 
 
 namespace Jalvalio
@@ -11,6 +12,8 @@ namespace Jalvalio
         private static JalvalioManager _Instance = null;
 
         MainRunnable mRunnable;
+
+        public static JalvalioManager instance { get { return Instance(); } }
 
         public static JalvalioManager Instance()
         {

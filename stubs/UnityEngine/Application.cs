@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.Application: level switching goes to the PlayerLoop; the platform is Android, the game's target.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Unknown = 42 }
+
+	public static class Application
+	{
+		static readonly List<string> levels = new List<string>();
+		static readonly string root = Path.Combine(Path.GetTempPath(), "ZombieSquad");
+
+		public static RuntimePlatform platform => RuntimePlatform.Android;
+		public static string unityVersion => "4.6.1f1";
+		public static SystemLanguage systemLanguage => SystemLanguage.Korean;
+		public static bool isPlaying => true;
+		public static bool isEditor => false;
+		public static bool runInBackground { get; set; }
+		public static int targetFrameRate { get; set; } = 30;
+		public static string persistentDataPath => Dir("persistent");
+		public static string temporaryCachePath => Dir("cache");
+		public static string dataPath => Dir("data");
+		public static string streamingAssetsPath => Dir("StreamingAssets");
+		static string Dir(string name) { string d = Path.Combine(root, name); Directory.CreateDirectory(d); return d; }
+
+		public static string loadedLevelName { get; internal set; } = "";
+		public static int loadedLevel => Index(loadedLevelName);
+		public static bool isLoadingLevel => PlayerLoop.pendingLevel != null;
+		static int Index(string name) { if (!levels.Contains(name)) levels.Add(name); return levels.IndexOf(name); }
+
+		public static void LoadLevel(string name) { Index(name); PlayerLoop.pendingLevel = name; }
+		public static void LoadLevel(int index) => LoadLevel(levels[index]);
+		public static void Quit() { Debug.Log("Application.Quit"); Quitting = true; }
+		public static bool Quitting { get; private set; }
+		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
+		public static void CaptureScreenshot(string filename) => Debug.Log("Application.CaptureScreenshot " + filename);
+	}
+}
