@@ -11,6 +11,10 @@ namespace UnityEngine
 		public GameObject gameObject => _gameObject;
 		public Transform transform => _gameObject?.transform;
 		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
+		public Camera camera => GetComponent<Camera>();
+		public Renderer renderer => GetComponent<Renderer>();
+		public Collider collider => GetComponent<Collider>();
+		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
 		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();

@@ -17,6 +17,10 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public Transform transform { get; }
 		public GameObject gameObject => this;
+		public Camera camera => GetComponent<Camera>();
+		public Renderer renderer => GetComponent<Renderer>();
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)

@@ -8,6 +8,7 @@ namespace UnityEngine
 	public class Object
 	{
 		public string name { get; set; } = "";
+		public HideFlags hideFlags { get; set; }
 		internal bool destroyed;
 
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();

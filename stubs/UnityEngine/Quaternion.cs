@@ -36,6 +36,7 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		public static Quaternion EulerAngles(float x, float y, float z) => Euler(x * Deg, y * Deg, z * Deg);
 		public Vector3 eulerAngles
 		{
 			get

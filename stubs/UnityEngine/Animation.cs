@@ -1,0 +1,46 @@
+// Stand-in for Unity's animation types (Animator, AnimatorStateInfo, Animation, clips, curves): parameters are kept, nothing plays.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object { }
+	public class AnimationClip : Object { }
+	public class AnimationCurve { }
+
+	// No state machine runs: every state info is the blank one (no tag, time 0).
+	public struct AnimatorStateInfo
+	{
+		public float normalizedTime => 0f;
+		public int nameHash => 0;
+		public bool IsTag(string tag) => false;
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public float speed { get; set; } = 1f;
+		public int layerCount => 0;
+		public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = h * 31 + c; return h; }
+		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+		public void SetBool(int id, bool value) => parameters[id] = value;
+		public bool GetBool(string name) => GetBool(StringToHash(name));
+		public bool GetBool(int id) => parameters.TryGetValue(id, out object v) && (bool)v;
+		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
+		public void SetFloat(int id, float value) => parameters[id] = value;
+		public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
+		public string GetLayerName(int layerIndex) => "";
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
+		public bool IsInTransition(int layerIndex) => false;
+		public void Update(float deltaTime) { }
+	}
+
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get; private set; }
+		public bool Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+	}
+}
