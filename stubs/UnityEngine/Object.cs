@@ -13,10 +13,16 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object[] FindObjectsOfType(Type type) =>
-			PlayerLoop.objects.Where(g => !g.destroyed && g.activeInHierarchy)
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			Object[] found = PlayerLoop.objects.Where(g => !g.destroyed && g.activeInHierarchy)
 				.SelectMany(g => type.IsAssignableFrom(typeof(GameObject)) ? new Object[] { g } : g.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray())
 				.ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length); // like Unity: the array's own type is type[]
+			found.CopyTo(typed, 0);
+			return typed;
+		}
+		public static Object[] FindObjectsOfTypeIncludingAssets(Type type) => FindObjectsOfType(type);
 		public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
 		public static void DontDestroyOnLoad(Object target)
@@ -33,6 +39,7 @@ namespace UnityEngine
 			PlayerLoop.Destroy(obj);
 		}
 		public static void DestroyImmediate(Object obj) => PlayerLoop.Destroy(obj);
+		public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
 
 		public static Object Instantiate(Object original) => PlayerLoop.Clone(original, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

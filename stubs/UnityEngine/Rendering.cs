@@ -74,6 +74,7 @@ namespace UnityEngine
 	{
 		public static Camera main => FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 		public RenderTexture targetTexture { get; set; }
+		public float orthographicSize { get; set; } = 5f;
 		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.forward);
 		public Vector3 WorldToViewportPoint(Vector3 position) => position;
 		public Vector3 ViewportToWorldPoint(Vector3 position) => position;

@@ -27,6 +27,7 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount => children.Count;
+		public int GetChildCount() => childCount;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
