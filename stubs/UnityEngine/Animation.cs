@@ -39,8 +39,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-		public bool Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public bool Play() => true;
+		public void Stop() { }
 	}
 }

@@ -58,11 +58,10 @@ namespace UnityEngine
 		public int avoidancePriority { get; set; } = 50;
 		public int walkableMask { get; set; } = -1;
 		public Vector3 velocity { get; set; }
-		public Vector3 destination { get; set; }
+		public Vector3 destination { get; private set; }
 		public bool hasPath => false;
 		public bool SetDestination(Vector3 target) { destination = target; return true; }
-		public void Stop() => Stop(false);
-		public void Stop(bool stopUpdates) => velocity = Vector3.zero;
+		public void Stop() => velocity = Vector3.zero;
 		public void Resume() { }
 	}
 }

@@ -48,6 +48,7 @@ namespace UnityEngine
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(string contents) : this(new Shader()) { }
+		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; props = new Dictionary<string, object>(source.props); }
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
 		public void SetColor(string name, Color c) => props[name] = c;

@@ -1,0 +1,54 @@
+// Stand-in for Photon PUN 1.x PhotonView, Photon.MonoBehaviour, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+
+public class PhotonMessageInfo
+{
+	public readonly PhotonPlayer sender;
+	public readonly double timestamp;
+	public PhotonMessageInfo(PhotonPlayer sender, double timestamp) { this.sender = sender; this.timestamp = timestamp; }
+}
+
+public class PhotonView : UnityEngine.MonoBehaviour
+{
+	public int viewID;
+	public bool isMine => true;
+	public PhotonPlayer owner => PhotonNetwork.player;
+
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+	{
+		if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered) Deliver(methodName, parameters);
+	}
+	public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
+	{
+		if (targetPlayer != null && targetPlayer.isLocal) Deliver(methodName, parameters);
+	}
+
+	void Deliver(string methodName, object[] parameters)
+	{
+		parameters = parameters ?? new object[0];
+		var info = new PhotonMessageInfo(PhotonNetwork.player, Time.time);
+		foreach (UnityEngine.MonoBehaviour mb in GetComponents<UnityEngine.MonoBehaviour>())
+			for (Type t = mb.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == methodName);
+				if (m == null) continue;
+				object[] args = m.GetParameters().Length == parameters.Length + 1 ? parameters.Append(info).ToArray() : parameters;
+				try { m.Invoke(mb, args); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+				break;
+			}
+	}
+}
+
+namespace Photon
+{
+	public class MonoBehaviour : UnityEngine.MonoBehaviour
+	{
+		public PhotonView photonView => GetComponent<PhotonView>();
+	}
+}
