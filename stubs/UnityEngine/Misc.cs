@@ -1,5 +1,4 @@
-// Stand-in for Unity's Resources, TextAsset, AssetBundle, ScriptableObject, Screen, QualitySettings, Profiler,
-// ParticleSystem and the script attributes: plain, except Resources which reads text assets from 003_Assets/src/Resources.
+// Stand-in for Unity's Resources/TextAsset (text from 003_Assets/src/Resources), AssetBundle, ScriptableObject, Screen, QualitySettings, Profiler, ParticleSystem and script attributes.
 using System;
 using System.Collections.Generic;
 using System.IO;
