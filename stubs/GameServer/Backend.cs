@@ -88,7 +88,7 @@ namespace GameServer
         }
     }
 
-    public class Backend
+    public partial class Backend
     {
         // Error codes (wire format): 10003 session expired; refusals below.
         public const int SESSION = 10003, NO_POINTS = 10010, NOT_FOUND = 10011, BAD_REQUEST = 10012, NICK_TAKEN = 10013, TEAM_FULL = 10014, NO_RIGHT = 10015;
@@ -271,6 +271,7 @@ namespace GameServer
             {
                 u = new Account { Seq = nextSeq++, LoginId = id };
                 byLogin[id] = bySeq[u.Seq] = u;
+                NewGame(c, u);
             }
             u.AuthType = c.I("authtype");
             if (u.AuthId != null) sessions.Remove(u.AuthId);

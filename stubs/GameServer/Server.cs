@@ -92,6 +92,11 @@ namespace GameServer
                     using (var r = new StreamReader(req.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
                     body = Soap(path, text);
                 }
+                else if (req.HttpMethod == "POST" && path == "")
+                {
+                    using (var r = new StreamReader(req.InputStream, Encoding.UTF8)) body = backend.Command(r.ReadToEnd());
+                    type = "application/json; charset=utf-8";
+                }
                 if (body == null) { status = 404; body = Encoding.UTF8.GetBytes("not found"); type = "text/plain"; }
             }
             catch (XmlException e) { status = 400; body = Encoding.UTF8.GetBytes(e.Message); type = "text/plain"; }

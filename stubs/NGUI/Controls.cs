@@ -71,4 +71,6 @@ public class UISlider : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
 	public string value = "";
+
+	void OnInput(string input) => value += input;	// typed text (UICamera's message to the selected input)
 }

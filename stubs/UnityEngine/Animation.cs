@@ -7,12 +7,14 @@ namespace UnityEngine
 	public class AnimationClip : Object { }
 	public class AnimationCurve { }
 
-	// No state machine runs: every state info is the blank one (no tag, time 0).
+	// No state machine runs: a state info is the blank one (no tag, time 0) unless the host set one (Animator.SetStateInfo).
 	public struct AnimatorStateInfo
 	{
-		public float normalizedTime => 0f;
+		internal string tag;
+		internal float time;
+		public float normalizedTime => time;
 		public int nameHash => 0;
-		public bool IsTag(string tag) => false;
+		public bool IsTag(string tag) => this.tag == tag;
 	}
 
 	public class Animator : Behaviour
@@ -21,7 +23,7 @@ namespace UnityEngine
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
-		public int layerCount => 0;
+		public int layerCount => runtimeAnimatorController != null ? 1 : 0;	// a controller has its base layer
 		public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = h * 31 + c; return h; }
 		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 		public void SetBool(int id, bool value) => parameters[id] = value;
@@ -31,8 +33,12 @@ namespace UnityEngine
 		public void SetFloat(int id, float value) => parameters[id] = value;
 		public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
 		public string GetLayerName(int layerIndex) => "";
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => default;
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => states.TryGetValue((layerIndex, false), out AnimatorStateInfo i) ? i : default;
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => states.TryGetValue((layerIndex, true), out AnimatorStateInfo i) ? i : default;
+		// Host code (tests, Player): the state a clip would have reached, by its tag and normalized time.
+		readonly Dictionary<(int, bool), AnimatorStateInfo> states = new Dictionary<(int, bool), AnimatorStateInfo>();
+		public void SetStateInfo(int layerIndex, string tag, float normalizedTime, bool next = false) =>
+			states[(layerIndex, next)] = new AnimatorStateInfo { tag = tag, time = normalizedTime };
 		public bool IsInTransition(int layerIndex) => false;
 		public void Update(float deltaTime) { }
 	}

@@ -45,12 +45,15 @@ namespace UnityEngine
 		static string Root()
 		{
 			if (root != null) return root;
-			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, Path.GetDirectoryName(SourceFile()) })
 				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
 					if (Directory.Exists(Path.Combine(d.FullName, "003_Assets")))
 						return root = Path.Combine(d.FullName, "003_Assets", "src", "Resources");
 			return root = "Resources";
 		}
+
+		// This file's place in the tree, for builds whose output lies outside it (--artifacts-path)
+		static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string path = "") => path;
 	}
 
 	public static class Screen

@@ -1,4 +1,6 @@
 // Stand-in for Unity's physics and navigation (Physics, colliders, CharacterController, Rigidbody, NavMesh): no physics, nothing is ever hit.
+using System.Linq;
+
 namespace UnityEngine
 {
 	public enum CollisionFlags { None = 0, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
@@ -59,9 +61,29 @@ namespace UnityEngine
 		public int walkableMask { get; set; } = -1;
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get; private set; }
-		public bool hasPath => false;
-		public bool SetDestination(Vector3 target) { destination = target; return true; }
-		public void Stop() => velocity = Vector3.zero;
-		public void Resume() { }
+		public bool hasPath => hasDestination && !stopped;
+		public bool SetDestination(Vector3 target) { destination = target; hasDestination = true; return true; }
+		public void Stop() { velocity = Vector3.zero; stopped = true; }
+		public void Stop(bool stopUpdates) => Stop();
+		public void Resume() => stopped = false;
+
+		// Host code: each frame an agent walks straight toward its destination at its speed (no baked mesh).
+		bool hasDestination, stopped;
+		internal static void StepAll()
+		{
+			foreach (GameObject go in PlayerLoop.objects.ToArray())
+				if (!go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is NavMeshAgent a && a.enabled) a.Step(Time.deltaTime);
+		}
+		void Step(float dt)
+		{
+			Vector3 to = destination - transform.position;
+			to.y = 0f;
+			float d = to.magnitude;
+			if (!hasDestination || stopped || d < 0.01f) { velocity = Vector3.zero; return; }
+			velocity = to / d * speed;
+			transform.position += to / d * System.Math.Min(d, speed * dt);
+		}
 	}
 }

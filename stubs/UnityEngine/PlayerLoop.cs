@@ -32,6 +32,7 @@ namespace UnityEngine
 				if (b.destroyed) pendingStart.Remove(b);
 				else if (b.isActiveAndEnabled) { pendingStart.Remove(b); b.started = true; Invoke(b, "Start", null); }
 			ForEachBehaviour("Update");
+			NavMeshAgent.StepAll();
 			foreach (InvokeEntry i in invokes.ToArray())
 				if (i.time <= Time.time && invokes.Contains(i))
 				{
@@ -269,7 +270,23 @@ namespace UnityEngine
 			invokes.RemoveAll(x => x.owner == c);
 		}
 
-		internal static Object Clone(Object original, Transform parent)
+		// Like Unity's Instantiate: a copied script's references into the original's hierarchy point into the copy.
+		static void Remap(Dictionary<Object, Object> map)
+		{
+			foreach (Object o in map.Values)
+				if (o is MonoBehaviour)
+					for (Type t = o.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (f.GetValue(o) is Object v && map.TryGetValue(v, out Object r)) f.SetValue(o, r);
+							else if (f.GetValue(o) is Object[] a && a.Any(x => x != null && map.ContainsKey(x)))
+							{
+								Array b = (Array)a.Clone();
+								for (int i = 0; i < a.Length; i++) if (a[i] != null && map.TryGetValue(a[i], out Object ri)) b.SetValue(ri, i);
+								f.SetValue(o, b);
+							}
+		}
+
+		internal static Object Clone(Object original, Transform parent, Dictionary<Object, Object> map = null)
 		{
 			if (original is Component comp)
 			{
@@ -277,7 +294,10 @@ namespace UnityEngine
 				return g.components[comp.gameObject.components.IndexOf(comp)];
 			}
 			if (!(original is GameObject src)) return original.ShallowCopy();
+			bool top = map == null;
+			map = map ?? new Dictionary<Object, Object>();
 			GameObject copy = new GameObject(src.name + (parent == null ? "(Clone)" : "")) { tag = src.tag, layer = src.layer };
+			map[src] = copy; map[src.transform] = copy.transform;
 			copy.SetActive(false);
 			copy.transform.SetParent(parent, false);
 			copy.transform.localPosition = src.transform.localPosition;
@@ -290,8 +310,10 @@ namespace UnityEngine
 				n._gameObject = copy; n.destroyed = false;
 				if (n is Behaviour nb) { nb.awoken = false; nb.started = false; }
 				copy.components.Add(n);
+				map[c] = n;
 			}
-			foreach (Transform child in src.transform.children.ToArray()) Clone(child.gameObject, copy.transform);
+			foreach (Transform child in src.transform.children.ToArray()) Clone(child.gameObject, copy.transform, map);
+			if (top) Remap(map);
 			if (src.activeSelf) copy.SetActive(true);
 			return copy;
 		}

@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+				var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url.Contains("://") ? url : "http://" + url);   // no scheme: http, as in Unity
 				if (postData != null)
 				{
 					req.Content = new ByteArrayContent(postData);

@@ -83,7 +83,7 @@ public class SoundMGR: MonoSingleton<SoundMGR>
 		}
 	}
 
-	public void PlayEFM(AudioClip sound, Vector3 position, float volume)
+	public void PlayEFM(AudioClip sound, Vector3 position, float volume = 1)
 	{
 		if( MonoSingleton<GameOption>.instance.bEffectSound )
 		{

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Zombie;
-using AunPacketSharp;
+using static Zombie;
 
 public class InvenItem : MonoBehaviour 
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class UILobby_squadSlot : MonoSingleton<UISquad_List> {
+public class UILobby_squadSlot : MonoSingleton<UILobby_squadSlot> {
 
 	
 	public UILabel _Name1;

@@ -180,7 +180,7 @@ public class ResultScene : MonoBehaviour {
 			_ADV_BackUI.SetActive(true);
 			_ADV_BG.SetActive(true);
 			// SCENARIO_MODE
-			if(UserDataMgr.instance.currentMissionMode == UserDataMgr.MISSION_MODE.SCENARIO_MODE && temp_PM != E_PLAY_MODE.E_PLAY_RANDOMMISSION)
+			if(UserDataMgr.instance.currentMissionMode == UIStory_missionList.E_MODE.E_MODE_SCENARIO && temp_PM != E_PLAY_MODE.E_PLAY_RANDOMMISSION)
 			{
 				
 				for(int i=0;i<4;i++)
@@ -318,8 +318,8 @@ public class ResultScene : MonoBehaviour {
 				// acquire list.
 				ACQUIRE_LIST temp_scoure = new ACQUIRE_LIST(1,RESULT_INFO_TYPE.SCORE);
 				_AcquirList.Add (temp_scoure);
-				ACQUIRE_LIST temp_exp = new ACQUIRE_LIST(2,RESULT_INFO_TYPE.EXP);
-				_AcquirList.Add (temp_exp);
+				ACQUIRE_LIST temp_expList = new ACQUIRE_LIST(2,RESULT_INFO_TYPE.EXP);
+				_AcquirList.Add (temp_expList);
 				ACQUIRE_LIST temp_reward = new ACQUIRE_LIST(3,RESULT_INFO_TYPE.REWARD);
 				_AcquirList.Add (temp_reward);
 				int temp_totalItemSlot = _bulletID.Count + NordeRenProtocol.instance.randomboxResultItem.Count;
@@ -403,8 +403,8 @@ public class ResultScene : MonoBehaviour {
 			ACQUIRE_LIST temp_scoure = new ACQUIRE_LIST(1,RESULT_INFO_TYPE.SCORE);
 			_AcquirList.Add (temp_scoure);
 			
-			ACQUIRE_LIST temp_exp = new ACQUIRE_LIST(2,RESULT_INFO_TYPE.EXP);
-			_AcquirList.Add (temp_exp);
+			ACQUIRE_LIST temp_expList = new ACQUIRE_LIST(2,RESULT_INFO_TYPE.EXP);
+			_AcquirList.Add (temp_expList);
 			
 			ACQUIRE_LIST temp_reward = new ACQUIRE_LIST(3,RESULT_INFO_TYPE.REWARD);
 			_AcquirList.Add (temp_reward);

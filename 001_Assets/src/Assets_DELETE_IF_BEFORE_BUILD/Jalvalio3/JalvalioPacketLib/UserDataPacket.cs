@@ -36,6 +36,11 @@ namespace Jalvalio.Packet
 			inPacket.Add("nickname", nickname);
 		}
 
+		public string getNickName()
+		{
+			return Util.parseString(inPacket["nickname"]);
+		}
+
 		public void setImageUrl(string imageurl)
 		{
 			inPacket.Add("imageurl", imageurl);

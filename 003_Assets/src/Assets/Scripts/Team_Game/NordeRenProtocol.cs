@@ -547,7 +547,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
             packet = new ObjectDataPacket();
             packet.setmCallbackResult(onNordeRenCallbackResult);
             packet.setAuthId(MonoSingleton<UserDataMgr>.instance.userInfo.userAuthID);
-            ObjectInfo objInfo = new ObjectInfo(6, "MISSIONTIME");
+            ObjectInfo objInfo = new ObjectInfo(7, "MISSIONTIME");
             objInfo.setmIdx(MonoSingleton<UserDataMgr>.instance.userGameInfo.missionTimeUID);
             objInfo.setDataToLong("VALUE", time);
             packet.addObjectSet(objInfo);

@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Jalvalio.EX;
 using Jalvalio.Run;
 using Jalvalio.Data;
 using Jalvalio.Base;
 using Jalvalio.Packet;
 
-using DATABASE;
 
 public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
 {
@@ -150,6 +148,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
             return true;
         }
 
+		{
 		info = new ObjectInfo(2, "WEAPON");
 		
 		int randomWeapon = randomWeapon_New();
@@ -181,6 +180,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
 		info.setDataToInt("RANK", 0);
 		
 		return true;
+		}
     }
 	#endregion
 	
@@ -233,6 +233,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
             return true;
         } 
 
+		{
 		info = new ObjectInfo(4, "PARTS");
 		
 		int randomParts = randomParts_New();
@@ -257,6 +258,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
 		info.setDataToInt("VALUE", VALUE);
 		
 		return true;
+		}
     }
 	#endregion
 	

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Parse;
-using SOCIALPLATFORM;
 
 public class UIPageMGR : MonoBehaviour 
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 //미션드랍테이블
-public class MissionDrop : CSVLoader<MissionDrop>
+public partial class MissionDrop : CSVLoader<MissionDrop>
 {
     public const int MAX_RATE = 1000;
 

@@ -199,7 +199,7 @@ public class UIStageMGR : MonoSingleton<UIStageMGR>
     	                {
         	                for (int j = 0; j < 5; ++j)
             	            {
-                	            switch (CSVLoader<MissionDrop>.instance.GetData()[CSVLoader<MissionReward>.instance.GetData()[_currentMission].items[i]].dropItemType[j])
+                	            switch ((MissionDrop.eDropItemType)CSVLoader<MissionDrop>.instance.GetData()[CSVLoader<MissionReward>.instance.GetData()[_currentMission].items[i]].dropItemType[j])
                     	        {
                         	        case MissionDrop.eDropItemType.WEAPON:
                             	        weponCnt++;

@@ -598,12 +598,12 @@ public class UIPageManager : MonoBehaviour
 	
 	private void PopupMAP() 
 	{
-		PageSelect(Page.Pop_MAP);
+		popSelect(Page.Pop_MAP);
 	}		
 	
 	private void PopupPurchase() 
 	{
-		this.PageSelect(Page.Pop_PURCHASE) ;
+		this.popSelect(Page.Pop_PURCHASE) ;
 	}	
 	
 	

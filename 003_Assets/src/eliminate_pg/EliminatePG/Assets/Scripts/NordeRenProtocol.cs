@@ -1,7 +1,6 @@
 using UnityEngine;
 #if !UNITY_ANDROID
 #if !UNITY_IOS
-using P31;
 #endif
 #endif
 using System.Collections.Generic;
@@ -359,7 +358,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
 
             case "userdata":
                 SendUserInfo();
-                UserDataMgr.instance.userInfo.userNickname = ((UserDataPacket)packet).getUrlName();
+                UserDataMgr.instance.userInfo.userNickname = ((UserDataPacket)packet).getNickName();
                 break;
 
             case "gameinfo":

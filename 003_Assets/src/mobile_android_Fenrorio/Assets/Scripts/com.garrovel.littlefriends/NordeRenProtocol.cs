@@ -35,7 +35,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
         Jalvalio.Packet.ObjectInfoPacket pkt = new Jalvalio.Packet.ObjectInfoPacket();
 
         pkt.setmCallbackResult(SetNordeRenServerHeartTime);
-        pkt.setAuthId(MonoSingleton<Jalvalio.Data.UserDataMgr>.instance.userInfo.userAuthID);
+        pkt.setAuthId(MonoSingleton<UserDataMgr>.instance.userInfo.userAuthID);
         pkt.setCategory(1);
         pkt.setValue(6);
 

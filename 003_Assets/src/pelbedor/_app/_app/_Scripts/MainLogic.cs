@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Code.Photon;
-using PacketType;
 
 /// <summary>
 /// 메인 로직.

@@ -9,7 +9,6 @@ using Jalvalio.Packet;
 
 using LitJson;
 
-using JalvalioEx.Base;
 
 public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
 {

@@ -1,0 +1,8 @@
+public enum PLAY_GAME_DATA
+{
+	MONSTER_KILL = 11,
+	MONSTER_40 = 40,
+	MONSTER_41 = 41,
+	MONSTER_46 = 46,
+	MONSTER_48 = 48,
+}

@@ -1,0 +1,5 @@
+// UserGameInfo.GetSlot 번호
+public enum eCHAR_DATA_SLOT
+{
+	ACTIVE = 0,		// 리더
+}

@@ -1,0 +1,8 @@
+public enum ZOMBIETYPE
+{
+	NONE,
+	DEFENCE,
+	DESTROY,
+	IDIOT,
+	FURY,
+}

@@ -1,0 +1,11 @@
+// 스쿼드 화면에서 고른 칸
+public enum SELECT_PARTITION
+{
+	NONE,
+	WEAPON,
+	PARTS0,
+	PARTS1,
+	PARTS2,
+	PARTS3,
+	TALISMAN,
+}

@@ -1,0 +1,7 @@
+public enum STATTYPE
+{
+	STAT_HP,
+	STAT_DEF,
+	STAT_EVA,
+	STAT_REC,
+}

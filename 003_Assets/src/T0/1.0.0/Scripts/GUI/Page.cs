@@ -1,0 +1,23 @@
+// UIPageManager 페이지와 팝업
+public enum Page
+{
+	P_MAIN,
+	P_EQUIP,
+	P_SQUAD,
+	P_MAP,
+	P_MULTI,
+	P_SURVIVAL,
+	P_DUNGEON,
+	Pop_PLAYGAME,
+	Pop_MAP,
+	Pop_PURCHASE,
+	Pop_SHOP,
+	Pop_MESSAGES,
+	Pop_FRIENDS,
+	Pop_ACHIEVEMENTS,
+	Pop_EXIT,
+	Pop_OPTION,
+	Pop_ITEM,
+	Pop_RANKING,
+	Pop_DETAILCHARACTER,
+}

@@ -1,0 +1,9 @@
+// 좀비 캐릭터 코드 (CharTable 키)
+public enum NPC_SCRIPT
+{
+	INFECTED = 151,
+	HAMMER_ZOMBIE = 155,
+	KABOOM_ZOMBIE = 156,
+	JUMPER_ZOMBIE = 157,
+	GUARDIAN_ZOMBIE = 158,
+}
