@@ -1,6 +1,7 @@
 using UnityEngine;
 #if !UNITY_ANDROID
 #if !UNITY_IOS
+using P31;
 #endif
 #endif
 using System.Collections.Generic;
