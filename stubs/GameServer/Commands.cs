@@ -35,19 +35,16 @@ namespace GameServer
 
         Obj NewObj(Account u, int type, string name, Dictionary<string, string> data)
         {
-            var o = new Obj { Idx = nextObj++, Type = type, Name = name, Data = "{" + string.Join(",", data.Select(e => e.Key + "=" + e.Value)) + "}", Reg = DateTime.Now };
+            var o = new Obj { Idx = nextObj++, Type = type, Name = name, Data = Text(data), Reg = DateTime.Now };
             u.Objects.Add(o);
             return o;
         }
 
+        // OBJECT_DATA as the client's ObjectInfo writes it: {K=V,K=V}
+        static string Text(Dictionary<string, string> d) => "{" + string.Join(",", d.Select(e => e.Key + "=" + e.Value)) + "}";
         static Dictionary<string, string> Data(Obj o)
             => o.Data.Trim('{', '}').Split(',').Select(p => p.Split('=')).Where(p => p.Length == 2).ToDictionary(p => p[0].Trim(), p => p[1].Trim());
-
-        static void Put(Obj o, params object[] kv)
-        {
-            var d = Merge(Data(o), R(kv));
-            o.Data = "{" + string.Join(",", d.Select(e => e.Key + "=" + e.Value)) + "}";
-        }
+        static void Put(Obj o, params object[] kv) => o.Data = Text(Merge(Data(o), R(kv)));
 
         /// <summary>Answers one JSON command. Refusals answer {"REQCODE":n,"ERROR_CODE":code}; 10003 when the user has no live session (the game logs in again with 10020).</summary>
         public byte[] Command(string json)

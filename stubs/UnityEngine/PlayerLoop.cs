@@ -150,6 +150,7 @@ namespace UnityEngine
 		internal static void Awaken(Component c)
 		{
 			if (!(c is Behaviour b) || b.awoken) return;
+			if (!objects.Contains(c.gameObject.transform.root.gameObject)) return;	// an asset (a loaded prefab) runs no scripts
 			b.awoken = true;
 			if (!(c is MonoBehaviour)) { b.started = true; return; }
 			Invoke(b, "Awake", null);

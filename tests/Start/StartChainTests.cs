@@ -14,6 +14,7 @@ namespace Tests.Start
 	{
 		readonly GameServer.Server server = GameServer.Server.Start(0);
 		readonly List<string> levels = new List<string>();
+		readonly string kakaoUser = KakaoNativeExtension.Instance.userId;
 
 		public StartChainTests() => PlayerLoop.Reset();
 
@@ -21,6 +22,7 @@ namespace Tests.Start
 		{
 			PlayerLoop.Reset();
 			server.Stop();
+			KakaoNativeExtension.Instance.userId = kakaoUser;
 		}
 
 		static UserGameInfo User => UserDataMgr.instance.userGameInfo;
