@@ -271,20 +271,32 @@ namespace UnityEngine
 			invokes.RemoveAll(x => x.owner == c);
 		}
 
-		// Like Unity's Instantiate: a copied script's references into the original's hierarchy point into the copy.
+		// Like Unity's Instantiate: a copy's references into the original's hierarchy point into the copy, and the
+		// copy has arrays and collections of its own (nothing stays shared with the original).
 		static void Remap(Dictionary<Object, Object> map)
 		{
+			object To(object x) => x is Object u && map.TryGetValue(u, out Object r) ? r : x;
 			foreach (Object o in map.Values)
-				if (o is MonoBehaviour)
-					for (Type t = o.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				if (o is Component && !(o is Transform))
+					for (Type t = o.GetType(); t != typeof(Component); t = t.BaseType)
 						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (f.GetValue(o) is Object v && map.TryGetValue(v, out Object r)) f.SetValue(o, r);
-							else if (f.GetValue(o) is Object[] a && a.Any(x => x != null && map.ContainsKey(x)))
+						{
+							object v = f.GetValue(o);
+							if (v is Object) f.SetValue(o, To(v));
+							else if (v is Array a)
 							{
 								Array b = (Array)a.Clone();
-								for (int i = 0; i < a.Length; i++) if (a[i] != null && map.TryGetValue(a[i], out Object ri)) b.SetValue(ri, i);
+								for (int i = 0; i < b.Length; i++) b.SetValue(To(b.GetValue(i)), i);
 								f.SetValue(o, b);
 							}
+							else if ((v is IList || v is IDictionary) && v.GetType().IsGenericType && v.GetType().GetConstructor(Type.EmptyTypes) != null)
+							{
+								object n = Activator.CreateInstance(v.GetType());
+								if (v is IList l) foreach (object x in l) ((IList)n).Add(To(x));
+								else foreach (DictionaryEntry e in (IDictionary)v) ((IDictionary)n).Add(e.Key, To(e.Value));
+								f.SetValue(o, n);
+							}
+						}
 		}
 
 		internal static Object Clone(Object original, Transform parent, Dictionary<Object, Object> map = null)

@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.InGame
+{
+	public class MultiplayTests
+	{
+		[Fact]
+		public void ARoomFormsOverPhotonAndTheHostStartsTheGameForItsReadyUsers()
+		{
+			Battle.Open(103);
+			UserDataMgr.instance.userInfo.userNickname = "host";
+			PhotonProtocol protocol = PhotonProtocol.instance;
+
+			// The lobby's multiplayer button (UILobbySelectMode): connect, then make the room.
+			PhotonNetwork.playerName = UserDataMgr.instance.userInfo.userNickname;
+			PhotonNetwork.ConnectUsingSettings("1.0");
+			Assert.True(Battle.Until(() => PhotonNetwork.insideLobby));
+			PhotonNetwork.CreateRoom("room", true, true, 4);
+			Assert.True(Battle.Until(() => protocol.roomUserInfo.Count == 1));
+
+			SurvivalPlayerInfo me = protocol.roomUserInfo[PhotonNetwork.player.ID];
+			Assert.Equal("host", me._player.name);
+			Assert.Equal(103, me._charInfo[0]);
+			Assert.False(me._ready);
+			protocol.SendGameReady(true);
+			Assert.True(me._ready);
+			Assert.Equal(1, protocol.AliveCount);
+
+			protocol.SendGameStart();
+			Assert.False(PhotonNetwork.room.open);
+			Assert.True(protocol.multiRoomUserInfo.ContainsKey(PhotonNetwork.player.ID));
+			Assert.Equal(E_PLAY_MODE.E_PLAY_MULTIPLAY, Zombie.instance.GetPlayMode());
+			PlayerLoop.Frame();
+			Assert.Equal("game_Test", Application.loadedLevelName);
+
+			protocol.SendPlayerDead();						// the squad falls: the user is out
+			Assert.True(protocol.IsDead);
+			Assert.Equal(0, protocol.AliveCount);
+		}
+	}
+}
