@@ -24,8 +24,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		static string root;
 
-		// A text asset is <path>.(csv|txt|json|xml|bytes) under 003_Assets/src/Resources; anything else is a blank
-		// placeholder chosen by the folder the game keeps such assets in (a prefab GameObject outside the scene by default).
+		// A text asset is <path>.(csv|txt|json|xml|bytes) under 003_Assets/src/Resources; a prefab is built from its
+		// description in stubs/Player/Prefabs/<path>.txt (the scene-file format, names matched ignoring case, as Unity does);
+		// anything else is a blank placeholder chosen by the folder the game keeps such assets in (a prefab by default).
 		public static Object Load(string path)
 		{
 			if (loaded.TryGetValue(path, out Object o)) return o;
@@ -37,9 +38,27 @@ namespace UnityEngine
 			else if (path.StartsWith("Sound/")) o = new AudioClip();
 			else if (path.StartsWith("Ani/")) o = new RuntimeAnimatorController();
 			else if (path.StartsWith("Material/")) o = new Material((Shader)null);
-			else { GameObject g = new GameObject(name); PlayerLoop.objects.Remove(g); o = g; }
+			else if ((file = Prefab(path)) != null) o = Asset(SceneFile.Build(file)[0]);
+			else o = Asset(new GameObject(name));
 			o.name = name;
 			return loaded[path] = o;
+		}
+
+		// A loaded prefab stays outside the scene: not found, not updated, its scripts asleep until it is instantiated.
+		static GameObject Asset(GameObject g)
+		{
+			foreach (Transform t in g.transform.SelfAndDescendants()) PlayerLoop.objects.Remove(t.gameObject);
+			g.SetActive(true);
+			return g;
+		}
+
+		static string Prefab(string path)
+		{
+			string dir = Path.Combine(Root(), "..", "..", "..", "stubs", "Player", "Prefabs");
+			if (!Directory.Exists(dir)) return null;
+			foreach (string f in Directory.GetFiles(dir, "*.txt", SearchOption.AllDirectories))
+				if (string.Equals(Path.GetRelativePath(dir, f).Replace('\\', '/'), path + ".txt", StringComparison.OrdinalIgnoreCase)) return f;
+			return null;
 		}
 
 		static string Root()
