@@ -19,7 +19,7 @@ namespace Tests.InGame
 
 			// MainLogic's way: the level-1 skill of the character, its prefab in the hand, its table key as uID.
 			GameObject skill = (GameObject)Object.Instantiate(Battle.Prefab("Prefab/skill/skill_106", p => p.AddComponent<Skill_BBQ>()));
-			skill.GetComponent<SkillObject>().uID = 1061;
+			skill.GetComponent<SkillObject>().uID = 401;
 			squad.AddSkill(skill);
 			Skilllauncher button = new GameObject("SkillButton").AddComponent<Skilllauncher>();
 			button._player = squad;
