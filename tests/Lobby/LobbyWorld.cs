@@ -23,6 +23,7 @@ namespace Tests.Lobby
 		{
 			PlayerLoop.Reset();
 			new GameObject("JalvalioManager").AddComponent<JalvalioManager>();
+			Tests.InGame.Battle.Prefab("Prefab/GAv3", p => p.AddComponent<GoogleAnalyticsV3>());	// what the prefab holds
 			Zombie zombie = Zombie.instance;				// tables, UserDataMgr, NordeRenProtocol
 			Build<NoticePopup>().gameObject.SetActive(false);	// the scene's popup (the command queue shows "Wait...." on it)
 			Net.StartGameServer(1);
@@ -55,15 +56,17 @@ namespace Tests.Lobby
 
 		public void Dispose()
 		{
+			string errors = string.Join(" | ", PlayerLoop.Exceptions);				// the screens ran without an error
 			PlayerLoop.Reset();
 			server.Stop();
+			Assert.Equal("", errors);
 		}
 
-		/// <summary>Sends a packet under the user's session and waits for the answer.</summary>
-		protected static void Send(BasePacket packet)
+		/// <summary>Sends a packet under the user's session (or another's) and waits for the answer.</summary>
+		protected static void Send(BasePacket packet, string auth = null)
 		{
 			bool done = false;
-			packet.setAuthId(UserDataMgr.instance.userInfo.userAuthID);
+			packet.setAuthId(auth ?? UserDataMgr.instance.userInfo.userAuthID);
 			packet.setmCallbackResult(p => done = true);
 			JalvalioManager.instance.addRequest(packet);
 			Assert.True(PlayerLoop.RunUntil(() => done));
