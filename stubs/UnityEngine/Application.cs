@@ -17,9 +17,6 @@ namespace UnityEngine
 		public static string unityVersion => "4.6.1f1";
 		public static SystemLanguage systemLanguage => SystemLanguage.Korean;
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = 30;
 		public static string persistentDataPath => Dir("persistent");
 		public static string temporaryCachePath => Dir("cache");
 		public static string dataPath => Dir("data");
@@ -28,7 +25,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel => Index(loadedLevelName);
-		public static bool isLoadingLevel => PlayerLoop.pendingLevel != null;
 		static int Index(string name) { if (!levels.Contains(name)) levels.Add(name); return levels.IndexOf(name); }
 
 		public static void LoadLevel(string name) { Index(name); PlayerLoop.pendingLevel = name; }

@@ -32,7 +32,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => _gameObject.SendMessage(methodName, value);
 		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => _gameObject.SendMessage(methodName, value, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _gameObject.SendMessageUpwards(methodName, value, options);
 		public void BroadcastMessage(string methodName) => _gameObject.BroadcastMessage(methodName);
 		public void BroadcastMessage(string methodName, object value) => _gameObject.BroadcastMessage(methodName, value);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, options);
@@ -58,7 +57,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -71,7 +69,6 @@ namespace UnityEngine
 			if (c != null) c.methodName = methodName;
 			return c;
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public void StopCoroutine(string methodName) => PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 		public void StopCoroutine(IEnumerator routine) => PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.root == routine);
 		public void StopCoroutine(Coroutine routine) => PlayerLoop.coroutines.Remove(routine);
@@ -81,8 +78,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => PlayerLoop.invokes.Any(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking() => PlayerLoop.invokes.Any(i => i.owner == this);
 
 		public static void print(object message) => Debug.Log(message);
 	}

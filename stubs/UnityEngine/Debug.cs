@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.WriteLine("WARNING: " + message);
@@ -15,6 +14,5 @@ namespace UnityEngine
 		public static void LogException(Exception e) => Console.Error.WriteLine("EXCEPTION: " + e);
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void Break() { }
 	}
 }

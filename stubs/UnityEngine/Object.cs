@@ -49,7 +49,6 @@ namespace UnityEngine
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return o;
 		}
-		public static T Instantiate<T>(T original) where T : Object => (T)PlayerLoop.Clone(original, null);
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -61,7 +60,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => o != null;
 		public override bool Equals(object o) => o is Object u ? this == u : base.Equals(o);
 		public override int GetHashCode() => base.GetHashCode();
-		public int GetInstanceID() => GetHashCode();
 		internal Object ShallowCopy() => (Object)MemberwiseClone();
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 	}

@@ -12,7 +12,5 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 		public static float unscaledDeltaTime => 1f / 30f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeSinceLevelLoad => time;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient, polled by coroutines (isDone).
+// Stand-in for UnityEngine.WWW: real HTTP through HttpClient, polled by coroutines (isDone).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,13 +21,9 @@ namespace UnityEngine
 		public byte[] bytes => isDone ? _bytes : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);
 		public int size => isDone ? _bytes.Length : 0;
-		public int bytesDownloaded => (int)received;
 		public float progress => isDone ? 1f : length > 0 ? (float)received / length : 0f;
-		public float uploadProgress => isDone ? 1f : 0f;
-		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
@@ -50,7 +46,6 @@ namespace UnityEngine
 						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null)
 						{ req.Content.Headers.Remove(h.Key); req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value); }
 				using var res = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
-				foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 				length = res.Content.Headers.ContentLength ?? -1;
 				var ms = new MemoryStream();
 				using (Stream s = await res.Content.ReadAsStreamAsync().ConfigureAwait(false))
@@ -65,17 +60,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 		}
 
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s).Replace("%20", "+");
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s.Replace("+", " "));
 		public void Dispose() { }
-	}
-
-	public class WWWForm
-	{
-		readonly List<string> fields = new List<string>();
-		public Dictionary<string, string> headers { get; } = new Dictionary<string, string>();
-		public void AddField(string name, string value) => fields.Add(WWW.EscapeURL(name) + "=" + WWW.EscapeURL(value));
-		public void AddField(string name, int value) => AddField(name, value.ToString());
-		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields));
 	}
 }

@@ -43,9 +43,7 @@ namespace Jalvalio.Base
 
 		#region 요청 설정
 		public void setmCallbackResult(onCallbackResult callback) { mCallbackResult = callback; }
-		public onCallbackResult getmCallbackResult() { return mCallbackResult; }
 		public void setAuthId(string authid) { mAuthId = authid; }
-		public string getAuthId() { return mAuthId; }
 		public void setmSecret(int level) { mSecret = level; }
 		public int getmSecret() { return mSecret < 0 ? JalvalioConfig.getDefaultSecretLevel() : mSecret; }
 		public void setTag(string tag) { mTag = tag; }
