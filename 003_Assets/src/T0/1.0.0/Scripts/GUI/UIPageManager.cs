@@ -598,12 +598,12 @@ public class UIPageManager : MonoBehaviour
 	
 	private void PopupMAP() 
 	{
-		popSelect(Page.Pop_MAP);
+		PageSelect(Page.Pop_MAP);
 	}		
 	
 	private void PopupPurchase() 
 	{
-		this.popSelect(Page.Pop_PURCHASE) ;
+		this.PageSelect(Page.Pop_PURCHASE) ;
 	}	
 	
 	
