@@ -59,7 +59,9 @@ namespace Tests.InGame
 				p.tag = "ADVENTURE";
 				Mission_Type01 mission = p.AddComponent<Mission_Type01>();
 				mission.clearKillCount = 2;
-				mission.UIObject = new List<GameObject> { new GameObject("ProgressInfoWindow", typeof(ProgressInfoWindow)) };
+				GameObject window = new GameObject("ProgressInfoWindow", typeof(ProgressInfoWindow));
+				window.GetComponent<ProgressInfoWindow>()._S_Progress = window.AddComponent<UILabel>();
+				mission.UIObject = new List<GameObject> { window };
 			});
 			Battle.Pools();
 			MainLogic logic = Battle.Hud();

@@ -10,15 +10,15 @@ public class UI_COMMON : MonoSingleton<UI_COMMON> {
 	public UI_MAPZONE_DispatchMenu _DispatchMenu;
 
 	public void SetItemBack(bool isShow) {
-		if (_ItemBack != null) _ItemBack.SetActive(isShow);
+		_ItemBack.SetActive(isShow);
 	}
 
 	public void SetTutorialTogleBack() {
-		if (_TutorialToggle != null) _TutorialToggle.value = false;
+		_TutorialToggle.value = false;
 	}
 
 	// 파견 정보가 바뀌었다: 파견 칸을 다시 채운다
 	public void ResetDispatchMenu() {
-		if (_DispatchMenu != null) _DispatchMenu.OnRecvDispatchInfoReset();
+		_DispatchMenu.OnRecvDispatchInfoReset();
 	}
 }

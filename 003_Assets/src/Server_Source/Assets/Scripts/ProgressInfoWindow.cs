@@ -24,12 +24,12 @@ public class ProgressInfoWindow : MonoBehaviour {
 
 	public void ShowWindow(MISSION_INFO_TYPE type) {
 		_type = type;
-		if (_LargeWindow != null) _LargeWindow.SetActive(type == MISSION_INFO_TYPE.LARGE);
-		if (_SmallWindow != null) _SmallWindow.SetActive(type == MISSION_INFO_TYPE.SMALL);
+		_LargeWindow.SetActive(type == MISSION_INFO_TYPE.LARGE);
+		_SmallWindow.SetActive(type == MISSION_INFO_TYPE.SMALL);
 	}
 
 	public void UpdateProgress(int cur, int max) {
 		UILabel label = (_type == MISSION_INFO_TYPE.LARGE) ? _L_Progress : _S_Progress;
-		if (label != null) label.text = string.Format("{0}/{1}", cur, max);
+		label.text = string.Format("{0}/{1}", cur, max);
 	}
 }

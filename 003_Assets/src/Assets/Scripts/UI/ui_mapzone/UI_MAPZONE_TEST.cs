@@ -31,7 +31,7 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST> {
 		foreach (UI_SINGLEZONE_tile tile in _Tiles) tile.ResetButton();
 		foreach (MIssionTileInfo info in MonoSingleton<UserDataMgr>.instance.missionInfo.Values) {
 			UI_SINGLEZONE_tile tile = FindTile(info._AreaNum);
-			if (tile != null) tile.InitButton(info._UID, info._Level, info._MapID, info._TypeID);
+			tile.InitButton(info._UID, info._Level, info._MapID, info._TypeID);
 		}
 	}
 

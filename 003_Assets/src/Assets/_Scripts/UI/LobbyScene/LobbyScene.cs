@@ -20,7 +20,7 @@ public class LobbyScene : MonoSingleton<LobbyScene> {
 	public void OnModeChange(E_LOBBY_MODE mode) {
 		MonoSingleton<Zombie>.instance.userGameMode = mode;
 		for (int i = 0; i < _modeObject.Length; i++) {
-			if (_modeObject[i] != null) _modeObject[i].SetActive(i == (int)mode);
+			_modeObject[i].SetActive(i == (int)mode);
 		}
 	}
 
