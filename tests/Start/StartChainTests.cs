@@ -134,7 +134,6 @@ namespace Tests.Start
 			Assert.Equal((1, 2, 3, 4, 500), (lag.Day, lag.Hour, lag.Minute, lag.Second, lag.Millisecond));
 			Assert.Equal(93784.5f, dt.GetZDiffTimeToFloat(dt.GetTimeLag(a, b)));
 			Assert.Equal(a.Ticks, dt.NordeRenTimeToTick(GameServer.Backend.T(a)));
-			Assert.Equal(0, dt.NordeRenTimeToTick(""));
 			Assert.Equal((2, 5), (dt.GetHeratTimerToMinute(125f), dt.GetHeratTimerToSecond(125f)));
 		}
 	}

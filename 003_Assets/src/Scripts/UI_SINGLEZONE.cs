@@ -8,13 +8,18 @@ public class UI_SINGLEZONE : MonoSingleton<UI_SINGLEZONE> {
 
 	// 난이도가 바뀌었다: 지도와 미션 종류를 새로 뽑는다
 	public void ResetMissionInfo() {
-		List<int> maps = new List<int>(CSVLoader<MissionMapTable>.instance.GetData().Keys);
-		List<int> types = new List<int>(CSVLoader<MissionTypeTable>.instance.GetData().Keys);
-		if (maps.Count == 0 || types.Count == 0) return;
-		int mapid = maps[Random.Range(0, maps.Count)];
-		int typeid = types[Random.Range(0, types.Count)];
+		int mapid, typeid;
+		PickMission(out mapid, out typeid);
 		Zombie.RANDOMMISSION_TYPE type = (Zombie.RANDOMMISSION_TYPE)CSVLoader<MissionTypeTable>.instance.GetData()[typeid].TypeText;
 		MonoSingleton<Zombie>.instance.SetCurrentMissionInfo(type, _Level, mapid, typeid);
+	}
+
+	// 랜덤 지도 하나와 미션 종류 하나 (미션 지도 탐색 UI_MAPZONE_TEST.StartSerchMap 도 쓴다)
+	public static void PickMission(out int mapid, out int typeid) {
+		List<int> maps = new List<int>(CSVLoader<MissionMapTable>.instance.GetData().Keys);
+		List<int> types = new List<int>(CSVLoader<MissionTypeTable>.instance.GetData().Keys);
+		mapid = maps[Random.Range(0, maps.Count)];
+		typeid = types[Random.Range(0, types.Count)];
 	}
 
 	// UI_LOBBY_SingleZone.SelectMission 이 하트를 쓴 뒤: 보상을 정하고 미션 지도 씬으로

@@ -1,5 +1,5 @@
 using System;
-using System.Globalization;
+using Jalvalio.Utils;
 using UnityEngine;
 
 // 시간 계산 (서버 시간 문자열, 두 시각의 차이, 초 <-> 분:초)
@@ -14,13 +14,10 @@ public class DateTimeManager : MonoSingleton<DateTimeManager>
 		public int Millisecond;
 	}
 
-	// 서버 시간 "yyyy-MM-dd HH:mm:ss" -> DateTime.Ticks (0: 읽을 수 없음)
+	// 서버 시간 "yyyy-MM-dd HH:mm:ss" -> DateTime.Ticks
 	public long NordeRenTimeToTick(string time)
 	{
-		DateTime t;
-		if (!DateTime.TryParseExact(time, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out t))
-			return 0;
-		return t.Ticks;
+		return TimeUtils.getServerTimeToDate(time).Ticks;
 	}
 
 	// 두 시각의 차이 (순서 무관)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 // 랜덤 미션 지도 (UIPageMGR 의 "UI_MAPZONE"): 타일마다 서버의 미션 하나 (UserDataMgr.missionInfo, 자리 = _AreaNum),
 // 올린 타일은 하나만, 타일을 고르면 미션 브리핑. 탐색 (UI_MAPZONE_SERCH) 은 빈 미션 타일에 새 미션을 서버에 더한다.
@@ -58,14 +57,14 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST> {
 
 	public void StartSerchMap() {
 		Zombie zombie = MonoSingleton<Zombie>.instance;
-		List<int> maps = new List<int>(CSVLoader<MissionMapTable>.instance.GetData().Keys);
-		List<int> types = new List<int>(CSVLoader<MissionTypeTable>.instance.GetData().Keys);
 		int added = 0;
 		foreach (UI_SINGLEZONE_tile tile in _Tiles) {
-			if (added >= _SerchMissionCnt || maps.Count == 0 || types.Count == 0) break;
+			if (added >= _SerchMissionCnt) break;
 			if (tile._BtnArea != BTN_AREA.MISSION_BTN || tile._IsAssign) continue;
 			int level = Random.Range((int)Zombie.MISSION_LEVEL.EASY_, (int)Zombie.MISSION_LEVEL.HARD_ + 1);
-			MonoSingleton<NordeRenProtocol>.instance.SendUserMissionTileInfo(tile._TileNum, maps[Random.Range(0, maps.Count)], types[Random.Range(0, types.Count)], level);
+			int mapid, typeid;
+			UI_SINGLEZONE.PickMission(out mapid, out typeid);
+			MonoSingleton<NordeRenProtocol>.instance.SendUserMissionTileInfo(tile._TileNum, mapid, typeid, level);
 			tile._IsAssign = true;
 			added++;
 		}
