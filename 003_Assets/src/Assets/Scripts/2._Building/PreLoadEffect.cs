@@ -5,18 +5,22 @@ public class PreLoadEffect : MonoSingleton<PreLoadEffect> {
 
 	public GameObject[] _effectList = new GameObject[0];
 
-	public GameObject Instantiate(string effectname) {
+	public GameObject Instantiate(string effectname)
+	{
 		GameObject prefab = Find(effectname);
 		return prefab == null ? null : Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation) as GameObject;
 	}
 
-	public GameObject Instantiate(string effectname, Vector3 pos, Quaternion rot) {
+	public GameObject Instantiate(string effectname, Vector3 pos, Quaternion rot)
+	{
 		GameObject prefab = Find(effectname);
 		return prefab == null ? null : Object.Instantiate(prefab, pos, rot) as GameObject;
 	}
 
-	private GameObject Find(string effectname) {
-		foreach (GameObject effect in _effectList) {
+	private GameObject Find(string effectname)
+	{
+		foreach (GameObject effect in _effectList)
+		{
 			if (effect != null && effect.name == effectname) return effect;
 		}
 		return null;

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 // 로비 화면 모드 (스쿼드 / PVE / PVP / 시나리오): 모드마다 패널 하나, 고른 모드는 Zombie.userGameMode
-public class LobbyScene : MonoSingleton<LobbyScene> {
-
-	public enum E_LOBBY_MODE {
+public class LobbyScene : MonoSingleton<LobbyScene>
+{
+	public enum E_LOBBY_MODE
+	{
 		E_LOBBY_SQUAD,
 		E_LOBBY_PVE,
 		E_LOBBY_PVP,
@@ -13,25 +14,30 @@ public class LobbyScene : MonoSingleton<LobbyScene> {
 
 	public GameObject[] _modeObject = new GameObject[(int)E_LOBBY_MODE.E_LOBBY_MODE_COUNT];
 
-	void Start() {
+	void Start()
+	{
 		OnModeChange(E_LOBBY_MODE.E_LOBBY_SQUAD);
 	}
 
-	public void OnModeChange(E_LOBBY_MODE mode) {
+	public void OnModeChange(E_LOBBY_MODE mode)
+	{
 		MonoSingleton<Zombie>.instance.userGameMode = mode;
-		for (int i = 0; i < _modeObject.Length; i++) {
+		for (int i = 0; i < _modeObject.Length; i++)
+		{
 			_modeObject[i].SetActive(i == (int)mode);
 		}
 	}
 
 	// 스쿼드 화면의 장비 (인벤토리)
-	public void OnClickInven() {
+	public void OnClickInven()
+	{
 		OnModeChange(E_LOBBY_MODE.E_LOBBY_SQUAD);
 		MonoSingleton<LobbySquad>.instance.curMode = LobbySquad.E_SQUAD_MODE.E_SQUAD_EQUIP;
 	}
 
 	// LobbySquad.OnClickPVP 가 포톤에 붙었다: PVP 로비로
-	void OnJoinedLobby() {
+	void OnJoinedLobby()
+	{
 		OnModeChange(E_LOBBY_MODE.E_LOBBY_PVP);
 	}
 }
