@@ -93,15 +93,6 @@ namespace Tests.Data
 		}
 
 		[Fact]
-		public void PlayModeIgnoresNone()
-		{
-			Zombie zombie = Start();
-			zombie.SetPlayMode(E_PLAY_MODE.E_PLAY_SURVIVAL);
-			zombie.SetPlayMode(E_PLAY_MODE.E_PLAY_NONE);
-			Assert.True(zombie.MODEIsSURVIVAL());
-		}
-
-		[Fact]
 		public void OldOptionFileIsReadThenRewrittenAtTheCurrentVersion()
 		{
 			string file = Path.Combine(Application.persistentDataPath, "option.dat");

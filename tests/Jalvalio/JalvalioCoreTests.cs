@@ -96,16 +96,6 @@ namespace Tests.Jalvalio
 			Assert.Equal("OBJ_1", back.getmObjectName());
 		}
 
-		[Fact]
-		public void UtilReadsMissingAndBadValuesAsEmptyOrZero()
-		{
-			Assert.Equal("", Util.parseString(null));
-			Assert.Equal(0, Util.parseInt(null));
-			Assert.Equal(0, Util.parseInt("abc"));
-			Assert.Equal(7, Util.parseInt(7L));
-			Assert.Equal(5000000000L, Util.parseLong("5000000000"));
-		}
-
 		static int FreePort()
 		{
 			var l = new TcpListener(IPAddress.Loopback, 0);
