@@ -23,29 +23,20 @@ public class UIButton : MonoBehaviour
 
 public class UIImageButton : MonoBehaviour
 {
-	public UISprite target;
 	public string normalSprite, hoverSprite, pressedSprite, disabledSprite;
 	public bool isEnabled { get; set; } = true;
 }
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren;
 
-	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
-	void OnDoubleClick() { if (trigger == Trigger.OnDoubleClick) Send(); }
-	void OnPress(bool isPressed) { if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
-
-	void Send()
+	void OnClick()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName) || !UIButton.Clickable(gameObject)) return;
 		GameObject t = target != null ? target : gameObject;
-		if (includeChildren) t.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		else t.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		t.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

@@ -76,7 +76,6 @@ public class TweenRotation : UITweener
 public class SpringPosition : MonoBehaviour
 {
 	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 

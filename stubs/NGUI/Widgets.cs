@@ -9,7 +9,7 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Left, Center, Right }
 	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
 	public int depth, width = 100, height = 100;
@@ -47,7 +47,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UIPanel : UIRect
 {
-	public enum RenderQueue { Automatic, StartAt, Explicit }
+	public enum RenderQueue { Automatic, Explicit }
 	public RenderQueue renderQueue = RenderQueue.Automatic;
 	public int startingRenderQueue = 3000;
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) => default;
 		public T GetStatic<T>(string fieldName) => default;
 		public void Dispose() { }

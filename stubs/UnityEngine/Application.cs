@@ -5,8 +5,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Unknown = 42 }
+	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum SystemLanguage { Korean = 23 }
 
 	public static class Application
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string unityVersion => "4.6.1f1";
 		public static SystemLanguage systemLanguage => SystemLanguage.Korean;
-		public static bool isPlaying => true;
 		public static string persistentDataPath => Dir("persistent");
 		public static string temporaryCachePath => Dir("cache");
 		public static string dataPath => Dir("data");
@@ -28,7 +27,6 @@ namespace UnityEngine
 		static int Index(string name) { if (!levels.Contains(name)) levels.Add(name); return levels.IndexOf(name); }
 
 		public static void LoadLevel(string name) { Index(name); PlayerLoop.pendingLevel = name; }
-		public static void LoadLevel(int index) => LoadLevel(levels[index]);
 		public static void Quit() { Debug.Log("Application.Quit"); Quitting = true; }
 		public static bool Quitting { get; private set; }
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);

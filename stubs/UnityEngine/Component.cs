@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, Invoke, messages).
-using System;
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, messages).
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,26 +14,13 @@ namespace UnityEngine
 		public Collider collider => GetComponent<Collider>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => _gameObject.GetComponent(type);
-		public Component[] GetComponents(Type type) => _gameObject.GetComponents(type);
 		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type type) => _gameObject.GetComponentInChildren(type);
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => _gameObject.GetComponentInParent(type);
-		public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
 		public bool CompareTag(string t) => _gameObject.CompareTag(t);
 		public void SendMessage(string methodName) => _gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => _gameObject.SendMessage(methodName, value);
 		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => _gameObject.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName) => _gameObject.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object value) => _gameObject.BroadcastMessage(methodName, value);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => _gameObject.BroadcastMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
@@ -71,13 +56,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) => PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 		public void StopCoroutine(IEnumerator routine) => PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.root == routine);
-		public void StopCoroutine(Coroutine routine) => PlayerLoop.coroutines.Remove(routine);
 		public void StopAllCoroutines() => PlayerLoop.coroutines.RemoveAll(c => c.owner == this);
-
-		public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => i.owner == this);
-		public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 
 		public static void print(object message) => Debug.Log(message);
 	}

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text, tooltip;
-		public GUIContent() : this("", "") { }
 		public GUIContent(string text) : this(text, "") { }
 		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
 	}
@@ -21,7 +20,7 @@ namespace UnityEngine
 	public class GUISkin
 	{
 		public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" },
-			textArea = new GUIStyle { name = "textarea" }, button = new GUIStyle { name = "button" }, textField = new GUIStyle { name = "textfield" };
+			textArea = new GUIStyle { name = "textarea" };
 	}
 
 	public static class GUI

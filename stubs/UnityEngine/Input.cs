@@ -1,9 +1,7 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode: no input unless the host (Player, tests) feeds it.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode: there is no keyboard, mouse or touch screen, so no input.
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 	public enum KeyCode
 	{
 		Escape = 27, Alpha1 = 49, Alpha2, Alpha3, Alpha4, H = 104, I, O = 111, P, U = 117, Delete = 127,
@@ -12,7 +10,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) { this.fingerId = fingerId; this.position = position; this.phase = phase; }
 		public int fingerId { get; }
 		public Vector2 position { get; }
 		public TouchPhase phase { get; }
@@ -20,27 +17,15 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static readonly Dictionary<object, (int frame, bool down)> events = new Dictionary<object, (int, bool)>();
-		static Touch[] touches = new Touch[0];
+		static readonly Touch[] touches = new Touch[0];
 
-		public static bool GetKey(KeyCode key) => held.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => Happened(key, true);
-		public static bool GetKeyUp(KeyCode key) => Happened(key, false);
-		public static bool GetMouseButtonDown(int button) => Happened(button, true);
+		public static bool GetKey(KeyCode key) => false;
+		public static bool GetKeyDown(KeyCode key) => false;
+		public static bool GetKeyUp(KeyCode key) => false;
+		public static bool GetMouseButtonDown(int button) => false;
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
-		static bool Happened(object what, bool down) => events.TryGetValue(what, out var e) && e.down == down && e.frame == Time.frameCount;
-
-		// Host API (not Unity): what is fed here is seen by the scripts during the next PlayerLoop.Frame().
-		public static Vector3 mousePosition { get; set; }
-		public static Vector3 acceleration { get; set; }
-		public static void SetKey(KeyCode key, bool down)
-		{
-			if (down) held.Add(key); else held.Remove(key);
-			events[key] = (Time.frameCount + 1, down);
-		}
-		public static void SetMouseButton(int button, bool down, Vector3 position) { mousePosition = position; events[button] = (Time.frameCount + 1, down); }
-		public static void SetTouches(params Touch[] current) => touches = current ?? new Touch[0];
+		public static Vector3 mousePosition => Vector3.zero;
+		public static Vector3 acceleration => Vector3.zero;
 	}
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 13 }
+	public enum HideFlags { HideAndDontSave = 13 }
 	public enum FilterMode { Point, Bilinear }
 	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 	public enum RenderTextureFormat { ARGB32 = 0 }

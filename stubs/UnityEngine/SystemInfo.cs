@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld = 1 }
 
 	public static class SystemInfo
 	{

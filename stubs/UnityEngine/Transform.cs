@@ -73,7 +73,6 @@ namespace UnityEngine
 
 		public void Translate(Vector3 d) => Translate(d, Space.Self);
 		public void Translate(Vector3 d, Space space) => position += space == Space.Self ? TransformDirection(d) : d;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(Vector3 euler, Space space)
 		{
@@ -88,8 +87,5 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Transform target) => LookAt(target.position);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
 	}
 }

@@ -42,15 +42,7 @@ namespace LitJson
 
 		static T Get<T>(JsonData d, JsonType t) => d != null && d.type == t ? (T)d.mValue : throw new InvalidCastException("Instance of JsonData doesn't hold a " + t);
 		public static explicit operator int(JsonData d) => Get<int>(d, JsonType.Int);
-		public static explicit operator long(JsonData d) => Get<long>(d, JsonType.Long);
-		public static explicit operator double(JsonData d) => Get<double>(d, JsonType.Double);
-		public static explicit operator bool(JsonData d) => Get<bool>(d, JsonType.Boolean);
-		public static explicit operator string(JsonData d) => Get<string>(d, JsonType.String);
 		public static implicit operator JsonData(bool b) => new JsonData(b);
-		public static implicit operator JsonData(int i) => new JsonData(i);
-		public static implicit operator JsonData(long l) => new JsonData(l);
-		public static implicit operator JsonData(double d) => new JsonData(d);
-		public static implicit operator JsonData(string s) => new JsonData(s);
 
 		public override bool Equals(object obj) => obj is JsonData d && d.type == type && (mValue == null ? ReferenceEquals(d, this) : mValue.Equals(d.mValue));
 		public override int GetHashCode() => mValue?.GetHashCode() ?? base.GetHashCode();
