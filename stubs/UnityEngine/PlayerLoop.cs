@@ -98,7 +98,25 @@ namespace UnityEngine
 					if (c is MonoBehaviour && !c.destroyed && go.activeInHierarchy) Invoke(c, "OnLevelWasLoaded", Application.loadedLevel);
 		}
 
-		public static Type FindType(string name)
+		// A type by its (full or short) name in the loaded assemblies, then in all they reference (loaded once, on the first
+		// miss), as a Unity build holds all of a game's scripts and plug-ins at once.
+		public static Type FindType(string name) => Lookup(name) ?? (LoadReferenced() ? Lookup(name) : null);
+
+		static bool referencesLoaded;
+		static bool LoadReferenced()
+		{
+			if (referencesLoaded) return false;
+			referencesLoaded = true;
+			var seen = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.FullName));
+			var todo = new Stack<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			while (todo.Count > 0)
+				foreach (AssemblyName r in todo.Pop().GetReferencedAssemblies())
+					if (seen.Add(r.FullName))
+						try { todo.Push(Assembly.Load(r)); } catch (Exception) { }
+			return true;
+		}
+
+		static Type Lookup(string name)
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{

@@ -9,37 +9,45 @@ namespace UnityEngine
 {
 	public static class SceneFile
 	{
-		// "name: Type, Type" a line, "parent/child: Type" a child; "path.field = value" fills a component field as the
-		// editor would (value: a path for a GameObject or component field, paths joined by ',' for an array, else a literal);
-		// '#' starts a comment. Returns the root objects, inactive: the caller wakes them.
+		// "name: Type, Type" a line, "parent/child: Type" a child, "-parent/child: Type" a child saved switched off;
+		// "path.field = value" fills a component field as the editor would (value: a path for a GameObject or component
+		// field, or a prefab's path (stubs/Player/Prefabs) where the file lists no such object; paths joined by ',' for an
+		// array; else a literal); "Type+" marks a component whose empty widget and object fields are then filled as its
+		// prefab holds them (Fill); '#' starts a comment. Returns the root objects, inactive: the caller wakes them.
 		public static List<GameObject> Build(string file)
 		{
 			var made = new Dictionary<string, GameObject>();
 			var roots = new List<GameObject>();
+			var fill = new List<Component>();
+			var off = new List<GameObject>();
 			foreach (string raw in File.ReadAllLines(file))
 			{
 				string line = raw.Split('#')[0].Trim();
 				if (line.Length == 0) continue;
 				int eq = line.IndexOf('='), colon = line.IndexOf(':');
-				if (eq > 0 && (colon < 0 || eq < colon)) { Fill(made, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim()); continue; }
+				if (eq > 0 && (colon < 0 || eq < colon)) { Set(made, line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim()); continue; }
 				string[] parts = line.Split(':', 2);
-				string path = parts[0].Trim();
+				string path = parts[0].Trim().TrimStart('-');
 				GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 				if (path.Contains('/')) go.transform.SetParent(made[path.Substring(0, path.LastIndexOf('/'))].transform, false);
 				else { go.SetActive(false); roots.Add(go); }
+				if (parts[0].Trim().StartsWith('-')) off.Add(go);
 				made[path] = go;
 				if (parts.Length < 2) continue;
-				foreach (string typeName in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+				foreach (string entry in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
 				{
-					Type type = PlayerLoop.FindType(typeName);
-					if (type == null) Debug.LogError(Path.GetFileName(file) + ": no component type " + typeName);
+					Type type = PlayerLoop.FindType(entry.TrimEnd('+'));
+					if (type == null) Debug.LogError(Path.GetFileName(file) + ": no component type " + entry);
+					else if (entry.EndsWith('+')) fill.Add(go.AddComponent(type));
 					else go.AddComponent(type);
 				}
 			}
+			foreach (Component c in fill) Fill(c, 0);
+			foreach (GameObject go in off) go.SetActive(false);
 			return roots;
 		}
 
-		static void Fill(Dictionary<string, GameObject> made, string target, string value)
+		static void Set(Dictionary<string, GameObject> made, string target, string value)
 		{
 			int dot = target.LastIndexOf('.');
 			string field = target.Substring(dot + 1);
@@ -49,13 +57,19 @@ namespace UnityEngine
 				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
 					if ((f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) != null) owner = c;
 			if (f == null) { Debug.LogError("Scene: no field " + target); return; }
-			object Ref(Type type, string p) => type == typeof(GameObject) ? made[p] : made[p].GetComponent(type);
 			Type ft = f.FieldType;
-			object v = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Ref(ft, value)
-				: ft.IsArray ? ToArray(ft.GetElementType(), Array.ConvertAll(value.Split(','), p => Ref(ft.GetElementType(), p.Trim())))
+			object v = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Ref(made, ft, value)
+				: ft.IsArray ? ToArray(ft.GetElementType(), Array.ConvertAll(value.Split(','), p => Ref(made, ft.GetElementType(), p.Trim())))
 				: ft.IsEnum ? Enum.Parse(ft, value)
 				: Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
 			f.SetValue(owner, v);
+		}
+
+		static object Ref(Dictionary<string, GameObject> made, Type type, string path)
+		{
+			if (!made.TryGetValue(path, out GameObject go) && (go = Resources.Load(path) as GameObject)?.transform.childCount == 0
+				&& go.GetComponents(typeof(Component)).Length == 1) Debug.LogError("Scene: no object or prefab " + path);
+			return type == typeof(GameObject) ? go : go.GetComponent(type);
 		}
 
 		static Array ToArray(Type element, object[] items)
@@ -63,6 +77,35 @@ namespace UnityEngine
 			Array a = Array.CreateInstance(element, items.Length);
 			items.CopyTo(a, 0);
 			return a;
+		}
+
+		// A component as its prefab holds it: each empty widget or object field (public, declared in the game's scripts;
+		// each empty element of an array made with its length) gets the child named after it (name + index for an element),
+		// made if the file has none, holding that widget; a game component there is filled the same way, two levels deep.
+		static Component Fill(Component c, int depth)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly.GetName().Name == "Assembly-CSharp"; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if (f.FieldType.IsArray && f.GetValue(c) is Array a)
+					{
+						for (int i = 0; i < a.Length; i++)
+							if (a.GetValue(i) == null && Part(c.gameObject, f.FieldType.GetElementType(), f.Name + i, depth) is object part) a.SetValue(part, i);
+					}
+					else if (f.GetValue(c) == null && Part(c.gameObject, f.FieldType, f.Name, depth) is object part) f.SetValue(c, part);
+				}
+			return c;
+		}
+
+		static object Part(GameObject parent, Type type, string name, int depth)
+		{
+			bool game = type.Assembly.GetName().Name == "Assembly-CSharp";
+			if (type != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(type) && (!game || depth < 2))) return null;
+			GameObject go = parent.transform.Find(name)?.gameObject;
+			if (go == null) (go = new GameObject(name)).transform.SetParent(parent.transform, false);
+			if (type == typeof(GameObject)) return go;
+			Component c = go.GetComponent(type);
+			return game ? Fill(c ?? go.AddComponent(type), depth + 1) : c ?? go.AddComponent(type);
 		}
 	}
 }

@@ -22,7 +22,6 @@ namespace Tests.InGame
 		public static void Open(int leaderCharID = 101, E_PLAY_MODE mode = E_PLAY_MODE.E_PLAY_RANDOMMISSION)
 		{
 			PlayerLoop.Reset();
-			Prefab("Prefab/GAv3", p => p.AddComponent<GoogleAnalyticsV3>());
 			global::Zombie game = global::Zombie.instance;
 			game.SetPlayMode(mode);		// a random mission: mission 1, type 1 (kill count) on map 1; survival: wave 1
 			game.SetMission(1);
