@@ -308,7 +308,7 @@ public class LobbyEquipList : MonoSingleton<LobbyEquipList>
 									weaponObj._partsLevel[1] = 0;
 									weaponObj._partsLevel[2] = 0;
 									weaponObj._partsLevel[3] = 0;
-									weaponObj._partsLevel[type - 1] = 2;
+									weaponObj._partsLevel[type] = 2;
 									weaponObj.UpdateParts();
 
 									if(currentActiveParts != null)

@@ -96,7 +96,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>  {
 			MonoSingleton<UserDataMgr>.instance.userGameInfo.bucks	= (int)data["DOLLAR"];
 			MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood	= (int)data["CANFOOD"];
 
-			MonoSingleton<UserDataMgr>.instance.userGameInfo.weaponInvCnt = 3+3*(int)data["WEAPON_INV"];
+			MonoSingleton<UserDataMgr>.instance.userGameInfo.weaponInvCnt = 8+3*(int)data["WEAPON_INV"];
 			MonoSingleton<UserDataMgr>.instance.userGameInfo.partsInvCnt = 8+3*(int)data["PARTS_INV"];
 			MonoSingleton<UserDataMgr>.instance.userGameInfo.talismanInvCnt = 8+3*(int)data["MEDAL_INV"];
 			MonoSingleton<UserDataMgr>.instance.userGameInfo.bulletInvCnt = 8+3*(int)data["BULLET_INV"];
