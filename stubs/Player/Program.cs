@@ -9,7 +9,7 @@ namespace Player
 {
 	public static class Program
 	{
-		const string Help = "commands: click <text|n> | type <n> <text> | toggle <n> | send <object> <method> [arg] | wait [seconds] | show | quit";
+		const string Help = "commands: click <text|n> | type <n> <text> | toggle <n> | send <path> <method> [arg] | wait [seconds] | show | quit";
 
 		public static int Main(string[] args)
 		{
@@ -62,14 +62,14 @@ namespace Player
 			{
 				case "": return 0;
 				case "quit": case "exit": return -1;
-				case "show": shown = null; return 0;
+				case "show": shown = null; Console.Write(Scene.Show()); return 0;
 				case "wait": return double.TryParse(rest, out double s) ? s : 1;
 				case "click": if (!GUIRecorder.Click(rest)) Console.WriteLine("no button " + rest); return 0;
 				case "type": if (!GUIRecorder.Type(n, a.Length > 1 ? a[1] : "")) Console.WriteLine("no text field " + a[0]); return 0;
 				case "toggle": if (!GUIRecorder.Toggle(n)) Console.WriteLine("no toggle " + rest); return 0;
 				case "send":
 					string[] s3 = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-					GameObject go = s3.Length > 1 ? GameObject.Find(s3[0]) : null;
+					GameObject go = s3.Length > 1 ? Scene.Find(s3[0]) : null;
 					if (go == null) Console.WriteLine("no object " + rest);
 					else go.SendMessage(s3[1], s3.Length > 2 ? s3[2] : null, SendMessageOptions.RequireReceiver);
 					return 0;

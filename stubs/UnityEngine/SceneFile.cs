@@ -12,7 +12,7 @@ namespace UnityEngine
 		// "name: Type, Type" a line, "parent/child: Type" a child, "-parent/child: Type" a child saved switched off;
 		// "path.field = value" fills a component field as the editor would (value: a path for a GameObject or component
 		// field, or a prefab's path (stubs/Player/Prefabs) where the file lists no such object; paths joined by ',' for an
-		// array; else a literal); "Type+" marks a component whose empty widget and object fields are then filled as its
+		// array or list; else a literal); "Type+" marks a component whose empty widget and object fields are then filled as its
 		// prefab holds them (Fill); '#' starts a comment. Returns the root objects, inactive: the caller wakes them.
 		public static List<GameObject> Build(string file)
 		{
@@ -51,18 +51,26 @@ namespace UnityEngine
 		{
 			int dot = target.LastIndexOf('.');
 			string field = target.Substring(dot + 1);
-			FieldInfo f = null;
-			Component owner = null;
+			var found = new List<(Component owner, FieldInfo f)>();
 			foreach (Component c in made[target.Substring(0, dot)].GetComponents(typeof(Component)))
-				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType)
-					if ((f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) != null) owner = c;
-			if (f == null) { Debug.LogError("Scene: no field " + target); return; }
-			Type ft = f.FieldType;
-			object v = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Ref(made, ft, value)
-				: ft.IsArray ? ToArray(ft.GetElementType(), Array.ConvertAll(value.Split(','), p => Ref(made, ft.GetElementType(), p.Trim())))
+				for (Type t = c.GetType(); t != null; t = t.BaseType)
+					if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) { found.Add((c, f)); break; }
+			if (found.Count == 0) { Debug.LogError("Scene: no field " + target); return; }
+			// a name that two components have (UIImageButton.target, UIButtonMessage.target): the one whose type takes the value
+			var values = found.ConvertAll(x => Value(made, x.f.FieldType, value));
+			int i = Math.Max(0, values.FindIndex(v => v != null));
+			found[i].f.SetValue(found[i].owner, values[i]);
+		}
+
+		static object Value(Dictionary<string, GameObject> made, Type ft, string value)
+		{
+			Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : null;
+			object[] items = element == null ? null : Array.ConvertAll(value.Split(','), p => Ref(made, element, p.Trim()));
+			return ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) ? Ref(made, ft, value)
+				: ft.IsArray ? ToArray(element, items)
+				: element != null ? Activator.CreateInstance(ft, ToArray(element, items))
 				: ft.IsEnum ? Enum.Parse(ft, value)
 				: Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
-			f.SetValue(owner, v);
 		}
 
 		static object Ref(Dictionary<string, GameObject> made, Type type, string path)

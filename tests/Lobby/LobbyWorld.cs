@@ -1,6 +1,6 @@
 using System;
-using System.Collections;
-using System.Reflection;
+using System.Collections.Generic;
+using System.Linq;
 using Jalvalio;
 using Jalvalio.Base;
 using Jalvalio.Data;
@@ -10,9 +10,10 @@ using Xunit;
 
 namespace Tests.Lobby
 {
-	/// <summary>What the lobby scene stands on: the server stand-in in-process, the game's lasting managers, a signed-in
-	/// user whose squad (characters 101-105, slots 101-104), money and hearts are on the server and loaded as the patch
-	/// scene loads them; and screens built as their prefabs would be (every widget field filled).</summary>
+	/// <summary>The lobby scene (stubs/Player/Scenes/_lobby.txt) as the start chain leaves it: the server stand-in in-process,
+	/// the game's lasting managers, a signed-in user whose squad (characters 101-105, slots 101-104; 105 at level 4, three
+	/// stat points), money and hearts are on the server and loaded as the patch scene loads them; then _lobby opened, and its
+	/// buttons clicked by their paths as a user of the Player does.</summary>
 	public abstract class LobbyWorld : IDisposable
 	{
 		protected readonly GameServer.Server server = GameServer.Server.Start(0);
@@ -23,9 +24,7 @@ namespace Tests.Lobby
 		{
 			PlayerLoop.Reset();
 			new GameObject("JalvalioManager").AddComponent<JalvalioManager>();
-			Tests.InGame.Battle.Prefab("Prefab/GAv3", p => p.AddComponent<GoogleAnalyticsV3>());	// what the prefab holds
 			Zombie zombie = Zombie.instance;				// tables, UserDataMgr, NordeRenProtocol
-			Build<NoticePopup>().gameObject.SetActive(false);	// the scene's popup (the command queue shows "Wait...." on it)
 			Net.StartGameServer(1);
 			JalvalioConfig.setServerPort(server.Port);
 			Net.SendGameInfo();
@@ -33,25 +32,34 @@ namespace Tests.Lobby
 			Assert.True(PlayerLoop.RunUntil(() => Net.IsLogin));
 
 			// the server's new account: characters 101-104 in the squad; here a fifth (105), money and hearts
-			var chars = new ObjectDataPacket();
 			var c = new ObjectInfo(1, "CHAR105");
 			c.setDataToInt("ID", 105);
-			c.setDataToInt("EXP", 0);
-			chars.addObjectNew(c);
-			Send(chars);
+			c.setDataToInt("EXP", 600);										// level 4: three stat points
+			Send(Objects(c));
 			var items = new ItemsDataPacket();
 			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1, 0, 1000);		// gold
 			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 2, 0, 5000);		// bucks
 			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 3, 0, 20);		// hearts (canned food)
 			Send(items);
+			Load();
+		}
 
+		/// <summary>The user's data as PatchScene asks for it, then the lobby scene opened.</summary>
+		void Load()
+		{
 			Net.SendUserDataInfo();
 			Net.SendUserCharInfo();
 			Net.SendUserItemInfo();
 			Net.SendPointShopInfo();
 			Net.SendUserSlotInfo();
+			Net.SendUserDispatchInfo();
+			Net.SendUserAchievementInfo();
+			Net.SendUserAchievementRewardInfo();
 			Assert.True(PlayerLoop.RunUntil(() => User.GetPlayerCount() == 5 && User.GetSlotIndex(3) >= 0 && User.cannedFood == 20),
 				"players " + User.GetPlayerCount() + ", food " + User.cannedFood + "; " + string.Join(" | ", PlayerLoop.Exceptions));
+			PlayerLoop.SceneLoader = Player.Scene.Load;
+			Application.LoadLevel("_lobby");
+			PlayerLoop.Frames(2);
 		}
 
 		public void Dispose()
@@ -60,6 +68,47 @@ namespace Tests.Lobby
 			PlayerLoop.Reset();
 			server.Stop();
 			Assert.Equal("", errors);
+		}
+
+		/// <summary>Clicks the button at a path as show prints it (the Player's send path OnClick), then runs a frame.</summary>
+		protected static void Click(string path)
+		{
+			GameObject button = Player.Scene.Find(path);
+			Assert.True(button != null, "no button " + path);
+			button.SendMessage("OnClick");
+			PlayerLoop.Frame();
+		}
+
+		/// <summary>A component of the scene object at a path.</summary>
+		protected static T At<T>(string path) where T : Component
+		{
+			GameObject go = Player.Scene.Find(path);
+			Assert.True(go != null, "no object " + path);
+			return go.GetComponent<T>();
+		}
+
+		protected static string Text(string path) => At<UILabel>(path).text;
+
+		/// <summary>The tiles a list made from its prefab.</summary>
+		protected static IEnumerable<T> Tiles<T>(string grid) where T : Component
+		{
+			Transform t = Player.Scene.Find(grid).transform;
+			return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).GetComponent<T>()).Where(x => x != null);
+		}
+
+		protected static ObjectDataPacket Objects(params ObjectInfo[] objects)
+		{
+			var packet = new ObjectDataPacket();
+			foreach (ObjectInfo o in objects) packet.addObjectNew(o);
+			return packet;
+		}
+
+		/// <summary>An object of the user's on the server (type, name, data), as a play or a purchase leaves it.</summary>
+		protected static ObjectInfo Object(int type, string name, params (string Key, int Value)[] data)
+		{
+			var o = new ObjectInfo(type, name);
+			foreach (var (key, value) in data) o.setDataToInt(key, value);
+			return o;
 		}
 
 		/// <summary>Sends a packet under the user's session (or another's) and waits for the answer.</summary>
@@ -73,43 +122,6 @@ namespace Tests.Lobby
 		}
 
 		/// <summary>Runs frames until the request queue is empty and the condition holds.</summary>
-		protected static void Until(Func<bool> done) => Assert.True(PlayerLoop.RunUntil(done));
-
-		/// <summary>A screen as its prefab would be: the component on an object, every empty widget/object field a child
-		/// holding that widget (game screens among them built the same way), then the object switched on.</summary>
-		protected static T Build<T>(string name = null, bool active = true) where T : Component
-		{
-			var go = new GameObject(name ?? typeof(T).Name);
-			go.SetActive(false);
-			T c = (T)Fill(go, typeof(T), 0);
-			go.SetActive(active);
-			return c;
-		}
-
-		static Component Fill(GameObject go, Type type, int depth)
-		{
-			Component c = go.GetComponent(type) ?? go.AddComponent(type);
-			for (Type t = type; t != null && t.Assembly.GetName().Name == "Assembly-CSharp"; t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					if (f.FieldType.IsArray && f.GetValue(c) is Array a)
-					{
-						for (int i = 0; i < a.Length; i++)
-							if (a.GetValue(i) == null && Part(go, f.FieldType.GetElementType(), f.Name + i, depth) is object part) a.SetValue(part, i);
-					}
-					else if (f.GetValue(c) == null && Part(go, f.FieldType, f.Name, depth) is object part) f.SetValue(c, part);
-				}
-			return c;
-		}
-
-		static object Part(GameObject parent, Type type, string name, int depth)
-		{
-			bool game = type.Assembly.GetName().Name == "Assembly-CSharp";
-			if (type != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(type) && (!game || depth < 2))) return null;
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			if (type == typeof(GameObject)) return go;
-			return game ? Fill(go, type, depth + 1) : go.AddComponent(type);
-		}
+		protected static void Until(Func<bool> done) => Assert.True(PlayerLoop.RunUntil(done), string.Join(" | ", PlayerLoop.Exceptions));
 	}
 }
