@@ -53,11 +53,11 @@ namespace Tests.Lobby
 			var store = Build<UI_Store_Bucks>();
 			PlayerLoop.Frame();
 
-			Click(new GameObject("BuyItem1"), store.gameObject, "BuyItem1");	// product 1: 1000 gold for 10 bucks
+			Click(new GameObject("BuyItem1"), store.gameObject, "BuyItem1");	// product 1: 5000 bucks for 10 gold
 
-			Until(() => User.gold == 2000 && top.cash.text == "2000");
-			Assert.Equal(4990, User.bucks);
-			Assert.Equal("4990", top.bucks.text);
+			Until(() => User.bucks == 10000 && top.bucks.text == "10000");
+			Assert.Equal(990, User.gold);
+			Assert.Equal("990", top.cash.text);
 		}
 
 		[Fact]

@@ -159,22 +159,22 @@ namespace Tests.Sample
 		}
 
 		[Fact]
-		public void PointShopRefusesWithoutPointsThenSellsForBucks()
+		public void PointShopRefusesWithoutPointsThenSellsForGold()
 		{
 			c.Login("point1");
-			c.Click("pointshopinfo", "1/1/1000 Gold");
-			c.ClickAfter("1/1/1000 Gold", "구매");
+			c.Click("pointshopinfo", "1/1/5000 Bucks");
+			Assert.Contains("13/2/Weapon box\n50/40", c.Screen);		// price / sale price
+			c.ClickAfter("1/1/5000 Bucks", "구매");
 			c.Until("DEVICE INFO");
 			Assert.Contains("Shop/pointshopresult user=100001 error=10010", c.Served);
+			var gold = new ItemsDataPacket();
+			gold.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1, 0, 10);
+			c.Send(gold, c.SignIn("point1").getAuthID());
 			c.Login("point1");
-			c.Click("shopinfos", "zs.bucks.100");
-			c.Click("구매", "결재코드:");
-			c.Click("BACK", "zs.bucks.100");
-			c.Click("BACK", "LOGOUT");
-			c.Click("pointshopinfo", "1/1/1000 Gold");
-			c.ClickAfter("1/1/1000 Gold", "구매");
-			c.Until("ID:1, TYPE:1, ATTR:0, COUNT:1000");
-			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:90", c.Screen);
+			c.Click("pointshopinfo", "1/1/5000 Bucks");
+			c.ClickAfter("1/1/5000 Bucks", "구매");
+			c.Until("ID:2, TYPE:1, ATTR:0, COUNT:5000");
+			Assert.Contains("ID:1, TYPE:1, ATTR:0, COUNT:0", c.Screen);
 		}
 
 		void CreateTeam(string name)
