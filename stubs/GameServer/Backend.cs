@@ -102,6 +102,7 @@ namespace GameServer
         readonly Dictionary<long, Team> teams = new Dictionary<long, Team>();
         readonly Dictionary<string, int> bannerClicks = new Dictionary<string, int>();
         readonly List<Dictionary<string, string>> csReports = new List<Dictionary<string, string>>();
+        readonly List<(long Seq, string Bill)> paid = new List<(long, string)>();
         readonly Random rng = new Random();
         long nextSeq = 100001, nextObj = 1, nextMsg = 1, nextTeam = 1;
 
@@ -490,11 +491,19 @@ namespace GameServer
             }
         }
 
+        /// <summary>One purchase of the bill code paid for by the account (Server.Pay).</summary>
+        public void Paid(long authSeq, string billCode)
+        {
+            lock (this) paid.Add((authSeq, billCode));
+        }
+
         void ShopResult(Call c)
         {
-            // the stand-in checks no receipt: the bill code picks the row, "result" (transaction id) is echoed
+            // the bill code picks the row, "result" (the transaction id the client made) is echoed; a report no payment
+            // stands behind is refused as unpaid (10015, which the game shows as an error)
             var row = cat["shop"].Find(r => r["BILL_CODE"] == c.S("billcode")) ?? throw new Fail(NOT_FOUND);
             if (c.S("result") == "") throw new Fail(BAD_REQUEST);
+            if (!paid.Remove((c.U.Seq, row["BILL_CODE"]))) throw new Fail(NO_RIGHT);
             var to = c.S("toauthseq") == "" ? null : Who(c.S("toauthseq"));
             Deliver(c, row, to, 8);
             c.Out["result"] = c.S("result");

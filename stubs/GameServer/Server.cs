@@ -54,6 +54,9 @@ namespace GameServer
             Task.Run(Loop);
         }
 
+        /// <summary>Marks one purchase of the bill code paid for the account (a test's own call: no store confirms payments here).</summary>
+        public void Pay(long authSeq, string billCode) => backend.Paid(authSeq, billCode);
+
         public void Stop()
         {
             try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }

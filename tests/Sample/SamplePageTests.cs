@@ -150,12 +150,17 @@ namespace Tests.Sample
 		}
 
 		[Fact]
-		public void ShopBuyShowsThePaymentCodeAndItems()
+		public void ShopRefusesAnUnpaidPurchaseAndDeliversAPaidOne()
 		{
 			c.Login("shop1");
 			c.Click("shopinfos", "zs.bucks.100/1100");
+			c.Click("구매", "DEVICE INFO");							// no store confirmed a payment: refused, back to the title
+			Assert.Contains("Shop/shopresult user=100001 error=10015", c.Served);
+			c.Server.Pay(100001, "zs.bucks.100");					// the store's word that this one is paid
+			c.Login("shop1");
+			c.Click("shopinfos", "zs.bucks.100/1100");
 			c.Click("구매", "결재코드:   100001-");
-			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:100", c.Screen);
+			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:100", c.Screen);	// the refused one gave nothing
 		}
 
 		[Fact]
