@@ -61,7 +61,7 @@ namespace GameServer
         public long L(string k) => Backend.L(F, k);
     }
 
-    /// <summary>catalog.json: tables of rows, and "game" (version, push project id).</summary>
+    /// <summary>catalog.json: tables of rows, and "game" (version, push project id); top-level keys starting with '_' are notes.</summary>
     public class Catalog
     {
         public Dictionary<string, List<Row>> Tables = new Dictionary<string, List<Row>>();
@@ -72,7 +72,7 @@ namespace GameServer
         {
             var c = new Catalog();
             using var doc = JsonDocument.Parse(File.ReadAllText(path));
-            foreach (var t in doc.RootElement.EnumerateObject())
+            foreach (var t in doc.RootElement.EnumerateObject().Where(t => !t.Name.StartsWith("_")))   // "_comment" is no table
                 c.Tables[t.Name] = t.Value.ValueKind == JsonValueKind.Array ? t.Value.EnumerateArray().Select(ReadRow).ToList() : new List<Row> { ReadRow(t.Value) };
             return c;
         }

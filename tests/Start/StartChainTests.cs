@@ -61,6 +61,7 @@ namespace Tests.Start
 			Assert.Equal(100, User.bucks);						// the first login's starter pack
 			Assert.Equal(5, User.cannedFood);
 			Assert.NotEqual(0, User.HeratTimeUID);
+			Assert.Equal(new[] { 60, 25, 10, 5 }, Zombie.instance.arrRankProbability);	// the game text's box chances (text 1001)
 
 			OpenTitle(id);
 			Assert.True(PlayerLoop.RunUntil(Loaded));
