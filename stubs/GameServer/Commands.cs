@@ -100,8 +100,15 @@ namespace GameServer
                     foreach (var it in q["ITEMS"].AsArray())
                     {
                         var o = O((int)it["UID"], 2, 4, 5);
-                        Put(o, o.Type == 2 ? "CHARID" : o.Type == 4 ? "WEAPONUID" : "USEUID", (int)it["USEUID"]);
-                        items.Add(new JsonObject { ["UID"] = o.Idx, ["USEUID"] = (int)it["USEUID"] });
+                        int use = (int)it["USEUID"];
+                        if (o.Type == 5 && use > 0)   // one talisman a character: the one it had comes off
+                            foreach (var old in u.Objects.Where(x => x.Type == 5 && x != o && Data(x).GetValueOrDefault("USEUID") == use.ToString()))
+                            {
+                                Put(old, "USEUID", 0);
+                                items.Add(new JsonObject { ["UID"] = old.Idx, ["USEUID"] = 0 });
+                            }
+                        Put(o, o.Type == 2 ? "CHARID" : o.Type == 4 ? "WEAPONUID" : "USEUID", use);
+                        items.Add(new JsonObject { ["UID"] = o.Idx, ["USEUID"] = use });
                     }
                     a["ITEMS"] = items;
                     break;

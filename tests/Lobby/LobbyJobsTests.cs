@@ -201,6 +201,7 @@ namespace Tests.Lobby
 		{
 			int weapon = Give(2, "WEAPON", ("ID", 204), ("CHARID", 0), ("A", 300), ("AM", 100), ("C", 100), ("R", 100), ("D", 100), ("GRADE", 2), ("RANK", 1));
 			int part = Give(4, "PARTS", ("ID", 502), ("WEAPONUID", -1), ("VALUE", 150), ("GRADE", 1), ("RANK", 1));
+			int worn = Give(5, "TALISMAN", ("ID", 2), ("USEUID", 101), ("GRADE", 1), ("RANK", 1));	// the leader's talisman until now
 			int talisman = Give(5, "TALISMAN", ("ID", 1), ("USEUID", 0), ("GRADE", 1), ("RANK", 1));
 			WeaponPrefabs();
 			var squad = Build<LobbySquad>("Squad", false);
@@ -248,6 +249,7 @@ namespace Tests.Lobby
 			Until(() => leader._talismanUID == talisman);
 			Assert.Equal(weapon, leader._weapon1ID);
 			Assert.Equal(part, ((WeaponItem)User.GetItems()[weapon])._parts1UID);
+			Assert.Equal(0, ((TalismanItem)User.GetItems()[worn])._useUID);				// it came off
 		}
 
 		[Fact]
