@@ -81,6 +81,14 @@ namespace Tests.Data
 								: item.ItemType == (int)RandomMissionRewardTable.E_TYPE_REWARD.E_TYPE_PARTS ? CSVLoader<RandomPartsTable>.instance.GetData().ContainsKey(item.ItemNO)
 								: CSVLoader<TalismanTable>.instance.GetData().ContainsKey(item.ItemNO));
 				}
+			// a parts box: NordeRenProtocol draws one of its 32 parts (randomParts_New) and looks it up in both parts tables
+			var drawParts = typeof(NordeRenProtocol).GetMethod("ProviderandomParts", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			for (int i = 0; i < 200; i++)
+			{
+				object[] part = new object[1];
+				drawParts.Invoke(NordeRenProtocol.instance, part);
+				Assert.True(CSVLoader<PartsTable>.instance.GetData().ContainsKey(((global::Jalvalio.Data.ObjectInfo)part[0]).getDataToInt("ID")));
+			}
 		}
 
 		[Fact]
