@@ -128,11 +128,10 @@ namespace Tests.Sample
 		}
 
 		[Fact]
-		public void RankIsSetAndTheResetTimeShown()
+		public void RankIsSetAndListed()
 		{
 			c.Login("rank1");
 			c.Click("ranksinfo", "RANK / POINT / NICKNAME");
-			c.Until(() => Regex.IsMatch(c.Screen, @"초기화 남은시간:   (?!00:00:00)\d\d:\d\d:\d\d"), "the time to the rank reset");
 			c.Click("RANK SET", "\n1 / ");
 		}
 

@@ -17,7 +17,6 @@ namespace Jalvalio.Examples
 			base.Init(authid, authseq);
 			
 			sendRankInfoPacket();
-			sendRankExtraPacket();
 		}
 		private long remaintime = 0;
 		private float lasttime = 0; 
