@@ -100,12 +100,14 @@ namespace Tests.Sample
 			var set = new ItemsDataPacket();
 			set.addItem(ItemsDataPacket.OPERATOR_SET, 1, 3, 0, 5);
 			c.Send(set, giver);
-			c.Login("taker");
+			c.SignIn("taker");
 			var gift = new MessageDataPacket();
 			gift.setToAuthSeq("100002");
 			gift.setMessage("선물");
 			gift.setItem(1, 3, 0, 2);
 			c.Send(gift, giver);
+			c.Login("taker");
+			c.Until("새로운 메세지 갯수:   1");
 			c.Click("messageinfos", "ITEM:   [BaseItem]ID:3, TYPE:1, ATTR:0, COUNT:2");
 			c.Click("ACCEPT");
 			c.Until(() => !c.Screen.Contains("선물") && c.Screen.Contains("PACKET:"), "the gift taken");
