@@ -46,11 +46,11 @@ namespace Tests.Lobby
 		{
 			Click("UI_COMMON/Shop");
 			Click("UI_SHOP/_Btn_Bucks");
-			Click("UI_SHOP/Bucks/BuyItem1");									// product 1: 1000 gold for 10 bucks
+			Click("UI_SHOP/Bucks/BuyItem1");									// product 1: 5000 bucks for 10 gold
 
-			Until(() => User.gold == 2000 && Text("UI_COMMON/TopBar/cash") == "2000");
-			Assert.Equal(4990, User.bucks);
-			Assert.Equal("4990", Text("UI_COMMON/TopBar/bucks"));
+			Until(() => User.bucks == 10000 && Text("UI_COMMON/TopBar/bucks") == "10000");
+			Assert.Equal(990, User.gold);
+			Assert.Equal("990", Text("UI_COMMON/TopBar/cash"));
 		}
 
 		[Fact]
@@ -172,6 +172,7 @@ namespace Tests.Lobby
 			const string info = "UI_LOBBY/Squad/Char", list = "UI_LOBBY/Squad/EquipList", talismans = "UI_LOBBY/Squad/Talisman";
 			int weapon = Give(2, "WEAPON", ("ID", 204), ("CHARID", 0), ("A", 300), ("AM", 100), ("C", 100), ("R", 100), ("D", 100), ("GRADE", 2), ("RANK", 1));
 			int part = Give(4, "PARTS", ("ID", 501), ("WEAPONUID", -1), ("VALUE", 150), ("GRADE", 1), ("RANK", 1));	// a scope
+			int worn = Give(5, "TALISMAN", ("ID", 2), ("USEUID", 101), ("GRADE", 1), ("RANK", 1));	// the leader's talisman until now
 			int talisman = Give(5, "TALISMAN", ("ID", 1), ("USEUID", 0), ("GRADE", 1), ("RANK", 1));
 			LobbyEquipItem Tile(int uid) => Tiles<LobbyEquipItem>(list + "/_gridItem").First(t => t.itemUID == uid);
 			sPlayerInfo leader = User.GetPlayer(User.GetPlayerIndex(101));
@@ -200,6 +201,7 @@ namespace Tests.Lobby
 			Until(() => leader._talismanUID == talisman);
 			Assert.Equal(weapon, leader._weapon1ID);
 			Assert.Equal(part, ((WeaponItem)User.GetItems()[weapon])._parts0UID);
+			Assert.Equal(0, ((TalismanItem)User.GetItems()[worn])._useUID);			// it came off
 		}
 
 		[Fact]

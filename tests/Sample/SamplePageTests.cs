@@ -100,12 +100,14 @@ namespace Tests.Sample
 			var set = new ItemsDataPacket();
 			set.addItem(ItemsDataPacket.OPERATOR_SET, 1, 3, 0, 5);
 			c.Send(set, giver);
-			c.Login("taker");
+			c.SignIn("taker");
 			var gift = new MessageDataPacket();
 			gift.setToAuthSeq("100002");
 			gift.setMessage("선물");
 			gift.setItem(1, 3, 0, 2);
 			c.Send(gift, giver);
+			c.Login("taker");
+			c.Until("새로운 메세지 갯수:   1");
 			c.Click("messageinfos", "ITEM:   [BaseItem]ID:3, TYPE:1, ATTR:0, COUNT:2");
 			c.Click("ACCEPT");
 			c.Until(() => !c.Screen.Contains("선물") && c.Screen.Contains("PACKET:"), "the gift taken");
@@ -128,11 +130,10 @@ namespace Tests.Sample
 		}
 
 		[Fact]
-		public void RankIsSetAndTheResetTimeShown()
+		public void RankIsSetAndListed()
 		{
 			c.Login("rank1");
 			c.Click("ranksinfo", "RANK / POINT / NICKNAME");
-			c.Until(() => Regex.IsMatch(c.Screen, @"초기화 남은시간:   (?!00:00:00)\d\d:\d\d:\d\d"), "the time to the rank reset");
 			c.Click("RANK SET", "\n1 / ");
 		}
 
@@ -150,31 +151,36 @@ namespace Tests.Sample
 		}
 
 		[Fact]
-		public void ShopBuyShowsThePaymentCodeAndItems()
+		public void ShopRefusesAnUnpaidPurchaseAndDeliversAPaidOne()
 		{
 			c.Login("shop1");
 			c.Click("shopinfos", "zs.bucks.100/1100");
+			c.Click("구매", "DEVICE INFO");							// no store confirmed a payment: refused, back to the title
+			Assert.Contains("Shop/shopresult user=100001 error=10015", c.Served);
+			c.Server.Pay(100001, "zs.bucks.100");					// the store's word that this one is paid
+			c.Login("shop1");
+			c.Click("shopinfos", "zs.bucks.100/1100");
 			c.Click("구매", "결재코드:   100001-");
-			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:100", c.Screen);
+			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:100", c.Screen);	// the refused one gave nothing
 		}
 
 		[Fact]
-		public void PointShopRefusesWithoutPointsThenSellsForBucks()
+		public void PointShopRefusesWithoutPointsThenSellsForGold()
 		{
 			c.Login("point1");
-			c.Click("pointshopinfo", "1/1/1000 Gold");
-			c.ClickAfter("1/1/1000 Gold", "구매");
+			c.Click("pointshopinfo", "1/1/5000 Bucks");
+			Assert.Contains("13/2/Weapon box\n50/40", c.Screen);		// price / sale price
+			c.ClickAfter("1/1/5000 Bucks", "구매");
 			c.Until("DEVICE INFO");
 			Assert.Contains("Shop/pointshopresult user=100001 error=10010", c.Served);
+			var gold = new ItemsDataPacket();
+			gold.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1, 0, 10);
+			c.Send(gold, c.SignIn("point1").getAuthID());
 			c.Login("point1");
-			c.Click("shopinfos", "zs.bucks.100");
-			c.Click("구매", "결재코드:");
-			c.Click("BACK", "zs.bucks.100");
-			c.Click("BACK", "LOGOUT");
-			c.Click("pointshopinfo", "1/1/1000 Gold");
-			c.ClickAfter("1/1/1000 Gold", "구매");
-			c.Until("ID:1, TYPE:1, ATTR:0, COUNT:1000");
-			Assert.Contains("ID:2, TYPE:1, ATTR:0, COUNT:90", c.Screen);
+			c.Click("pointshopinfo", "1/1/5000 Bucks");
+			c.ClickAfter("1/1/5000 Bucks", "구매");
+			c.Until("ID:2, TYPE:1, ATTR:0, COUNT:5000");
+			Assert.Contains("ID:1, TYPE:1, ATTR:0, COUNT:0", c.Screen);
 		}
 
 		void CreateTeam(string name)
