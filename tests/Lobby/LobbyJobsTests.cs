@@ -225,8 +225,10 @@ namespace Tests.Lobby
 			var job = Object(9, "DISPATCH", ("DTIME", 60), ("SQUADID", 102), ("RESULTID", 1), ("LEVEL", 0));	// character 102 left an hour
 			job.setDataToLong("CTIME", DateTime.Now.AddHours(-1).Ticks);									// ago on a 60 s job (reward row 1)
 			Send(Objects(job));
+			Net.SendUserMissionTileInfo(1, 1, 1, 1);							// and a mission on the map, which is not shown
+			Net.SendUserMissionTileInfo();
 			Net.SendUserDispatchInfo();
-			Until(() => UserDataMgr.instance.dispatchInfo.Count == 1);
+			Until(() => UserDataMgr.instance.dispatchInfo.Count == 1 && UserDataMgr.instance.missionInfo.Count == 1);
 			const string chip = "UI_COMMON/DispatchMenu/Chip1", result = "UI_COMMON/MissionResult";
 			Until(() => At<UISprite>(chip).spriteName == "collect_chip");		// back, waiting to be collected
 

@@ -32,11 +32,13 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST>
 	public void ResetMapzone()
 	{
 		ResetButtonState();
-		foreach (UI_SINGLEZONE_tile tile in _Tiles) tile.ResetButton();
-		foreach (MIssionTileInfo info in MonoSingleton<UserDataMgr>.instance.missionInfo.Values)
+		foreach (UI_SINGLEZONE_tile tile in _Tiles)
 		{
-			UI_SINGLEZONE_tile tile = FindTile(info._AreaNum);
-			tile.InitButton(info._UID, info._Level, info._MapID, info._TypeID);
+			tile.ResetButton();
+			foreach (MIssionTileInfo info in MonoSingleton<UserDataMgr>.instance.missionInfo.Values)
+			{
+				if (info._AreaNum == tile._TileNum) tile.InitButton(info._UID, info._Level, info._MapID, info._TypeID);
+			}
 		}
 	}
 
@@ -89,15 +91,6 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST>
 	void OnRecvMission()
 	{
 		MonoSingleton<NordeRenProtocol>.instance.SendUserMissionTileInfo();
-	}
-
-	private UI_SINGLEZONE_tile FindTile(int tileNum)
-	{
-		foreach (UI_SINGLEZONE_tile tile in _Tiles)
-		{
-			if (tile._TileNum == tileNum) return tile;
-		}
-		return null;
 	}
 
 	private void LowerTile(UI_SINGLEZONE_tile tile)
