@@ -3,7 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class RuntimeAnimatorController : Object { }
+	public class RuntimeAnimatorController : Object
+	{
+		public string[] layers = { "Base Layer" };	// host code: the layers the controller asset holds
+	}
 	public class AnimationClip : Object { }
 	public class AnimationCurve { }
 
@@ -12,8 +15,9 @@ namespace UnityEngine
 	{
 		internal string tag;
 		internal float time;
+		internal int hash;
 		public float normalizedTime => time;
-		public int nameHash => 0;
+		public int nameHash => hash;
 		public bool IsTag(string tag) => this.tag == tag;
 	}
 
@@ -23,7 +27,7 @@ namespace UnityEngine
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
-		public int layerCount => runtimeAnimatorController != null ? 1 : 0;	// a controller has its base layer
+		public int layerCount => runtimeAnimatorController != null ? runtimeAnimatorController.layers.Length : 0;
 		public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = h * 31 + c; return h; }
 		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 		public void SetBool(int id, bool value) => parameters[id] = value;
@@ -32,13 +36,14 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
 		public void SetFloat(int id, float value) => parameters[id] = value;
 		public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
-		public string GetLayerName(int layerIndex) => "";
+		public string GetLayerName(int layerIndex) => runtimeAnimatorController.layers[layerIndex];
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => states.TryGetValue((layerIndex, false), out AnimatorStateInfo i) ? i : default;
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => states.TryGetValue((layerIndex, true), out AnimatorStateInfo i) ? i : default;
-		// Host code (tests, Player): the state a clip would have reached, by its tag and normalized time.
+		// Host code (tests, Player): the state a clip would have reached, by its tag and normalized time (and its
+		// "Layer.State" name).
 		readonly Dictionary<(int, bool), AnimatorStateInfo> states = new Dictionary<(int, bool), AnimatorStateInfo>();
-		public void SetStateInfo(int layerIndex, string tag, float normalizedTime, bool next = false) =>
-			states[(layerIndex, next)] = new AnimatorStateInfo { tag = tag, time = normalizedTime };
+		public void SetStateInfo(int layerIndex, string tag, float normalizedTime, bool next = false, string name = "") =>
+			states[(layerIndex, next)] = new AnimatorStateInfo { tag = tag, time = normalizedTime, hash = StringToHash(name) };
 		public bool IsInTransition(int layerIndex) => false;
 		public void Update(float deltaTime) { }
 	}

@@ -38,7 +38,7 @@ namespace UnityEngine
 			if (t > 0f) { PlayerLoop.delayed.Add((Time.time + t, () => Destroy(obj))); return; }
 			PlayerLoop.Destroy(obj);
 		}
-		public static void DestroyImmediate(Object obj) => PlayerLoop.DestroyNow(obj);
+		public static void DestroyImmediate(Object obj) { if (obj != null) PlayerLoop.DestroyNow(obj); }
 		public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
 
 		public static Object Instantiate(Object original) => PlayerLoop.Clone(original, null);

@@ -17,8 +17,6 @@ public static class PhotonNetwork
 	public static bool inRoom => connected && room != null;
 	public static bool insideLobby => connected && inLobby;
 	public static bool isMasterClient => inRoom;
-	public static PhotonPlayer[] playerList => inRoom ? new[] { player } : new PhotonPlayer[0];
-	public static PhotonPlayer[] otherPlayers => new PhotonPlayer[0];
 	public static string playerName { get => mPlayerName; set { mPlayerName = value; player.name = value; } }
 
 	// The handler object went with a PlayerLoop reset, and the connection with it.

@@ -1,4 +1,5 @@
-// Stand-in for Photon PUN 1.x PhotonView, Photon.MonoBehaviour, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally.
+// Stand-in for Photon PUN 1.x PhotonView, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally (an exception
+// inside one reaches PlayerLoop.Exceptions, as any other raised in a frame).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -9,16 +10,11 @@ public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffer
 public class PhotonMessageInfo
 {
 	public readonly PhotonPlayer sender;
-	public readonly double timestamp;
-	public PhotonMessageInfo(PhotonPlayer sender, double timestamp) { this.sender = sender; this.timestamp = timestamp; }
+	public PhotonMessageInfo(PhotonPlayer sender) { this.sender = sender; }
 }
 
 public class PhotonView : UnityEngine.MonoBehaviour
 {
-	public int viewID;
-	public bool isMine => true;
-	public PhotonPlayer owner => PhotonNetwork.player;
-
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
 		if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered) Deliver(methodName, parameters);
@@ -31,7 +27,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	void Deliver(string methodName, object[] parameters)
 	{
 		parameters = parameters ?? new object[0];
-		var info = new PhotonMessageInfo(PhotonNetwork.player, Time.time);
+		var info = new PhotonMessageInfo(PhotonNetwork.player);
 		foreach (UnityEngine.MonoBehaviour mb in GetComponents<UnityEngine.MonoBehaviour>())
 			for (Type t = mb.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
 			{
@@ -39,16 +35,8 @@ public class PhotonView : UnityEngine.MonoBehaviour
 				if (m == null) continue;
 				object[] args = m.GetParameters().Length == parameters.Length + 1 ? parameters.Append(info).ToArray() : parameters;
 				try { m.Invoke(mb, args); }
-				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+				catch (TargetInvocationException e) { PlayerLoop.Exceptions.Add(e.InnerException); Debug.LogException(e.InnerException); }
 				break;
 			}
-	}
-}
-
-namespace Photon
-{
-	public class MonoBehaviour : UnityEngine.MonoBehaviour
-	{
-		public PhotonView photonView => GetComponent<PhotonView>();
 	}
 }
