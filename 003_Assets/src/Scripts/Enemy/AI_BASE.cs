@@ -59,12 +59,12 @@ public class AI_BASE : MonoBehaviour
 
 	AISTATE _state = AISTATE.READY;
 	bool _pending;		// ChangeState 는 다음 Update 에서 루틴을 바꾼다
-	int _serial;		// 현재 루틴 번호. 바뀌면 이전 루틴은 멈춘다
+	string _routine;	// 돌고 있는 상태 루틴
 
 	public AISTATE state { get { return _state; } }
 	public AITYPE type { get { return _type; } }
 	public GameObject attackTarget { get { return _attackTarget; } }
-	public PCController PcController { get { return _PcController; } set { _PcController = value; } }
+	public PCController PcController { get { return _PcController; } set { _PcController = value; _IsLeader = value != null; } }	// 분대장의 AI 만 PCController 를 가진다
 	public Vector3 vOffsetFollow { get { return _vOffsetFollow; } set { _vOffsetFollow = value; } }
 
 	protected void Start()
@@ -90,38 +90,25 @@ public class AI_BASE : MonoBehaviour
 
 	public void ChangeStateImmediate(AISTATE newState)
 	{
+		if (_routine != null) StopCoroutine(_routine);
 		_state = newState;
 		_pending = false;
-		int serial = ++_serial;
-		StartCoroutine(RunState(StateRoutine(newState), serial));
+		_routine = StateRoutine(newState);
+		StartCoroutine(_routine);
 	}
 
-	IEnumerator StateRoutine(AISTATE s)
+	static string StateRoutine(AISTATE s)
 	{
-		string name;
 		switch (s)
 		{
-		case AISTATE.FORCIBLYATTACK: name = "forciblyAttack"; break;
-		case AISTATE.FORCIBLYMOVEATTACK: name = "forciblyMoveAttack"; break;
-		case AISTATE.MOVEATTACK: name = "stateMoveAttack"; break;
-		case AISTATE.MOVEFOLLOW: name = "stateMoveFollow"; break;
-		case AISTATE.STAYATTACK: name = "stateStayAttack"; break;
-		case AISTATE.MOVETOTARGET: name = "stateMoveToTarget"; break;
-		default: name = "state" + s.ToString().Substring(0, 1) + s.ToString().Substring(1).ToLower(); break;
+		case AISTATE.FORCIBLYATTACK: return "forciblyAttack";
+		case AISTATE.FORCIBLYMOVEATTACK: return "forciblyMoveAttack";
+		case AISTATE.MOVEATTACK: return "stateMoveAttack";
+		case AISTATE.MOVEFOLLOW: return "stateMoveFollow";
+		case AISTATE.STAYATTACK: return "stateStayAttack";
+		case AISTATE.MOVETOTARGET: return "stateMoveToTarget";
+		default: return "state" + s.ToString().Substring(0, 1) + s.ToString().Substring(1).ToLower();
 		}
-		for (System.Type t = GetType(); t != null; t = t.BaseType)
-		{
-			var m = t.GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m != null) return (IEnumerator)m.Invoke(this, null);
-		}
-		return null;
-	}
-
-	// 상태가 바뀌면 (다음 yield 에서) 이전 루틴을 끝낸다
-	IEnumerator RunState(IEnumerator routine, int serial)
-	{
-		while (routine != null && serial == _serial && routine.MoveNext())
-			yield return routine.Current;
 	}
 
 	public bool isDead() { return _state == AISTATE.DEAD; }
@@ -154,7 +141,6 @@ public class AI_BASE : MonoBehaviour
 	{
 		_IsProgress = false;
 		_pending = false;
-		++_serial;
 		StopAllCoroutines();
 	}
 

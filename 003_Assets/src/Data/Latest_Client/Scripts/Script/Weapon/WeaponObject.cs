@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 // 무기 공통: WeaponTable 능력치 + 장착 아이템 옵션, 탄창, 부품 표시. 발사는 하위 클래스가 한다
 public class WeaponObject : MonoBehaviour
@@ -34,9 +33,7 @@ public class WeaponObject : MonoBehaviour
 
 	protected void InitData()
 	{
-		Dictionary<int, WeaponTable.sData> table = CSVLoader<WeaponTable>.instance.GetData();
-		if (table == null || !table.ContainsKey(_uID)) return;
-		WeaponTable.sData data = table[_uID];
+		WeaponTable.sData data = CSVLoader<WeaponTable>.instance.GetData()[_uID];
 		_nMount = data.equipPos;
 		_nAttackMin = data.damege_min;
 		_nAttackMax = data.damege_max;
@@ -55,12 +52,10 @@ public class WeaponObject : MonoBehaviour
 			_fCritical += item._CRI;
 			_nAMMO += (int)item._AMMO;
 		}
-		if (_nAMMO < 1) _nAMMO = 1;
 	}
 
 	WeaponItem GetItem()
 	{
-		if (weaponUID < 0 || MonoSingleton<UserDataMgr>.instance.userGameInfo == null) return null;
 		ItemObject item;
 		MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems().TryGetValue(weaponUID, out item);
 		return item as WeaponItem;
