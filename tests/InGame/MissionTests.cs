@@ -1,83 +1,88 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests.InGame
 {
-	public class MissionTests : IDisposable
+	public class MissionTests : BattleTest
 	{
 		readonly GameServer.Server server = GameServer.Server.Start(0);
 
-		public void Dispose()
+		public override void Dispose()
 		{
-			PlayerLoop.Reset();
+			base.Dispose();
 			server.Stop();
 		}
 
 		static UserGameInfo User => UserDataMgr.instance.userGameInfo;
 
-		// A new user through the start chain (title, naming, lobby) against the server stand-in.
-		void LogIn(string id)
+		// The single zone's start (UI_SINGLEZONE.StartMission) of a mission of the given type on map 1, where the easy
+		// button (UI_SINGLEZONE.ResetMissionInfo) would draw one at random.
+		static void Start(int type)
 		{
-			PlayerLoop.Reset();
-			Battle.Prefab("Prefab/GAv3", p => p.AddComponent<GoogleAnalyticsV3>());
-			PlayerLoop.SceneLoader = Player.Scene.Load;
-			KakaoNativeExtension.Instance.userId = id;
-			Application.LoadLevel("title");
-			PlayerLoop.Frame();
-			var config = (VGConfig)typeof(NordeRenProtocol).GetField("_VGConfig", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NordeRenProtocol.instance);
-			config.port = server.Port.ToString();
-			Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "admin"));
-			GameObject.Find("Input").SendMessage("OnInput", id);
-			GameObject.Find("NickNameNext").SendMessage("OnClick");
-			Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "_lobby" && User.missionTimeUID != 0));
+			MissionTypeTable.sData row = CSVLoader<MissionTypeTable>.instance.GetData()[type];
+			Zombie.instance.SetPlayMode(E_PLAY_MODE.E_PLAY_RANDOMMISSION);
+			Zombie.instance.SetCurrentMissionInfo((Zombie.RANDOMMISSION_TYPE)row.TypeText, Zombie.MISSION_LEVEL.EASY_, 1, type);
+			UI_SINGLEZONE.instance.StartMission(null);
 		}
 
+		static ProgressInfoWindow[] Windows() => MainLogic.instance.adventure == null ? new ProgressInfoWindow[0]
+			: MainLogic.instance.adventure.GetComponent<Mission_Base>().UIObject.Select(w => w.GetComponent<ProgressInfoWindow>()).ToArray();
+
 		[Fact]
-		public void ClearingAKillMissionSendsTheResultToTheServerAndItsMoneyLandsInTheUsersData()
+		public void AKillMissionPlayedByTheSquadEndsInItsResultOnTheServerAndOnScreenAndTheNextMissionStarts()
 		{
-			LogIn("mission-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			Battle.LogIn(server, "mission-" + Guid.NewGuid().ToString("N").Substring(0, 8));
 			int bucks = User.bucks;
 			int reward = CSVLoader<RandomMissionRewardTable>.instance.GetData()[CSVLoader<MissionTypeTable>.instance.GetData()[1].Reward].Money;
 
-			// The single zone's start (UI_SINGLEZONE): a kill mission (type 1) on map 1, its reward, the battle scene.
-			Zombie game = Zombie.instance;
-			game.SetPlayMode(E_PLAY_MODE.E_PLAY_RANDOMMISSION);
-			game.SetCurrentMissionInfo((Zombie.RANDOMMISSION_TYPE)CSVLoader<MissionTypeTable>.instance.GetData()[1].TypeText, Zombie.MISSION_LEVEL.EASY_, 1, 1);
-			game.MissionRewardID = CSVLoader<MissionTypeTable>.instance.GetData()[1].Reward;
-			PlayerLoop.SceneLoader = name => { };		// the battle scene's objects are placed here
-			LoadingScene.instance.nextScene = "game_Test";
-			LoadingScene.instance.run(false);
-			PlayerLoop.Frame();
-			Assert.Equal("game_Test", Application.loadedLevelName);
+			Start(1);
+			Assert.True(Battle.Until(() => Battle.Leader != null && MainLogic.instance.maxKillCount == 3));
+			PCController leader = Battle.Leader;
+			Assert.Equal(User.GetSlot(0)._charID, leader.UID);
+			Assert.True(leader.ai._IsLeader);
+			Assert.True(Battle.Until(() => MainLogic.instance.GetPlayers().Skip(1).All(h => h.GetComponent<AI_SQUAD_NORMAL>().LeaderGameObject == leader.gameObject), 5));
+			ProgressInfoWindow window = Windows().Single();
 
-			// The mission prefab (MissionTypeTable.TypePath): the kill mission, 2 kills, and the progress window the HUD gives it.
-			Battle.Prefab("Prefab/mission/Mission_Type01", p =>
-			{
-				p.tag = "ADVENTURE";
-				Mission_Type01 mission = p.AddComponent<Mission_Type01>();
-				mission.clearKillCount = 2;
-				mission.UIObject = new List<GameObject> { new GameObject("ProgressInfoWindow", typeof(ProgressInfoWindow)) };
-			});
-			Battle.Pools();
-			MainLogic logic = Battle.Hud();
-			PlayerLoop.Frame();
-			logic.GameStart();
-			Assert.True(Battle.Until(() => logic.adventure.GetComponent<Mission_Type01>() != null && logic.maxKillCount == 2));
+			// The attack button held down: the leader shoots the zombies as they come for the squad.
+			GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", true);
+			Assert.True(Battle.Until(() => Zombie.instance._IsMissionResult == Zombie.MISSION_RESULT.CLEAR, 60), "kills " + MainLogic.instance.GetKillCount() + "; " + string.Join(" | ", PlayerLoop.Exceptions));
+			Assert.Equal("3/3", window._S_Progress.text);
+			int score = Zombie.instance.lastScore;
 
-			for (int i = 0; i < 2; i++)
-			{
-				NPCController zombie = Battle.Zombie(new Vector3(5f * i, 0f, 10f));
-				Assert.True(Battle.Until(() => zombie.controller.enabled));
-				zombie.Hit(1000f, 0f, false);
-				Assert.True(Battle.Until(() => logic.GetKillCount() == i + 1));
-			}
-			Assert.True(Battle.Until(() => game._IsMissionResult == Zombie.MISSION_RESULT.CLEAR));
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "result_Test" && Object.FindObjectOfType<ResultSceneUI>() != null));
+			ResultSceneUI result = Object.FindObjectOfType<ResultSceneUI>();
+			Assert.True(Battle.Until(() => result._ResultLogo.spriteName != null));
+			Assert.Equal("clear_result_popup", result._ResultLogo.spriteName);
+			Assert.Equal(reward.ToString("n0"), result._Bucks_txt.text);
+			Assert.Equal(score.ToString("n0"), result._Score_txt.text);
+			NordeRenProtocol.instance.SendUserDataInfo();				// the money and the rank (the PVE panel's world list) on the server
+			NordeRenProtocol.instance.SendRankInfo(1, global::Jalvalio.Packet.RankInfoPacket.CATEGORY_ALL, 0, 20);
+			Assert.True(Battle.Until(() => User.bucks == bucks + reward && User.pveWorldRank.Count == 1));
+			Assert.Equal(UserDataMgr.instance.userInfo.userNickname, User.pveWorldRank[0].getNickname());
+			Assert.Equal(score, User.pveWorldRank[0].getPoint());
 
-			NordeRenProtocol.instance.SendUserDataInfo();	// after the result's packets (one request at a time)
-			Assert.True(PlayerLoop.RunUntil(() => User.bucks == bucks + reward));
+			// The next mission in the session: the special assault (type 4), two of the marked zombies to kill.
+			result.OnClickConfirm();
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "_lobby"));
+			Start(4);
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "game_Test" && Battle.Leader != null && Windows().Length == 1));
+			Mission_Type04 assault = MainLogic.instance.adventure.GetComponent<Mission_Type04>();
+			Assert.Equal("zombie_155", Windows()[0]._L_ZombieInfoSprite.spriteName);
+			GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", true);
+			Assert.True(Battle.Until(() => Zombie.instance._IsMissionResult == Zombie.MISSION_RESULT.CLEAR, 60));
+			Assert.Equal(2, assault.CurRemainZombieCnt);
+
+			// And the rescue under assault (type 5): its kill and its search windows.
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "result_Test" && Object.FindObjectOfType<ResultSceneUI>() != null));
+			Object.FindObjectOfType<ResultSceneUI>().OnClickConfirm();
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "_lobby"));
+			Start(5);
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "game_Test" && Battle.Leader != null && Windows().Length == 2
+				&& Windows()[0]._L_Progress.text == "0/2" && Windows()[1]._S_Progress.text == "0/1"));
+			Assert.Equal("", string.Join(" | ", PlayerLoop.Exceptions));
 		}
 	}
 }
