@@ -387,6 +387,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 			MonoSingleton<UserDataMgr>.instance.currentUseItem.Add(ItemController.E_ITEM_TYPE.E_ITEM_Z_MONEYUP);
 
 		MonoSingleton<Zombie>.instance._BackLobby = true;
+		MonoSingleton<Zombie>.instance._IsMissionResult = Zombie.MISSION_RESULT.NONE;
 
 		if ( MonoSingleton<Zombie>.instance.MODEIsSURVIVAL() )
 		{			
