@@ -197,17 +197,15 @@ namespace Tests.InGame
 				p.AddComponent<AI_ZOMBIE_NORMAL>();
 				p.AddComponent<NPCController>();
 			};
-			// The weapons (WeaponTable.prefabPath), each with its muzzle and what it fires.
+			// The weapons (WeaponTable.prefabPath): a gun with its muzzle and what it fires, a blade alone.
 			switch (name)
 			{
 			case "w204": return Weapon<Revolver>("Prefab/weapon/bullet");
-			case "pizzacutter": return Weapon<PizzaCutter>(null);
-			case "sword": return Weapon<Sword>(null);
+			case "pizzacutter": return p => p.AddComponent<PizzaCutter>();
+			case "sword": return p => p.AddComponent<Sword>();
 			case "old_smg": return Weapon<Oldsmg>("Prefab/weapon/bullet");
 			case "GrenadeLauncher": return Weapon<GrenadeLauncher>("Prefab/weapon/grenade");
-			case "w213": return Weapon<FrameThrower>("Prefab/weapon/fireball");
 			case "bullet": return p => p.AddComponent<BulletScript>();
-			case "fireball": return p => p.AddComponent<FireBomb>();
 			case "grenade": return p =>
 			{
 				p.AddComponent<CharacterController>();
@@ -249,7 +247,8 @@ namespace Tests.InGame
 				gage.Z_Level = PrefabPart(p, "Z_Level", typeof(UISprite)).GetComponent<UISprite>();
 				gage.S_Class = PrefabPart(p, "S_Class", typeof(UISprite)).GetComponent<UISprite>();
 			};
-			case "eff_skill_pillar_of_fire": return p => { p.AddComponent<ParticleSystem>(); PrefabPart(p, "burn_ground", typeof(EndureEffect)); };
+			case "eff_skill_MartialArtist_ghost_level1": case "eff_skill_MartialArtist_ghost_level2": case "eff_skill_MartialArtist_ghost_level3":
+				return p => PrefabPart(p, "alter_ego", typeof(Artist_ghostEffect));
 			}
 			if (Effects.Contains(name)) return p => p.AddComponent<ParticleSystem>();
 			// The pickups: the item the name says.
@@ -277,7 +276,7 @@ namespace Tests.InGame
 		{
 			T weapon = p.AddComponent<T>();
 			weapon._firePos = PrefabPart(p, "muzzle").transform;
-			if (shot != null) weapon._bullet = Prefab(shot);
+			weapon._bullet = Prefab(shot);
 		};
 
 		static Action<GameObject> Mission<T>(int type, Action<T> goal) where T : Mission_Base => p =>
@@ -340,7 +339,8 @@ namespace Tests.InGame
 				.Concat(CSVLoader<WeaponTable>.instance.GetData().Values.Select(w => w.prefabPath))
 				.Concat(CSVLoader<SkillTable>.instance.GetData().Values.Select(k => k.prefabPath))
 				.Concat(CSVLoader<MissionTypeTable>.instance.GetData().Values.Select(m => m.TypePath))
-				.Concat(new[] { "GameHitLabelObject", "Hit_UI", "CriHit_UI", "HPRegen_UI", "GameBucksLabelUI", "GameHitImageUI", "CharactergageUI", "NewUI/Game/ProgressInfoWindow" }.Select(u => "Prefab/ui/" + u)))
+				.Concat(new[] { "GameHitLabelObject", "Hit_UI", "CriHit_UI", "HPRegen_UI", "GameBucksLabelUI", "GameHitImageUI", "CharactergageUI", "NewUI/Game/ProgressInfoWindow" }.Select(u => "Prefab/ui/" + u))
+				.Concat(new[] { 1, 2, 3 }.Select(level => "Prefab/fx/eff_skill_MartialArtist_ghost_level" + level)))
 				Prefab(path);
 			// The squad's animator controllers (PlayerController.SetPlayerAni) have the attack layer.
 			foreach (string pc in new[] { "SWAT", "CHEF", "SOLDIER", "POLICE", "NURSE", "PLUMBER", "MECHANIC", "MARTIALARTIST", "ELECTRICAN", "FIREFIGHT", "HUNTER", "ROBBER" })
