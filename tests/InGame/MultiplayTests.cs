@@ -3,12 +3,12 @@ using Xunit;
 
 namespace Tests.InGame
 {
-	public class MultiplayTests
+	public class MultiplayTests : BattleTest
 	{
 		[Fact]
-		public void ARoomFormsOverPhotonAndTheHostStartsTheGameForItsReadyUsers()
+		public void ARoomFormsOverPhotonTheHostStartsTheGameAndItsFallenUserIsOut()
 		{
-			Battle.Open(103);
+			Battle.Record(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (103, 206), (101, 204), (102, 205), (104, 207));
 			UserDataMgr.instance.userInfo.userNickname = "host";
 			PhotonProtocol protocol = PhotonProtocol.instance;
 
@@ -27,16 +27,19 @@ namespace Tests.InGame
 			Assert.True(me._ready);
 			Assert.Equal(1, protocol.AliveCount);
 
+			// The room screen (UI_Multi_Room_Dev.cs:398-401) starts only with a second player in the room, which the offline
+			// Photon stand-in cannot have: the host's start is sent here as its button would.
 			protocol.SendGameStart();
 			Assert.False(PhotonNetwork.room.open);
 			Assert.True(protocol.multiRoomUserInfo.ContainsKey(PhotonNetwork.player.ID));
 			Assert.Equal(E_PLAY_MODE.E_PLAY_MULTIPLAY, Zombie.instance.GetPlayMode());
-			PlayerLoop.Frame();
-			Assert.Equal("game_Test", Application.loadedLevelName);
+			Assert.True(Battle.Until(() => Application.loadedLevelName == "game_Test" && Battle.Leader != null));
+			Assert.Equal(103, Battle.Leader.UID);
 
 			protocol.SendPlayerDead();						// the squad falls: the user is out
 			Assert.True(protocol.IsDead);
 			Assert.Equal(0, protocol.AliveCount);
+			Assert.Empty(PlayerLoop.Exceptions);				// an RPC's exception would be here
 		}
 	}
 }

@@ -1,37 +1,29 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests.InGame
 {
-	public class SkillTests
+	public class SkillTests : BattleTest
 	{
 		[Fact]
-		public void TheSkillButtonRunsTheFlamethrowerSkillAndItsFirePillarsBurnANearbyZombie()
+		public void TheLeadersSkillButtonRunsTheSwordSkillAndItsGhostsStrikeWithTheSwordsPower()
 		{
-			Battle.Open(106);
-			Battle.Pools();
-			Battle.Hud();
-			SubPCController squad = Battle.Squad(Vector3.zero, 106);
-			Battle.Weapon<FrameThrower>(squad, Battle.Prefab("Prefab/weapon/fireball", p => p.AddComponent<FireBomb>()));
-			NPCController zombie = Battle.Zombie(new Vector3(1f, 0f, 0f));
-			zombie.ai._IsAttackFirst = false;
-			Assert.True(Battle.Until(() => zombie.controller.enabled));	// AttackAnimation has taken up the weapon too
-
-			// MainLogic's way: the level-1 skill of the character, its prefab in the hand, its table key as uID.
-			GameObject skill = (GameObject)Object.Instantiate(Battle.Prefab("Prefab/skill/skill_106", p => p.AddComponent<Skill_BBQ>()));
-			skill.GetComponent<SkillObject>().uID = 401;
-			squad.AddSkill(skill);
-			Skilllauncher button = new GameObject("SkillButton").AddComponent<Skilllauncher>();
-			button._player = squad;
-			button._skill = skill.GetComponent<SkillObject>();
-			button._IsLeader = true;
-			PlayerLoop.Frame();
-
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (104, 206), (101, 204), (102, 205), (103, 207));
+			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
+			Assert.IsType<Skill_Sword>(button._skill);
+			NPCController zombie = null;									// one risen (NPCController.Spawn) and swinging at the leader
+			Assert.True(Battle.Until(() => (zombie = Object.FindObjectsOfType<NPCController>().FirstOrDefault(z => z.ai.state == AI_BASE.AISTATE.ATTACK && z.controller.enabled)) != null));
 			float health = zombie.GetEnergy();
+
 			button.SendMessage("LauncherSkill");					// the button's UIButtonMessage
 			Assert.True(button._fCoolTime > 0f);
 			Assert.True(Battle.Until(() => zombie.GetEnergy() < health));
-			Assert.True(Object.FindObjectOfType<EndureEffect>()._attack > 0f);
+			Artist_ghostEffect[] ghosts = Object.FindObjectsOfType<Artist_ghostEffect>();
+			Assert.NotEmpty(ghosts);
+			Assert.All(ghosts, ghost => Assert.True(ghost._attack > 0f));		// the sword's attack (Sword.GetAttack) in them
+			Assert.Empty(PlayerLoop.Exceptions);
 		}
 	}
 }

@@ -1,50 +1,43 @@
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests.InGame
 {
-	public class WeaponTests
+	public class WeaponTests : BattleTest
 	{
-		// A shell whose burst is over goes back to the launcher once its smoke dies out (the prefab's particles).
-		static void Fire(WeaponObject launcher, Quaternion aim)
-		{
-			foreach (BombScript shell in Object.FindObjectsOfType<BombScript>())
-				if (!shell._body.activeSelf) shell.gameObject.SetActive(false);
-			launcher.Attack(aim, 100f);
-		}
-
 		[Fact]
-		public void AGrenadeLauncherFiresUntilAZombieDiesIsCountedAndDropsAPickup()
+		public void TheLeadersGrenadesKillZombiesOneDropsAPickupAndTheLeaderWalksOverToPickItUp()
 		{
-			Battle.Open(105);
-			Battle.Pools();
-			MainLogic game = Battle.Hud();
-			SubPCController squad = Battle.Squad(Vector3.zero, 105);
-			GrenadeLauncher launcher = Battle.Weapon<GrenadeLauncher>(squad, Battle.Shell());
-			// The shell flies range/10 s at 10 m/s, moved twice a frame (BombScript.Update), and bursts 3 m wide.
-			Vector3 target = Vector3.forward * (2f * launcher.GetRange());
-			Quaternion aim = Quaternion.LookRotation(Vector3.forward);
-
-			int kills = 0;
-			while (kills < 30 && Object.FindObjectsOfType<AutoDestuctProp>().Length == 0)
+			// A kill drops a pickup about one time in three (item_drop.csv): the battle is played again until one does.
+			bool dropped = false;
+			for (int battle = 0; battle < 10 && !dropped; battle++)
 			{
-				NPCController zombie = Battle.Zombie(target);
-				zombie.ai._IsAttackFirst = false;				// one that waits where it rose
-				Assert.True(Battle.Until(() => zombie.controller.enabled));
-				float health = zombie.GetEnergy();
-
-				Fire(launcher, aim);
-				Assert.True(Battle.Until(() => zombie.GetEnergy() < health));
-				Assert.True(Battle.Until(() => { if (Time.frameCount % 30 == 0) Fire(launcher, aim); return zombie.IsDead(); }));
-
-				Assert.True(Battle.Until(() => zombie.animator.GetBool("DEAD")));
-				Battle.EndClip(zombie, "END");
-				Assert.True(Battle.Until(() => !zombie.gameObject.activeSelf));
-				Assert.Equal(++kills, game.GetKillCount());
+				Battle.Open(E_PLAY_MODE.E_PLAY_SURVIVAL, (109, 212), (102, 205), (103, 206), (104, 207));
+				Assert.IsType<GrenadeLauncher>(Battle.Leader.GetComponent<AttackAnimation>().GetMainWeapon());
+				GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", true);		// the attack button held down
+				Assert.True(Battle.Until(() => Object.FindObjectsOfType<ItemController>().Length > 0 || Application.loadedLevelName != "game_Test", 60));
+				dropped = Object.FindObjectsOfType<ItemController>().Length > 0;
 			}
-			AutoDestuctProp pickup = Object.FindObjectsOfType<AutoDestuctProp>()[0];
-			Assert.StartsWith("item_", pickup.name);
-			Assert.True(Vector3.Distance(pickup.transform.position, target) < 1f);
+			Assert.True(dropped);
+			Assert.True(MainLogic.instance.GetAccKillCount() > 0);
+			GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", false);
+
+			// The move stick pushed toward the pickup (JoystickInput._position: what the finger on it gives).
+			PCController leader = Battle.Leader;
+			ItemController pickup = Object.FindObjectsOfType<ItemController>()[0];
+			JoystickInput stick = GameObject.Find("moveJoystick").GetComponent<JoystickInput>();
+			Assert.True(Battle.Until(() =>
+			{
+				Vector3 to = pickup.transform.position - leader.transform.position;
+				to.y = 0f;
+				to = to.normalized;
+				stick._position = new Vector2(to.x, to.z);
+				return !pickup.gameObject.activeSelf;
+			}));
+			Assert.True(Vector3.Distance(leader.transform.position, pickup.transform.position) < leader.GetItemgetRange());	// picked up, not run out
+			Assert.Equal(0f, leader.transform.position.y);
+			Assert.Empty(PlayerLoop.Exceptions);
 		}
 	}
 }
