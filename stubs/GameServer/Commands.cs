@@ -17,7 +17,7 @@ namespace GameServer
             ("BULLET_INV", 1003), ("BOX_INV", 1004), ("WBOX1", 1005), ("WBOX2", 1006), ("WBOX3", 1007), ("PBOX1", 1008), ("PBOX2", 1009), ("PBOX3", 1010),
             ("TBOX1", 1011), ("TBOX2", 1012), ("TBOX3", 1013), ("TBOX4", 1014), ("TBOX5", 1015), ("A_FIRE", 1016), ("A_ICE", 1017), ("A_THUNDER", 1018), ("A_POISON", 1019) };
         const int SELL_PRICE = 100;   // bucks for any sold weapon, part or talisman
-        static readonly int[] StarterChars = { 101, 102, 103, 104 }, StarterWeapons = { 204, 205, 206, 207 };
+        static readonly int[] StarterChars = { 101, 102, 103, 104 }, StarterWeapons = { 209, 205, 212, 204 };
 
         /// <summary>A new account of the game (login appid): four characters in the four squad slots, each with its weapon, and the heart/mission timers.</summary>
         void NewGame(Call login, Account u)

@@ -21,7 +21,7 @@ namespace Tests.Data
 
 			Assert.Equal("SWAT", CSVLoader<GameTextTable>.instance.GetData()[CSVLoader<CharTable>.instance.GetData()[101].name_Id].desc);
 			Assert.Equal(1, CSVLoader<CharTable>.instance.GetData()[101].job_Id);
-			Assert.Equal(101, CSVLoader<WeaponTable>.instance.GetData()[204].useChar);
+			Assert.Equal(101, CSVLoader<WeaponTable>.instance.GetData()[209].useChar);
 			Assert.Equal(112, CSVLoader<SkillTable>.instance.GetData()[524].charID);
 			Assert.Equal(4, CSVLoader<ReaderSkillTable>.instance.GetData()[5124].level);
 			Assert.Equal(210, CSVLoader<PartsTable>.instance.GetData()[528].weaponID);

@@ -8,7 +8,7 @@ namespace Tests.InGame
 		[Fact]
 		public void ARoomFormsOverPhotonTheHostStartsTheGameAndItsFallenUserIsOut()
 		{
-			Battle.Record(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (103, 206), (101, 204), (102, 205), (104, 207));
+			Battle.Record(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (103, 212), (101, 209), (102, 205), (104, 204));
 			UserDataMgr.instance.userInfo.userNickname = "host";
 			PhotonProtocol protocol = PhotonProtocol.instance;
 

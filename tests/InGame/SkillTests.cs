@@ -10,7 +10,7 @@ namespace Tests.InGame
 		[Fact]
 		public void TheLeadersSkillButtonRunsTheSwordSkillAndItsGhostsStrikeWithTheSwordsPower()
 		{
-			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (104, 206), (101, 204), (102, 205), (103, 207));
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (108, 206), (101, 209), (102, 205), (103, 212));
 			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
 			Assert.IsType<Skill_Sword>(button._skill);
 			NPCController zombie = null;									// one risen (NPCController.Spawn) and swinging at the leader

@@ -10,7 +10,7 @@ namespace Tests.InGame
 		[Fact]
 		public void TheWaveRisesAroundTheSquadHuntsTheLeaderAndWhenItsTimeRunsOutTheGameEndsInItsResult()
 		{
-			Battle.Open(E_PLAY_MODE.E_PLAY_SURVIVAL, (101, 204), (102, 205), (103, 206), (104, 207));
+			Battle.Open(E_PLAY_MODE.E_PLAY_SURVIVAL, (101, 209), (102, 205), (103, 212), (104, 204));
 			PCController leader = Battle.Leader;
 			int wave = ZombieWave.instance.GetCurWaveData().npcCount[0];
 			Assert.True(Battle.Until(() => NPCManager.instance.GetNPCCount() == wave));

@@ -170,8 +170,8 @@ namespace Tests.Lobby
 		public void EquipWeaponPartAndTalisman()
 		{
 			const string info = "UI_LOBBY/Squad/Char", list = "UI_LOBBY/Squad/EquipList", talismans = "UI_LOBBY/Squad/Talisman";
-			int weapon = Give(2, "WEAPON", ("ID", 204), ("CHARID", 0), ("A", 300), ("AM", 100), ("C", 100), ("R", 100), ("D", 100), ("GRADE", 2), ("RANK", 1));
-			int part = Give(4, "PARTS", ("ID", 501), ("WEAPONUID", -1), ("VALUE", 150), ("GRADE", 1), ("RANK", 1));	// a scope
+			int weapon = Give(2, "WEAPON", ("ID", 209), ("CHARID", 0), ("A", 300), ("AM", 100), ("C", 100), ("R", 100), ("D", 100), ("GRADE", 2), ("RANK", 1));
+			int part = Give(4, "PARTS", ("ID", 521), ("WEAPONUID", -1), ("VALUE", 150), ("GRADE", 1), ("RANK", 1));	// a scope
 			int worn = Give(5, "TALISMAN", ("ID", 2), ("USEUID", 101), ("GRADE", 1), ("RANK", 1));	// the leader's talisman until now
 			int talisman = Give(5, "TALISMAN", ("ID", 1), ("USEUID", 0), ("GRADE", 1), ("RANK", 1));
 			LobbyEquipItem Tile(int uid) => Tiles<LobbyEquipItem>(list + "/_gridItem").First(t => t.itemUID == uid);
