@@ -50,13 +50,7 @@ namespace Tests.InGame
 		// A new user through the start chain (title, naming, lobby) against the server stand-in.
 		public static void LogIn(GameServer.Server server, string id)
 		{
-			PlayerLoop.Reset();
-			PlayerLoop.SceneLoader = Load;
-			KakaoNativeExtension.Instance.userId = id;
-			Application.LoadLevel("title");
-			PlayerLoop.Frame();
-			var config = (VGConfig)typeof(NordeRenProtocol).GetField("_VGConfig", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NordeRenProtocol.instance);
-			config.port = server.Port.ToString();
+			Session.Title(server, id, Load);
 			Assert.True(PlayerLoop.RunUntil(() => Application.loadedLevelName == "admin"));
 			GameObject.Find("Input").SendMessage("OnInput", id);
 			GameObject.Find("NickNameNext").SendMessage("OnClick");

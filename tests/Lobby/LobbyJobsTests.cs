@@ -274,16 +274,12 @@ namespace Tests.Lobby
 		[Fact]
 		public void ShowTheRankList()
 		{
-			var rival = new LoginPacket();												// another player, who scored more
-			rival.setAuthtype(1);
-			rival.setLoginid("rival");
-			rival.setLoginps("rival");
-			Send(rival);
+			string rival = Session.SignIn("rival");										// another player, who scored more
 			var rivalName = new UserDataPacket();
 			rivalName.setNickName("Rival");
-			Send(rivalName, rival.getAuthID());
+			Send(rivalName, rival);
 			Net.SendUserInfoChange("Me", "", 0);
-			foreach (var (auth, points) in new[] { (rival.getAuthID(), 1200), (UserDataMgr.instance.userInfo.userAuthID, 900) })
+			foreach (var (auth, points) in new[] { (rival, 1200), (UserDataMgr.instance.userInfo.userAuthID, 900) })
 			{
 				var score = new RankDataPacket();										// as a survival game's result sends it (rank 1)
 				score.addRank(1, points);

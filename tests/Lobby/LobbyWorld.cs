@@ -10,10 +10,10 @@ using Xunit;
 
 namespace Tests.Lobby
 {
-	/// <summary>The lobby scene (stubs/Player/Scenes/_lobby.txt) as the start chain leaves it: the server stand-in in-process,
-	/// the game's lasting managers, a signed-in user whose squad (characters 101-105, slots 101-104; 105 at level 4, three
-	/// stat points), money and hearts are on the server and loaded as the patch scene loads them; then _lobby opened, and its
-	/// buttons clicked by their paths as a user of the Player does.</summary>
+	/// <summary>The lobby scene (stubs/Player/Scenes/_lobby.txt) as the start chain leaves it: a new user from the title
+	/// scene against the server stand-in in-process, whose squad (characters 101-105, slots 101-104; 105 at level 4, three
+	/// stat points), money and hearts are then put on the server and loaded as the patch scene loads them; then _lobby
+	/// opened again, and its buttons clicked by their paths as a user of the Player does.</summary>
 	public abstract class LobbyWorld : IDisposable
 	{
 		protected readonly GameServer.Server server = GameServer.Server.Start(0);
@@ -22,14 +22,7 @@ namespace Tests.Lobby
 
 		protected LobbyWorld()
 		{
-			PlayerLoop.Reset();
-			new GameObject("JalvalioManager").AddComponent<JalvalioManager>();
-			Zombie zombie = Zombie.instance;				// tables, UserDataMgr, NordeRenProtocol
-			Net.StartGameServer(1);
-			JalvalioConfig.setServerPort(server.Port);
-			Net.SendGameInfo();
-			Net.SendLogin("lobby" + Guid.NewGuid().ToString("N").Substring(0, 8));
-			Assert.True(PlayerLoop.RunUntil(() => Net.IsLogin));
+			Tests.InGame.Battle.LogIn(server, "lobby" + Guid.NewGuid().ToString("N").Substring(0, 8));
 
 			// the server's new account: characters 101-104 in the squad; here a fifth (105), money and hearts
 			var c = new ObjectInfo(1, "CHAR105");
@@ -44,13 +37,12 @@ namespace Tests.Lobby
 			Load();
 		}
 
-		/// <summary>The user's data as PatchScene asks for it, then the lobby scene opened.</summary>
+		/// <summary>The user's data asked for again as PatchScene asks for it, then the lobby scene opened again.</summary>
 		void Load()
 		{
 			Net.SendUserDataInfo();
 			Net.SendUserCharInfo();
 			Net.SendUserItemInfo();
-			Net.SendPointShopInfo();
 			Net.SendUserSlotInfo();
 			Net.SendUserDispatchInfo();
 			Net.SendUserAchievementInfo();
@@ -67,7 +59,7 @@ namespace Tests.Lobby
 			string errors = string.Join(" | ", PlayerLoop.Exceptions);				// the screens ran without an error
 			PlayerLoop.Reset();
 			server.Stop();
-			Assert.Equal("", errors);
+			Assert.True(errors == "", errors);
 		}
 
 		/// <summary>Clicks the button at a path as show prints it (the Player's send path OnClick), then runs a frame.</summary>
@@ -112,14 +104,7 @@ namespace Tests.Lobby
 		}
 
 		/// <summary>Sends a packet under the user's session (or another's) and waits for the answer.</summary>
-		protected static void Send(BasePacket packet, string auth = null)
-		{
-			bool done = false;
-			packet.setAuthId(auth ?? UserDataMgr.instance.userInfo.userAuthID);
-			packet.setmCallbackResult(p => done = true);
-			JalvalioManager.instance.addRequest(packet);
-			Assert.True(PlayerLoop.RunUntil(() => done));
-		}
+		protected static void Send(BasePacket packet, string auth = null) => Session.Send(packet, auth ?? UserDataMgr.instance.userInfo.userAuthID);
 
 		/// <summary>Runs frames until the request queue is empty and the condition holds.</summary>
 		protected static void Until(Func<bool> done) => Assert.True(PlayerLoop.RunUntil(done), string.Join(" | ", PlayerLoop.Exceptions));

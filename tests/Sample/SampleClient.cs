@@ -60,27 +60,6 @@ namespace Tests.Sample
 			Click(sample, sample == "Jalvalio Sample" ? "새로운 메세지 갯수" : "고유ID");
 		}
 
-		// Setup behind the client's back: another account's requests through the same JalvalioManager.
-		public T Send<T>(T packet, string authid) where T : BasePacket
-		{
-			bool done = false;
-			if (authid != null) packet.setAuthId(authid);
-			packet.setmCallbackResult(p => done = true);
-			JalvalioManager.Instance().addRequest(packet);
-			Assert.True(PlayerLoop.RunUntil(() => done));
-			Assert.Equal(0, packet.getError());
-			return packet;
-		}
-
-		public LoginPacket SignIn(string loginid)
-		{
-			var p = new LoginPacket();
-			p.setAuthtype(LoginPacket.TYPE_RALREVIK);
-			p.setLoginid(loginid);
-			p.setLoginps(loginid);
-			return Send(p, null);
-		}
-
 		public void Dispose()
 		{
 			System.Console.SetOut(stdout);

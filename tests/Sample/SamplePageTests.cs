@@ -96,16 +96,16 @@ namespace Tests.Sample
 		[Fact]
 		public void GiftMessageIsAccepted()
 		{
-			string giver = c.SignIn("giver").getAuthID();
+			string giver = Session.SignIn("giver");
 			var set = new ItemsDataPacket();
 			set.addItem(ItemsDataPacket.OPERATOR_SET, 1, 3, 0, 5);
-			c.Send(set, giver);
-			c.SignIn("taker");
+			Session.Send(set, giver);
+			Session.SignIn("taker");
 			var gift = new MessageDataPacket();
 			gift.setToAuthSeq("100002");
 			gift.setMessage("선물");
 			gift.setItem(1, 3, 0, 2);
-			c.Send(gift, giver);
+			Session.Send(gift, giver);
 			c.Login("taker");
 			c.Until("새로운 메세지 갯수:   1");
 			c.Click("messageinfos", "ITEM:   [BaseItem]ID:3, TYPE:1, ATTR:0, COUNT:2");
@@ -175,7 +175,7 @@ namespace Tests.Sample
 			Assert.Contains("Shop/pointshopresult user=100001 error=10010", c.Served);
 			var gold = new ItemsDataPacket();
 			gold.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1, 0, 10);
-			c.Send(gold, c.SignIn("point1").getAuthID());
+			Session.Send(gold, Session.SignIn("point1"));
 			c.Login("point1");
 			c.Click("pointshopinfo", "1/1/5000 Bucks");
 			c.ClickAfter("1/1/5000 Bucks", "구매");
@@ -209,10 +209,10 @@ namespace Tests.Sample
 		[Fact]
 		public void TeamLeaderKicksAMemberAndRejoinsByInvite()
 		{
-			string member = c.SignIn("member1").getAuthID();
+			string member = Session.SignIn("member1");
 			c.Login("leader1");
 			CreateTeam("squad");
-			Action join = () => { var p = new TeamResultsPacket(); p.addJoinResult(1, "100001", "hi"); c.Send(p, member); };
+			Action join = () => { var p = new TeamResultsPacket(); p.addJoinResult(1, "100001", "hi"); Session.Send(p, member); };
 			join();
 			c.Click("팀원 확인", "100001/");
 			c.ClickAfter("100001/", "강퇴");
@@ -306,7 +306,7 @@ namespace Tests.Sample
 			// TestChargeItem's item 2 gains 1 every 60 s: 10 of them, 56 s already charged (ITEM_ATTR)
 			var set = new ItemsDataPacket();
 			set.addItem(ItemsDataPacket.OPERATOR_SET, 1, 2, 56, 10);
-			c.Send(set, c.SignIn("charge1").getAuthID());
+			Session.Send(set, Session.SignIn("charge1"));
 			c.Login("charge1", "JalvalioEx Sample");
 			c.Click("CHARGEITEM", "ITEM COUNT:   10");
 			c.Until("ITEM COUNT:   11");
@@ -319,7 +319,7 @@ namespace Tests.Sample
 		[Fact]
 		public void FriendManagerSyncsLocalFriendsAndLogsOut()
 		{
-			c.SignIn("2123456789");
+			Session.SignIn("2123456789");
 			c.Login("fm1", "JalvalioEx Sample");
 			c.Click("FRIENDMANAGER", "\n/2123456789/구름");
 			c.Until(() => c.Console.Contains("STEP:FRIEND_SUCCESS"), "the sync");

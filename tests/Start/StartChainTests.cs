@@ -30,15 +30,8 @@ namespace Tests.Start
 
 		void OpenTitle(string kakaoId)
 		{
-			PlayerLoop.Reset();
 			levels.Clear();
-			PlayerLoop.SceneLoader = name => { levels.Add(name); Player.Scene.Load(name); };
-			KakaoNativeExtension.Instance.userId = kakaoId;
-			Application.LoadLevel("title");
-			PlayerLoop.Frame();		// the title's objects are awake; GameTitleScene starts on the next frame
-			var config = (VGConfig)typeof(NordeRenProtocol).GetField("_VGConfig", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(NordeRenProtocol.instance);
-			Assert.Equal("127.0.0.1", config.ip);
-			config.port = server.Port.ToString();
+			Session.Title(server, kakaoId, name => { levels.Add(name); Player.Scene.Load(name); });
 		}
 
 		// In the lobby, with the answers up to the mission time (asked for after the characters, items, slots and heart time).
@@ -79,15 +72,7 @@ namespace Tests.Start
 			Assert.True(PlayerLoop.RunUntil(() => User.bucks == 100));
 		}
 
-		void EndSession()
-		{
-			bool done = false;
-			var logout = new LogoutPacket();
-			logout.setAuthId(Admin.userAuthID);
-			logout.setmCallbackResult(p => done = true);
-			JalvalioManager.instance.addRequest(logout);
-			Assert.True(PlayerLoop.RunUntil(() => done));
-		}
+		static void EndSession() => Session.Send(new LogoutPacket(), Admin.userAuthID);
 
 		[Fact]
 		public void JsonCommandRefusedForAnEndedSessionIsSentAgainAfterTheNewLoginAndLandsInTheAccount()
