@@ -8,7 +8,6 @@ namespace UnityEngine
 		internal GameObject _gameObject;
 		public GameObject gameObject => _gameObject;
 		public Transform transform => _gameObject?.transform;
-		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
 		public Camera camera => GetComponent<Camera>();
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
 		public bool CompareTag(string t) => _gameObject.CompareTag(t);
 		public void SendMessage(string methodName) => _gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, SendMessageOptions options) => _gameObject.SendMessage(methodName, options);
 	}
 
 	public class Behaviour : Component

@@ -106,7 +106,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+	public enum NavMeshPathStatus { PathComplete, PathInvalid }
 	public struct NavMeshHit
 	{
 		public Vector3 position { get; set; }

@@ -11,11 +11,8 @@ namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
-
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		internal static readonly List<(float time, Action act)> delayed = new List<(float, Action)>();
 		static readonly List<Behaviour> pendingStart = new List<Behaviour>();
 		static readonly List<Object> destroyQueue = new List<Object>();
@@ -33,12 +30,6 @@ namespace UnityEngine
 				else if (b.isActiveAndEnabled) { pendingStart.Remove(b); b.started = true; Invoke(b, "Start", null); }
 			ForEachBehaviour("Update");
 			NavMeshAgent.StepAll();
-			foreach (InvokeEntry i in invokes.ToArray())
-				if (i.time <= Time.time && invokes.Contains(i))
-				{
-					if (i.repeat > 0f) i.time += i.repeat; else invokes.Remove(i);
-					if (!i.owner.destroyed) Invoke(i.owner, i.method, null);
-				}
 			foreach (var d in delayed.ToArray()) if (d.time <= Time.time) { delayed.Remove(d); d.act(); }
 			foreach (Coroutine c in coroutines.ToArray())
 				if (coroutines.Contains(c) && Ready(c)) Step(c);
@@ -71,7 +62,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); delayed.Clear(); pendingStart.Clear(); destroyQueue.Clear(); Exceptions.Clear();
+			objects.Clear(); coroutines.Clear(); delayed.Clear(); pendingStart.Clear(); destroyQueue.Clear(); Exceptions.Clear();
 			pendingLevel = null;
 			Application.loadedLevelName = "";
 			Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
@@ -239,8 +230,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
 
 		internal static void Destroy(Object obj) { if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj); }
 
@@ -286,7 +275,6 @@ namespace UnityEngine
 			}
 			c.destroyed = true;
 			coroutines.RemoveAll(x => x.owner == c);
-			invokes.RemoveAll(x => x.owner == c);
 		}
 
 		// Like Unity's Instantiate: a copy's references into the original's hierarchy point into the copy, and the

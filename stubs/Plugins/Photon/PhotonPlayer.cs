@@ -15,7 +15,6 @@ public class RoomInfo
 	public string name { get; protected set; }
 	public bool open, visible;
 	public int maxPlayers;
-	public int playerCount => PhotonNetwork.room == this ? 1 : 0;
 }
 
 public class Room : RoomInfo
