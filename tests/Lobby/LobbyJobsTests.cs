@@ -64,6 +64,14 @@ namespace Tests.Lobby
 
 			Assert.Equal("gold_10", UI_SHOP.instance.PurchasItemID);
 			Assert.Equal(1000, User.gold);					// the store answered unpaid: nothing granted
+
+			Click("UI_SHOP/Gold/BuyItem1");					// bill code 4 (gold_10) reported bought: refused as unpaid
+			Net.SendUserDataInfo();
+			PlayerLoop.Frames(30);
+			Assert.Equal(1000, User.gold);
+			server.Pay(100001, "4");						// the store's word that this one is paid
+			Click("UI_SHOP/Gold/BuyItem1");
+			Until(() => User.gold == 1010);
 		}
 
 		[Fact]
