@@ -222,7 +222,7 @@ namespace Tests.Lobby
 			Until(() => (shown = Player.Scene.Find("UIPageManager/UI_Popup_Item")?.GetComponent<UI_Popup_Item>()) != null
 				&& User.GetItems().ContainsKey(shown.uid));
 			var weapon = (WeaponItem)User.GetItems()[shown.uid];
-			Assert.Equal(4960, User.bucks);
+			Assert.Equal(4000, User.bucks);
 			Assert.Equal(0, User.wbox1_Cnt);
 			Assert.Equal(Desc(CSVLoader<WeaponTable>.instance.GetData()[weapon._weaponID].nameID), Text("UI_SHOP/ItemPopup/_ItemInfoPopup/ItemName"));
 		}

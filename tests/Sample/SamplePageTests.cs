@@ -169,7 +169,7 @@ namespace Tests.Sample
 		{
 			c.Login("point1");
 			c.Click("pointshopinfo", "1/1/5000 Bucks");
-			Assert.Contains("13/2/Weapon box\n50/40", c.Screen);		// price / sale price
+			Assert.Contains("13/2/Weapon box\n1250/1000", c.Screen);		// price / sale price
 			c.ClickAfter("1/1/5000 Bucks", "구매");
 			c.Until("DEVICE INFO");
 			Assert.Contains("Shop/pointshopresult user=100001 error=10010", c.Served);
