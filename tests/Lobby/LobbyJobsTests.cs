@@ -120,6 +120,11 @@ namespace Tests.Lobby
 			Assert.Equal(new[] { "EASY", "NORMAL", "HARD" }[mission._Level], Text("UI_MAPZONE/MissionBrief/_Diffficulty_txt"));
 			Assert.Equal(Desc(CSVLoader<MissionTypeTable>.instance.GetData()[mission._TypeID].TypeText), Text("UI_MAPZONE/MissionBrief/_Mission_txt"));
 			Assert.Equal(mission._UID, Zombie.instance.CurMissionObjectUID);
+
+			Click("UI_MAPZONE/MissionBrief/OnOK");							// the ready shop before the mission: an AED
+			Assert.Equal("1000", Text("UI_MAPZONE/ReadyShopZone/AED/_Price"));
+			Click("UI_MAPZONE/ReadyShopZone/AED");
+			Until(() => User.itemAED_Cnt == 1 && User.bucks == 4000 && Text("UI_MAPZONE/ReadyShopZone/AED/_Own") == "1");
 		}
 
 		[Fact]
