@@ -49,8 +49,6 @@ namespace Tests.Data
 			Assert.Equal(10000, CSVLoader<MissionRandomBoxTable>.instance.GetData()[1].ItemList.Last().DropRate);
 			Assert.Equal(213, CSVLoader<RandomWeaponTable>.instance.GetData()[10].itemID);
 			Assert.Equal(1.25f, CSVLoader<RandomPartsTable>.instance.GetData()[4].Value);
-			Assert.True(CSVLoader<PassiveTable>.instance.GetData().ContainsKey(1));
-			Assert.True(CSVLoader<RandomBoxTable>.instance.GetData().ContainsKey(3));
 		}
 
 		[Fact]

@@ -29,7 +29,6 @@ public class WeaponObject : MonoBehaviour
 	protected int _nMount;
 	protected int _nAttackMin, _nAttackMax;
 	protected float _fCritical;
-	protected float _fRateOfFire;
 
 	protected void InitData()
 	{
@@ -38,7 +37,6 @@ public class WeaponObject : MonoBehaviour
 		_nAttackMin = data.damege_min;
 		_nAttackMax = data.damege_max;
 		_fRange = data.range;
-		_fRateOfFire = data.rateOfFire;
 		_fCritical = data.critical;
 		_nAMMO = data.ammoCap;
 
@@ -48,7 +46,6 @@ public class WeaponObject : MonoBehaviour
 			_nAttackMin += (int)item._ATT;
 			_nAttackMax += (int)item._ATT;
 			_fRange += item._RANGE;
-			_fRateOfFire += item._ROF;
 			_fCritical += item._CRI;
 			_nAMMO += (int)item._AMMO;
 		}
