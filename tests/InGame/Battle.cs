@@ -112,9 +112,9 @@ namespace Tests.InGame
 		}
 
 		// What the animator controllers' clips do (they are art): a squad member's attack layer plays its ATTACK or RELOAD
-		// state while the parameter is on, and the attack clip sends its fire event three times a second; a zombie's
-		// swing lasts a second and sends its hit event halfway; its death clip reaches its END state.
-		static readonly Dictionary<NPCController, float> swings = new Dictionary<NPCController, float>();
+		// state while the parameter is on, and the attack clip sends its fire event three times a second; a zombie's or a
+		// hunter dog's swing lasts a second and sends its hit event halfway; its death clip reaches its END state.
+		static readonly Dictionary<CharController, float> swings = new Dictionary<CharController, float>();
 		static void Clips()
 		{
 			foreach (AttackAnimation shooter in Object.FindObjectsOfType<AttackAnimation>())
@@ -124,7 +124,7 @@ namespace Tests.InGame
 				a.SetStateInfo(1, state, 0f, false, "ATTACKLAYER." + state);
 				if (state == "ATTACK" && Time.frameCount % 10 == 0) shooter.eventFire(0);
 			}
-			foreach (NPCController zombie in Object.FindObjectsOfType<NPCController>())
+			foreach (CharController zombie in Object.FindObjectsOfType<CharController>().Where(c => c is NPCController || c is HunterDogController))
 			{
 				Animator a = zombie.animator;
 				float swing = swings.TryGetValue(zombie, out float t) ? t + Time.deltaTime : 0f;
@@ -132,7 +132,7 @@ namespace Tests.InGame
 				else if (a.GetBool("ATTACK"))
 				{
 					a.SetStateInfo(0, "ATTACK", swing);
-					if (swing >= 0.5f && t < 0.5f) zombie.eventHit(0);
+					if (swing >= 0.5f && t < 0.5f) zombie.gameObject.SendMessage("eventHit", 0);
 					swings[zombie] = swing;
 				}
 				else if (swings.Remove(zombie)) a.SetStateInfo(0, "", 0f);
@@ -192,6 +192,15 @@ namespace Tests.InGame
 			// (The weapons, their bullet and shell are described in stubs/Player/Prefabs/Prefab/weapon.)
 			switch (name)
 			{
+			// The survivalist's hunter dog (Skill_Survivalist): its AI before its controller, as a zombie's.
+			case "s_dog": return p =>
+			{
+				p.AddComponent<Animator>();
+				p.AddComponent<CharacterController>();
+				p.AddComponent<NavMeshAgent>();
+				p.AddComponent<AI_SOMMON_SWORD>();
+				p.AddComponent<HunterDogController>();
+			};
 			// The random missions (MissionTypeTable.TypePath): the mission script with its goal and its text.
 			case "Mission_Type01": return Mission<Mission_Type01>(1, m => m.clearKillCount = 3);
 			case "Mission_Type04": return Mission<Mission_Type04>(4, m => { m.clearKillObjName = new[] { "zombie_155" }; m.clearKillCnt = new[] { 2 }; });
@@ -214,6 +223,8 @@ namespace Tests.InGame
 			};
 			// The labels over the characters.
 			case "GameHitLabelObject": return p => PrefabPart(p, "Tween", typeof(TweenPosition));
+			// The gauge over the leader while a place is held (MainLogic.UsingGageBar).
+			case "EventGage": return p => PrefabPart(p, "bar", typeof(UISprite));
 			case "Hit_UI": case "CriHit_UI": case "HPRegen_UI": return p => { p.AddComponent<UILabel>(); p.AddComponent<ObjectLabel>(); };
 			case "GameBucksLabelUI": return p => { p.AddComponent<UILabel>(); p.AddComponent<ObjectLabel>(); p.AddComponent<TweenAlpha>(); p.AddComponent<TweenScale>(); };
 			case "GameHitImageUI": return p => { p.AddComponent<UISprite>(); p.AddComponent<ObjectLabel>(); p.AddComponent<TweenScale>(); };
@@ -312,7 +323,7 @@ namespace Tests.InGame
 				.Concat(CSVLoader<SkillTable>.instance.GetData().Values.Select(k => k.prefabPath))
 				.Concat(CSVLoader<MissionTypeTable>.instance.GetData().Values.Select(m => m.TypePath))
 				.Concat(new[] { "GameHitLabelObject", "Hit_UI", "CriHit_UI", "HPRegen_UI", "GameBucksLabelUI", "GameHitImageUI", "CharactergageUI", "NewUI/Game/ProgressInfoWindow" }.Select(u => "Prefab/ui/" + u))
-				.Concat(new[] { 1, 2, 3 }.Select(level => "Prefab/fx/eff_skill_MartialArtist_ghost_level" + level)))
+				.Concat(new[] { 1, 2, 3 }.Select(level => "Prefab/fx/eff_skill_MartialArtist_ghost_level" + level)).Concat(new[] { "Prefab/npc/s_dog", "Prefab/EventGage" }))
 				Prefab(path);
 			// The squad's animator controllers (PlayerController.SetPlayerAni) have the attack layer.
 			foreach (string pc in new[] { "SWAT", "CHEF", "SOLDIER", "POLICE", "NURSE", "PLUMBER", "MECHANIC", "MARTIALARTIST", "ELECTRICAN", "FIREFIGHT", "HUNTER", "ROBBER" })
@@ -346,7 +357,7 @@ namespace Tests.InGame
 
 			// The game logic and the mission HUD, with the attack button.
 			GameObject main = Root("GameMain");
-			Widgets(main.AddComponent<MainLogic>(), "_ItemFSprite1", "_ItemFSprite2");
+			Widgets(main.AddComponent<MainLogic>(), "_ItemFSprite1", "_ItemFSprite2", "_uiCamera");
 			MissionResultUI hud = Widgets(main.AddComponent<MissionResultUI>());
 			foreach (GameObject button in new[] { hud.Btn_BGM, hud.Btn_SFX }) Parts<UILabel>(button, "Title");
 			Parts<UISprite>(hud._WaveInfo, "num1", "num2", "num3");
@@ -370,7 +381,7 @@ namespace Tests.InGame
 				Parts<UISprite>(info._SkillButton, "Sprite");
 			}
 			Root("NPCManager", typeof(NPCSpawner), typeof(NPCManager));
-			Root("GameCamera", typeof(GameCamera));
+			Root("GameCamera", typeof(GameCamera), typeof(Camera));
 			foreach (GameObject root in roots) root.SetActive(true);
 		}
 

@@ -76,13 +76,29 @@ namespace Tests.InGame
 			Assert.True(Battle.Until(() => Zombie.instance._IsMissionResult == Zombie.MISSION_RESULT.CLEAR, 60));
 			Assert.Equal(2, assault.CurRemainZombieCnt);
 
-			// And the rescue under assault (type 5): its kill and its search windows.
+			// And the rescue under assault (type 5): its kill and its search windows; it clears once both are done.
 			Assert.True(Battle.Until(() => Application.loadedLevelName == "result_Test" && Object.FindObjectOfType<ResultSceneUI>() != null));
 			Object.FindObjectOfType<ResultSceneUI>().OnClickConfirm();
 			Assert.True(Battle.Until(() => Application.loadedLevelName == "_lobby"));
 			Start(5);
 			Assert.True(Battle.Until(() => Application.loadedLevelName == "game_Test" && Battle.Leader != null && Windows().Length == 2
 				&& Windows()[0]._L_Progress.text == "0/2" && Windows()[1]._S_Progress.text == "0/1"));
+			// The leader walks (the move stick pushed) to its one place and stays there, found, while its zombies still stand.
+			PCController rescuer = Battle.Leader;
+			Vector3 place = MainLogic.instance.adventure.GetComponent<Mission_Type05>().clearTargetPos[0];
+			JoystickInput stick = GameObject.Find("moveJoystick").GetComponent<JoystickInput>();
+			Assert.True(Battle.Until(() =>
+			{
+				Vector3 to = place - rescuer.transform.position;
+				to.y = 0f;
+				stick._position = to.magnitude < 0.5f ? Vector2.zero : new Vector2(to.normalized.x, to.normalized.z);
+				return Windows()[1]._S_Progress.text == "1/1";
+			}));
+			float found = Time.time;
+			Assert.True(Battle.Until(() => Time.time > found + 4f));				// longer than it takes to find a place (3 s)
+			Assert.Equal("1/1", Windows()[1]._S_Progress.text);
+			GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", true);
+			Assert.True(Battle.Until(() => Zombie.instance._IsMissionResult == Zombie.MISSION_RESULT.CLEAR, 60));
 			Assert.Equal("", string.Join(" | ", PlayerLoop.Exceptions));
 		}
 	}

@@ -7,22 +7,51 @@ namespace Tests.InGame
 {
 	public class SkillTests : BattleTest
 	{
+		// A zombie risen (NPCController.Spawn) and swinging at the leader.
+		static NPCController SwingingAtTheLeader()
+		{
+			NPCController zombie = null;
+			Assert.True(Battle.Until(() => (zombie = Object.FindObjectsOfType<NPCController>().FirstOrDefault(z => z.ai.state == AI_BASE.AISTATE.ATTACK && z.controller.enabled)) != null));
+			return zombie;
+		}
+
 		[Fact]
-		public void TheLeadersSkillButtonRunsTheSwordSkillAndItsGhostsStrikeWithTheSwordsPower()
+		public void TheMartialArtistsSwordCutsDownTheZombieInItsReachAndHisSkillsGhostsStrikeWithTheSwordsPower()
 		{
 			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (108, 206), (101, 209), (102, 205), (103, 212));
+			// Nobody holds the attack button: only the sword's swings (its attack clip's hit event) cut the zombie.
+			NPCController zombie = SwingingAtTheLeader();
+			AttackAnimation arm = Battle.Leader.GetComponent<AttackAnimation>();
+			Assert.True(Battle.Until(() => { arm.eventHit(0); return zombie.IsDead(); }, 5));
+
 			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
 			Assert.IsType<Skill_Sword>(button._skill);
-			NPCController zombie = null;									// one risen (NPCController.Spawn) and swinging at the leader
-			Assert.True(Battle.Until(() => (zombie = Object.FindObjectsOfType<NPCController>().FirstOrDefault(z => z.ai.state == AI_BASE.AISTATE.ATTACK && z.controller.enabled)) != null));
+			zombie = SwingingAtTheLeader();
 			float health = zombie.GetEnergy();
-
 			button.SendMessage("LauncherSkill");					// the button's UIButtonMessage
 			Assert.True(button._fCoolTime > 0f);
 			Assert.True(Battle.Until(() => zombie.GetEnergy() < health));
 			Artist_ghostEffect[] ghosts = Object.FindObjectsOfType<Artist_ghostEffect>();
 			Assert.NotEmpty(ghosts);
 			Assert.All(ghosts, ghost => Assert.True(ghost._attack > 0f));		// the sword's attack (Sword.GetAttack) in them
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
+
+		[Fact]
+		public void TheSurvivalistsHunterDogRunsToAZombieAndBitesIt()
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (111, 211), (101, 209), (102, 205), (103, 212));
+			SwingingAtTheLeader();
+			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
+			button.SendMessage("LauncherSkill");
+			HunterDogController dog = null;
+			Assert.True(Battle.Until(() => (dog = Object.FindObjectOfType<HunterDogController>()) != null, 5));
+
+			// It runs to the nearest zombie, and its attack clip's hit event bites it.
+			NPCController bitten = null;
+			Assert.True(Battle.Until(() => dog.ai.state == AI_BASE.AISTATE.ATTACK && (bitten = dog.ai.attackTarget.GetComponent<NPCController>()) != null, 5));
+			float health = bitten.GetEnergy();
+			Assert.True(Battle.Until(() => bitten.GetEnergy() < health, 5));
 			Assert.Empty(PlayerLoop.Exceptions);
 		}
 	}

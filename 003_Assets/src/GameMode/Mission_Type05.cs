@@ -165,6 +165,7 @@ public class Mission_Type05 : Mission_Base
 		if (CurFindObjectCnt == clearRandomPosCount)
 		{
 			_nCurTarget = -1;
+			_curRandomPosID = -1;
 			// Game Clear
 			_bClearTarget = true;
 			Zombie.Log("Mission ( Target Position ) Clear");
