@@ -146,10 +146,14 @@ namespace Tests.Lobby
 			const string page = "UI_SHOP/Inventory/WeaponList", grid = page + "/_gridItem";
 			int uid = Give(2, "WEAPON", ("ID", 208), ("CHARID", 0), ("A", 100), ("AM", 0), ("C", 100), ("R", 0), ("D", 0), ("GRADE", 1), ("RANK", 1));
 			Click("UI_COMMON/Shop");											// the item tab's inventory page, listed as it opens
+			int used = Tiles<InvenItem>(grid).First(t => ((WeaponItem)User.GetItems()[t.itemUID])._useUID > 0).itemUID;
+			Tiles<InvenItem>(grid).First(t => t.itemUID == used).SendMessage("OnClick");	// a weapon in use: no sale
+			Click(page + "/_saleBtn");
 
 			Tiles<InvenItem>(grid).First(t => t.itemUID == uid).SendMessage("OnClick");	// the item's tile
 			Click(page + "/_saleBtn");
 			Until(() => !User.GetItems().ContainsKey(uid));
+			Assert.True(User.GetItems().ContainsKey(used));
 			Assert.Equal(5100, User.bucks);
 			Tiles<UIButtonMessage>(grid).Single(b => b.functionName == "OnAddInventory").SendMessage("OnClick");	// the "+" tile
 

@@ -47,7 +47,7 @@ public class WeaponListPage : MonoBehaviour
                 _optionLabel[0].gameObject.SetActive(false);
                 _optionLabel[1].gameObject.SetActive(false);
                 _optionLabel[2].gameObject.SetActive(false);
-                _saleBtn.enabled = false;
+                _saleBtn.isEnabled = false;
             }
             else
             {
@@ -69,11 +69,11 @@ public class WeaponListPage : MonoBehaviour
                 var weapon = dic[_selectItemUID] as WeaponItem;
                 if (0 < weapon._useUID)
                 {
-                    _saleBtn.enabled = false;
+                    _saleBtn.isEnabled = false;
                 }
                 else
                 {
-                    _saleBtn.enabled = true;
+                    _saleBtn.isEnabled = true;
                 }
             }
         }
