@@ -278,6 +278,7 @@ namespace Tests.Lobby
 			Click("UIPageManager/PopupAchievements");
 			Assert.Equal("1/3", Text(popup + "/count"));
 			Assert.Equal("100", Text(first + "/RewardCount"));
+			Assert.Equal("Kill zombies", Text(first + "/conditionDesc"));				// what it asks (play data 11: kills)
 			Click(first + "/Reward/rewardButton");
 
 			Until(() => User.achievementInfo[1].reward && User.bucks == 5100);			// product 33 paid it
