@@ -125,6 +125,8 @@ namespace Tests.Lobby
 			Assert.Equal("1000", Text("UI_MAPZONE/ReadyShopZone/AED/_Price"));
 			Click("UI_MAPZONE/ReadyShopZone/AED");
 			Until(() => User.itemAED_Cnt == 1 && User.bucks == 4000 && Text("UI_MAPZONE/ReadyShopZone/AED/_Own") == "1");
+			Click("UI_MAPZONE/ReadyShopZone/Return");							// and back to the map
+			Assert.Null(Player.Scene.Find("UI_MAPZONE/ReadyShopZone"));
 		}
 
 		[Fact]

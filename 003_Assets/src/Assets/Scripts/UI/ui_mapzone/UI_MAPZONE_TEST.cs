@@ -6,8 +6,8 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST>
 {
 	public enum BTN_AREA
 	{
-		NONE_ = 0,		// 지도 밖 / 고르지 않음
-		MISSION_BTN,	// 미션을 놓는 타일
+		NONE_ = 0,		// 지도 밖 (미션 버튼) / 고르지 않음
+		MAP_,			// 지도 위 미션을 놓는 타일 (FindAroundTile 은 같은 구역의 타일끼리)
 	}
 
 	public UI_SINGLEZONE_tile[] _Tiles = new UI_SINGLEZONE_tile[0];
@@ -75,7 +75,7 @@ public class UI_MAPZONE_TEST : MonoSingleton<UI_MAPZONE_TEST>
 		foreach (UI_SINGLEZONE_tile tile in _Tiles)
 		{
 			if (added >= _SerchMissionCnt) break;
-			if (tile._BtnArea != BTN_AREA.MISSION_BTN || tile._IsAssign) continue;
+			if (tile._BtnArea == BTN_AREA.NONE_ || tile._IsAssign) continue;
 			int level = Random.Range((int)Zombie.MISSION_LEVEL.EASY_, (int)Zombie.MISSION_LEVEL.HARD_ + 1);
 			int mapid, typeid;
 			UI_SINGLEZONE.PickMission(out mapid, out typeid);
