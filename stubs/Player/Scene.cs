@@ -40,8 +40,9 @@ namespace Player
 			foreach (GameObject root in SceneFile.Build(file)) root.SetActive(true);
 		}
 
-		// What the NGUI screens show: the text of each active label and the path of each active button (an object that
-		// takes OnClick: send <path> OnClick clicks it), a toggle's state and a button's sprite with it.
+		// What the NGUI screens show: the text of each active label, the sprite a widget shows (a state, an icon) and the
+		// path of each active button (an object that takes OnClick: send <path> OnClick clicks it), a toggle's state and
+		// a button's sprite with it.
 		public static string Show()
 		{
 			var text = new StringBuilder();
@@ -64,6 +65,7 @@ namespace Player
 				text.Append(label != null && label.enabled ? " \"" + label.text + "\"\n" : "\n");
 			}
 			else if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) text.Append("  " + path + ": \"" + label.text + "\"\n");
+			else if (go.GetComponent<UISprite>() is UISprite sprite && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text.Append("  " + path + " (" + sprite.spriteName + ")\n");
 			for (int i = 0; i < t.childCount; i++)
 				if (t.GetChild(i).gameObject.activeSelf) Show(t.GetChild(i), path + "/" + Name(t.GetChild(i)), text);
 		}
