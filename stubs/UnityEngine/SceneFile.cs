@@ -11,8 +11,8 @@ namespace UnityEngine
 	{
 		// "name: Type, Type" a line, "parent/child: Type" a child, "-parent/child: Type" a child saved switched off;
 		// "path.field = value" fills a component field as the editor would (value: a path for a GameObject or component
-		// field, or a prefab's path (stubs/Player/Prefabs) where the file lists no such object; paths joined by ',' for
-		// an array or list; else a literal); "Type+" marks a component whose empty widget and object fields are then
+		// field, or a prefab's path (stubs/Player/Prefabs) where the file lists no such object; a render texture asset's
+		// name for a blank one; paths joined by ',' for an array or list; else a literal); "Type+" marks a component whose empty widget and object fields are then
 		// filled as its prefab holds them (Fill); '#' starts a comment. Returns the root objects, inactive: the caller
 		// wakes them.
 		public static List<GameObject> Build(string file)
@@ -76,6 +76,7 @@ namespace UnityEngine
 
 		static object Ref(Dictionary<string, GameObject> made, Type type, string path)
 		{
+			if (type == typeof(RenderTexture)) return new RenderTexture(256, 256, 24, RenderTextureFormat.ARGB32) { name = path };
 			if (!made.TryGetValue(path, out GameObject go) && (go = Resources.Load(path) as GameObject)?.transform.childCount == 0
 				&& go.GetComponents(typeof(Component)).Length == 1) Debug.LogError("Scene: no object or prefab " + path);
 			return type == typeof(GameObject) ? go : go.GetComponent(type);

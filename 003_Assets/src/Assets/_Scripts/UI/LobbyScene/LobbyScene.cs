@@ -34,10 +34,4 @@ public class LobbyScene : MonoSingleton<LobbyScene>
 		OnModeChange(E_LOBBY_MODE.E_LOBBY_SQUAD);
 		MonoSingleton<LobbySquad>.instance.curMode = LobbySquad.E_SQUAD_MODE.E_SQUAD_EQUIP;
 	}
-
-	// LobbySquad.OnClickPVP 가 포톤에 붙었다: PVP 로비로
-	void OnJoinedLobby()
-	{
-		OnModeChange(E_LOBBY_MODE.E_LOBBY_PVP);
-	}
 }
