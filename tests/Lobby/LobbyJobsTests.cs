@@ -125,6 +125,8 @@ namespace Tests.Lobby
 			Assert.Equal("1000", Text("UI_MAPZONE/ReadyShopZone/AED/_Price"));
 			Click("UI_MAPZONE/ReadyShopZone/AED");
 			Until(() => User.itemAED_Cnt == 1 && User.bucks == 4000 && Text("UI_MAPZONE/ReadyShopZone/AED/_Own") == "1");
+			Click("UI_MAPZONE/ReadyShopZone/Return");							// and back to the map
+			Assert.Null(Player.Scene.Find("UI_MAPZONE/ReadyShopZone"));
 		}
 
 		[Fact]
@@ -146,10 +148,14 @@ namespace Tests.Lobby
 			const string page = "UI_SHOP/Inventory/WeaponList", grid = page + "/_gridItem";
 			int uid = Give(2, "WEAPON", ("ID", 208), ("CHARID", 0), ("A", 100), ("AM", 0), ("C", 100), ("R", 0), ("D", 0), ("GRADE", 1), ("RANK", 1));
 			Click("UI_COMMON/Shop");											// the item tab's inventory page, listed as it opens
+			int used = Tiles<InvenItem>(grid).First(t => ((WeaponItem)User.GetItems()[t.itemUID])._useUID > 0).itemUID;
+			Tiles<InvenItem>(grid).First(t => t.itemUID == used).SendMessage("OnClick");	// a weapon in use: no sale
+			Click(page + "/_saleBtn");
 
 			Tiles<InvenItem>(grid).First(t => t.itemUID == uid).SendMessage("OnClick");	// the item's tile
 			Click(page + "/_saleBtn");
 			Until(() => !User.GetItems().ContainsKey(uid));
+			Assert.True(User.GetItems().ContainsKey(used));
 			Assert.Equal(5100, User.bucks);
 			Tiles<UIButtonMessage>(grid).Single(b => b.functionName == "OnAddInventory").SendMessage("OnClick");	// the "+" tile
 
@@ -274,6 +280,7 @@ namespace Tests.Lobby
 			Click("UIPageManager/PopupAchievements");
 			Assert.Equal("1/3", Text(popup + "/count"));
 			Assert.Equal("100", Text(first + "/RewardCount"));
+			Assert.Equal("Kill zombies", Text(first + "/conditionDesc"));				// what it asks (play data 11: kills)
 			Click(first + "/Reward/rewardButton");
 
 			Until(() => User.achievementInfo[1].reward && User.bucks == 5100);			// product 33 paid it
