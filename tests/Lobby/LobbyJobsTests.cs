@@ -239,6 +239,26 @@ namespace Tests.Lobby
 		}
 
 		[Fact]
+		public void OpenASupplyBoxOfParts()
+		{
+			const string page = "UI_SHOP/Inventory/SupplyBoxList";
+			var box = new ItemsDataPacket();
+			box.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1008, 0, 1);			// a parts box, as a mission's reward leaves one
+			Send(box);
+			Net.SendUserDataInfo();
+			Until(() => User.pbox1_Cnt == 1);
+			Click("UI_COMMON/Shop");											// the inventory's supply boxes, listed as it opens
+			Tiles<InvenItem>(page + "/_gridItem").Single(t => t.itemType == 4).SendMessage("OnClick");
+			Click(page + "/_useBtn");
+
+			PartsItem part = null;
+			Until(() => (part = TakeItemUI.instance?.item as PartsItem) != null);
+			int[] picture = new int[4];											// its picture: the weapon it fits, that part (type 0-3,
+			picture[CSVLoader<PartsTable>.instance.GetData()[part._partsID].type] = 2;	// 0 a scope) upgraded, the others hidden
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<WeaponObject>(), w => w._partsLevel.SequenceEqual(picture));
+		}
+
+		[Fact]
 		public void ClaimADispatchReward()
 		{
 			var job = Object(9, "DISPATCH", ("DTIME", 60), ("SQUADID", 102), ("RESULTID", 1), ("LEVEL", 0));	// character 102 left an hour

@@ -1214,7 +1214,7 @@ public class ResultScene : MonoBehaviour {
 		weaponObject._partsLevel[1] = 0;
 		weaponObject._partsLevel[2] = 0;
 		weaponObject._partsLevel[3] = 0;
-		weaponObject._partsLevel[CSVLoader<PartsTable>.instance.GetData()[itemID].type-1] = 2;
+		weaponObject._partsLevel[CSVLoader<PartsTable>.instance.GetData()[itemID].type] = 2;
 		
 		weaponObject.UpdateParts();
 		_target = weaponObjInstance;

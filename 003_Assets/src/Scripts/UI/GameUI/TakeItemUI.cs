@@ -69,7 +69,7 @@ public class TakeItemUI : MonoBehaviour {
 			wo._partsLevel[1] = 0;
 			wo._partsLevel[2] = 0;
 			wo._partsLevel[3] = 0;
-			wo._partsLevel[partsType-1] = 2;
+			wo._partsLevel[partsType] = 2;
 			wo.UpdateParts();
 			
 			if(parts != null) {
