@@ -237,6 +237,9 @@ namespace Tests.InGame
 				gage.Z_Level = PrefabPart(p, "Z_Level", typeof(UISprite)).GetComponent<UISprite>();
 				gage.S_Class = PrefabPart(p, "S_Class", typeof(UISprite)).GetComponent<UISprite>();
 			};
+			// The soldier's shell (Skill_DBAmmo) and the chef's saw (Skill_Grinder).
+			case "eff_skill_bomb_new": return p => p.AddComponent<CannonBombEffect>();
+			case "eff_skill_chef_sawtooth": return p => PrefabPart(p, "sawtoothdisk", typeof(AttackEffect));
 			case "eff_skill_MartialArtist_ghost_level1": case "eff_skill_MartialArtist_ghost_level2": case "eff_skill_MartialArtist_ghost_level3":
 				return p => PrefabPart(p, "alter_ego", typeof(Artist_ghostEffect));
 			}
@@ -323,7 +326,7 @@ namespace Tests.InGame
 				.Concat(CSVLoader<SkillTable>.instance.GetData().Values.Select(k => k.prefabPath))
 				.Concat(CSVLoader<MissionTypeTable>.instance.GetData().Values.Select(m => m.TypePath))
 				.Concat(new[] { "GameHitLabelObject", "Hit_UI", "CriHit_UI", "HPRegen_UI", "GameBucksLabelUI", "GameHitImageUI", "CharactergageUI", "NewUI/Game/ProgressInfoWindow" }.Select(u => "Prefab/ui/" + u))
-				.Concat(new[] { 1, 2, 3 }.Select(level => "Prefab/fx/eff_skill_MartialArtist_ghost_level" + level)).Concat(new[] { "Prefab/npc/s_dog", "Prefab/EventGage" }))
+				.Concat(new[] { 1, 2, 3 }.Select(level => "Prefab/fx/eff_skill_MartialArtist_ghost_level" + level)).Concat(new[] { "Prefab/npc/s_dog", "Prefab/EventGage", "Prefab/fx/eff_skill_bomb_new", "Prefab/fx/eff_skill_chef_sawtooth" }))
 				Prefab(path);
 			// The squad's animator controllers (PlayerController.SetPlayerAni) have the attack layer.
 			foreach (string pc in new[] { "SWAT", "CHEF", "SOLDIER", "POLICE", "NURSE", "PLUMBER", "MECHANIC", "MARTIALARTIST", "ELECTRICAN", "FIREFIGHT", "HUNTER", "ROBBER" })

@@ -15,6 +15,8 @@ namespace Tests.InGame
 			return zombie;
 		}
 
+		static Skilllauncher LeadersSkillButton() => MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
+
 		[Fact]
 		public void TheMartialArtistsSwordCutsDownTheZombieInItsReachAndHisSkillsGhostsStrikeWithTheSwordsPower()
 		{
@@ -24,7 +26,7 @@ namespace Tests.InGame
 			AttackAnimation arm = Battle.Leader.GetComponent<AttackAnimation>();
 			Assert.True(Battle.Until(() => { arm.eventHit(0); return zombie.IsDead(); }, 5));
 
-			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
+			Skilllauncher button = LeadersSkillButton();
 			Assert.IsType<Skill_Sword>(button._skill);
 			zombie = SwingingAtTheLeader();
 			float health = zombie.GetEnergy();
@@ -42,8 +44,7 @@ namespace Tests.InGame
 		{
 			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (111, 211), (101, 209), (102, 205), (103, 212));
 			SwingingAtTheLeader();
-			Skilllauncher button = MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
-			button.SendMessage("LauncherSkill");
+			LeadersSkillButton().SendMessage("LauncherSkill");
 			HunterDogController dog = null;
 			Assert.True(Battle.Until(() => (dog = Object.FindObjectOfType<HunterDogController>()) != null, 5));
 
@@ -52,6 +53,30 @@ namespace Tests.InGame
 			Assert.True(Battle.Until(() => dog.ai.state == AI_BASE.AISTATE.ATTACK && (bitten = dog.ai.attackTarget.GetComponent<NPCController>()) != null, 5));
 			float health = bitten.GetEnergy();
 			Assert.True(Battle.Until(() => bitten.GetEnergy() < health, 5));
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
+
+		[Fact]
+		public void TheChefsSawCutsTheZombieBesideHim()
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (102, 205), (101, 209), (103, 212), (104, 204));
+			NPCController zombie = SwingingAtTheLeader();
+			float health = zombie.GetEnergy();
+			LeadersSkillButton().SendMessage("LauncherSkill");		// the saw (Skill_Grinder) with the pizza cutter's power
+			Assert.True(Battle.Until(() => zombie.GetEnergy() < health, 5));
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
+
+		[Fact]
+		public void TheSoldiersShellFallsWithTheLaunchersPower()
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (103, 212), (101, 209), (102, 205), (104, 204));
+			SwingingAtTheLeader();
+			LeadersSkillButton().SendMessage("LauncherSkill");
+			CannonBombEffect shell = null;						// dropped at random within 30 m of him (Skill_DBAmmo)
+			Assert.True(Battle.Until(() => (shell = Object.FindObjectOfType<CannonBombEffect>()) != null, 5));
+			Assert.True(shell._Attack > 0f);
+			Assert.True(Battle.Until(() => shell == null, 5));		// it reached the ground and burst
 			Assert.Empty(PlayerLoop.Exceptions);
 		}
 	}
