@@ -17,6 +17,15 @@ namespace Tests.InGame
 
 		static Skilllauncher LeadersSkillButton() => MainLogic.instance.playerUI[0].GetComponent<PlayerInfoUI>()._SkillButton.GetComponent<Skilllauncher>();
 
+		// The battle of that leader and three gunners: once a zombie swings at the leader, the leader's skill button.
+		static NPCController LeaderUsesSkillBesideAZombie(int charID, int weaponID)
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (charID, weaponID), (101, 209), (104, 204), (105, 208));
+			NPCController zombie = SwingingAtTheLeader();
+			LeadersSkillButton().SendMessage("LauncherSkill");		// the button's UIButtonMessage
+			return zombie;
+		}
+
 		[Fact]
 		public void TheMartialArtistsSwordCutsDownTheZombieInItsReachAndHisSkillsGhostsStrikeWithTheSwordsPower()
 		{
@@ -42,9 +51,7 @@ namespace Tests.InGame
 		[Fact]
 		public void TheSurvivalistsHunterDogRunsToAZombieAndBitesIt()
 		{
-			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (111, 211), (101, 209), (102, 205), (103, 212));
-			SwingingAtTheLeader();
-			LeadersSkillButton().SendMessage("LauncherSkill");
+			LeaderUsesSkillBesideAZombie(111, 211);
 			HunterDogController dog = null;
 			Assert.True(Battle.Until(() => (dog = Object.FindObjectOfType<HunterDogController>()) != null, 5));
 
@@ -59,10 +66,8 @@ namespace Tests.InGame
 		[Fact]
 		public void TheChefsSawCutsTheZombieBesideHim()
 		{
-			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (102, 205), (101, 209), (103, 212), (104, 204));
-			NPCController zombie = SwingingAtTheLeader();
-			float health = zombie.GetEnergy();
-			LeadersSkillButton().SendMessage("LauncherSkill");		// the saw (Skill_Grinder) with the pizza cutter's power
+			NPCController zombie = LeaderUsesSkillBesideAZombie(102, 205);	// the saw (Skill_Grinder) with the pizza cutter's power
+			float health = zombie.GetEnergy();									// (it cuts from the next frame)
 			Assert.True(Battle.Until(() => zombie.GetEnergy() < health, 5));
 			Assert.Empty(PlayerLoop.Exceptions);
 		}
@@ -70,9 +75,7 @@ namespace Tests.InGame
 		[Fact]
 		public void TheSoldiersShellFallsWithTheLaunchersPower()
 		{
-			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (103, 212), (101, 209), (102, 205), (104, 204));
-			SwingingAtTheLeader();
-			LeadersSkillButton().SendMessage("LauncherSkill");
+			LeaderUsesSkillBesideAZombie(103, 212);
 			CannonBombEffect shell = null;						// dropped at random within 30 m of him (Skill_DBAmmo)
 			Assert.True(Battle.Until(() => (shell = Object.FindObjectOfType<CannonBombEffect>()) != null, 5));
 			Assert.True(shell._Attack > 0f);
