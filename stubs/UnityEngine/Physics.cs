@@ -67,9 +67,7 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
+		const float radius = 0.5f, height = 2f;	// Unity's default capsule, centred on the object
 
 		// Nothing collides but the ground: the move is applied in full, and a move down stops on y = 0.
 		public CollisionFlags Move(Vector3 motion)
@@ -84,7 +82,7 @@ namespace UnityEngine
 		// The capsule stands upright: a cylinder between two half-spheres.
 		internal override bool Hit(Ray ray, out float t, out Vector3 normal)
 		{
-			Vector3 c = transform.position + center, up = Vector3.up * Math.Max(height * 0.5f - radius, 0f);
+			Vector3 c = transform.position, up = Vector3.up * Math.Max(height * 0.5f - radius, 0f);
 			t = float.PositiveInfinity;
 			normal = Vector3.zero;
 			Vector3 o = ray.origin - c, d = ray.direction;

@@ -230,7 +230,6 @@ namespace UnityEngine
 			}
 		}
 
-
 		internal static void Destroy(Object obj) { if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj); }
 
 		static void FlushDestroyed()

@@ -12,9 +12,9 @@ namespace UnityEngine
 		// "name: Type, Type" a line, "parent/child: Type" a child, "-parent/child: Type" a child saved switched off;
 		// "path.field = value" fills a component field as the editor would (value: a path for a GameObject or component
 		// field, or a prefab's path (stubs/Player/Prefabs) where the file lists no such object; a render texture asset's
-		// name for a blank one; paths joined by ',' for an array or list; else a literal); "Type+" marks a component whose empty widget and object fields are then
-		// filled as its prefab holds them (Fill); '#' starts a comment. Returns the root objects, inactive: the caller
-		// wakes them.
+		// name for a blank one; paths joined by ',' for an array or list; else a literal); "Type+" marks a component
+		// whose empty widget and object fields are then filled as its prefab holds them (Fill); '#' starts a comment.
+		// Returns the root objects, inactive: the caller wakes them.
 		public static List<GameObject> Build(string file)
 		{
 			var made = new Dictionary<string, GameObject>();
