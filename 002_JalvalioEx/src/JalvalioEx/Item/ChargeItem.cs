@@ -141,7 +141,7 @@ namespace JalvalioEx.Item
                 cgItem.setCount(finCount);
                 cgItem.setAttr((int)diff % chargeSec);
 
-                oldDate = nowDate;
+                oldDate = oldDate.AddSeconds(addCount * chargeSec);
                 
                 count = 1;
 
