@@ -66,7 +66,7 @@ namespace JalvalioEx.User
                 return false;
             }
 
-            mFriend.Add(friend.LoginID, friend);
+            mFriend[friend.LoginID] = friend;
 
             return true;
         }
