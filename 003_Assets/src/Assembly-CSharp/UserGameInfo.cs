@@ -279,6 +279,21 @@ public class UserGameInfo
 		{
 			_playerInfo[i] = _playerInfo[i + 1];
 		}
+		_playerInfo[_maxSlotCount - 1] = ScriptableObject.CreateInstance<sPlayerInfo>();
+		for (int j = 0; j < 3; j++)
+		{
+			for (int k = 0; k < 4; k++)
+			{
+				if (_playerSlot[j, k] == nIndex)
+				{
+					_playerSlot[j, k] = -1;
+				}
+				else if (_playerSlot[j, k] > nIndex)
+				{
+					_playerSlot[j, k]--;
+				}
+			}
+		}
 	}
 
 	public void DelPlayer()
@@ -295,19 +310,19 @@ public class UserGameInfo
 
 	public int GetCharSlotNum(int charID)
 	{
-		if (GetSlot(0)._charID == charID)
+		if (GetSlotIndex(0) != -1 && GetSlot(0)._charID == charID)
 		{
 			return 0;
 		}
-		if (GetSlot(1)._charID == charID)
+		if (GetSlotIndex(1) != -1 && GetSlot(1)._charID == charID)
 		{
 			return 1;
 		}
-		if (GetSlot(2)._charID == charID)
+		if (GetSlotIndex(2) != -1 && GetSlot(2)._charID == charID)
 		{
 			return 2;
 		}
-		if (GetSlot(3)._charID == charID)
+		if (GetSlotIndex(3) != -1 && GetSlot(3)._charID == charID)
 		{
 			return 3;
 		}
