@@ -315,6 +315,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMapLeft()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission--;
         if(_currentMission < 0)
         {
