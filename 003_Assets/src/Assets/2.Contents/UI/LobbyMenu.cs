@@ -96,9 +96,11 @@ public class LobbyMenu : MonoBehaviour
         }
       }
       
-      MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(0, nCurIdx);
+      bool bApply = !MonoSingleton<NordeRenProtocol>.instance.IsLogin || MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood >= 10;
+      if(bApply)
+        MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(0, nCurIdx);
 
-      if(nFindIdx != -1)
+      if(bApply && nFindIdx != -1)
       {
         MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(nFindIdx, nOldIdx);
       }
@@ -168,9 +170,11 @@ public class LobbyMenu : MonoBehaviour
         }
       }
       
-      MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(1, nCurIdx);
+      bool bApply = !MonoSingleton<NordeRenProtocol>.instance.IsLogin || MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood >= 10;
+      if(bApply)
+        MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(1, nCurIdx);
 
-      if(nFindIdx != -1)
+      if(bApply && nFindIdx != -1)
       {
         MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(nFindIdx, nOldIdx);
       }
@@ -240,9 +244,11 @@ public class LobbyMenu : MonoBehaviour
         }
       }
       
-      MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(2, nCurIdx);
+      bool bApply = !MonoSingleton<NordeRenProtocol>.instance.IsLogin || MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood >= 10;
+      if(bApply)
+        MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(2, nCurIdx);
 
-      if(nFindIdx != -1)
+      if(bApply && nFindIdx != -1)
       {
         MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(nFindIdx, nOldIdx);
       }
@@ -312,9 +318,11 @@ public class LobbyMenu : MonoBehaviour
         }
       }
       
-      MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(3, nCurIdx);
+      bool bApply = !MonoSingleton<NordeRenProtocol>.instance.IsLogin || MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood >= 10;
+      if(bApply)
+        MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(3, nCurIdx);
 
-      if(nFindIdx != -1)
+      if(bApply && nFindIdx != -1)
       {
         MonoSingleton<UserDataMgr>.instance.userGameInfo.SetSlot(nFindIdx, nOldIdx);
       }
