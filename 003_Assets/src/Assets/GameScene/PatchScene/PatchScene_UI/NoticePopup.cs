@@ -445,7 +445,7 @@ public class NoticePopup : MonoBehaviour
                         }
                         SetBtn(POPUPTYPE.NOTICE_BTN_FUNCTION);
                         EventDelegate ed = new EventDelegate(gameObject.GetComponent<NoticePopup>(), "Common_OK_Middle");
-                        EventDelegate.Add(_Btn_OK_Middle.GetComponent<UIButton>().onClick, ed, true);
+                        EventDelegate.Add(_Btn_OK_Right.GetComponent<UIButton>().onClick, ed, true);
                 }
         }
 
@@ -587,6 +587,8 @@ public class NoticePopup : MonoBehaviour
         public void Common_Cancel()
         {
                 Debug.Log("----------Common_Cancel----------");
+                _Btn_Buy.GetComponent<UIButton>().onClick.Clear();
+                _Btn_OK_Right.GetComponent<UIButton>().onClick.Clear();
                 _PointShopID = E_NORDEREN_POINTSHOP_ID.E_ITEM_NONE;
                 Notice = string.Empty;
         }
