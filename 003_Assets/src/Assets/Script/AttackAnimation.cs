@@ -254,7 +254,7 @@ public class AttackAnimation : MonoBehaviour {
 
 
 	IEnumerator Attack() {
-		if(_weapon1.IsReload()) {
+		if(_weapon1 && _weapon1.IsReload()) {
 			if(_animator != null) {
 				_animator.SetBool("RELOAD", true);
 				while(_animator.GetCurrentAnimatorStateInfo(_attackLayerIndex).nameHash != Animator.StringToHash("ATTACKLAYER.RELOAD")) {
