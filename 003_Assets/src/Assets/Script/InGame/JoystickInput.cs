@@ -200,8 +200,8 @@ public class JoystickInput : MonoBehaviour
 			{
                 if( _touchPad == true )
                 {
-                    _position.x = ( curTouch.position.x - _defaultRect.center.x) / _guiTouchOffset.x;
-                    _position.y = ( curTouch.position.y - _defaultRect.center.y) / _guiTouchOffset.y;
+                    _position.x = ( curTouch.position.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
+                    _position.y = ( curTouch.position.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
 		        }
                 else
                 {
@@ -232,7 +232,7 @@ public class JoystickInput : MonoBehaviour
 
         if( _touchPad == true )
         {
-            gameObject.transform.localPosition = new Vector3( _defaultRect.center.x - _fScreenWidth * 0.5f, _defaultRect.center.y  - _fScreenHeight * 0.5f , gameObject.transform.position.z );
+            gameObject.transform.localPosition = new Vector3( _defaultRect.center.x, _defaultRect.center.y, gameObject.transform.position.z );
             
 			if( _barTex )
 			{
