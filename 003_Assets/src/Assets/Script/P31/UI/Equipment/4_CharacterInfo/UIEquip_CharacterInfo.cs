@@ -90,8 +90,8 @@ public class UIEquip_CharacterInfo : MonoSingleton< UIEquip_CharacterInfo >
 			activeTitle.enabled = false;
 		}
 		
-		int level = UserDataMgr.instance.userGameInfo.GetSlot( 0 )._level;
-		float curExp = UserDataMgr.instance.userGameInfo.GetSlot( 0 )._exp;
+		int level = UserDataMgr.instance.userGameInfo.GetPlayer( _playerIndex )._level;
+		float curExp = UserDataMgr.instance.userGameInfo.GetPlayer( _playerIndex )._exp;
 		float needExp = CSVLoader< ExpTable >.instance.GetData()[ level ].Exp;
 		float maxExp = CSVLoader< ExpTable >.instance.GetData()[ level + 1 ].Exp;
 		
