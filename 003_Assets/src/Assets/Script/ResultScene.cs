@@ -171,8 +171,10 @@ public class ResultScene : MonoBehaviour {
 			_ResultMissionType = RESULT_MISSION_TYPE.PVP_;
 		}else
 		{
-			SetMissionResultLog(_ResultMissionType);
+			_ResultMissionType = RESULT_MISSION_TYPE.SCENARIO_;
 		}
+		
+		SetMissionResultLog(_ResultMissionType);
 		
 		if( _ResultMissionType == RESULT_MISSION_TYPE.SCENARIO_ || _ResultMissionType == RESULT_MISSION_TYPE.ADV_)
 		{
