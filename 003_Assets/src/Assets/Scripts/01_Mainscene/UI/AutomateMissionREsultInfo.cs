@@ -147,6 +147,7 @@ public class AutomateMissionResultInfo : MonoBehaviour {
 		}
 
 		//무기와 파츠와 달리 착용하는 캐릭터를 확인해야하는데요.
+		int slotIndex = 0;
 		if (_weaponID.Count != 0)
 		{
 			for (int i = 0; i < _weaponID.Count; i++)
@@ -155,10 +156,11 @@ public class AutomateMissionResultInfo : MonoBehaviour {
 				int WeaponID = CSVLoader<RandomWeaponTable>.instance.GetData () [RandomWeaponID].itemID;
 				int WeaponUseCharID = CSVLoader<WeaponTable>.instance.GetData () [WeaponID].useChar;
 				
-				_ResultItemInfo_1.GetComponent<UISprite> ().spriteName = WeaponUseCharID.ToString () + "_4";
-				_ResultItemInfo_1.GetComponent<UISprite> ().MakePixelPerfect ();
-				_ResultItemInfo_1.SetActive (true);
-				_ResultItemInfo_1.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<WeaponTable>.instance.GetData () [WeaponID].nameID].desc;
+				GameObject itemSlot = (slotIndex++ == 0) ? _ResultItemInfo_1 : _ResultItemInfo_2;
+				itemSlot.GetComponent<UISprite> ().spriteName = WeaponUseCharID.ToString () + "_4";
+				itemSlot.GetComponent<UISprite> ().MakePixelPerfect ();
+				itemSlot.SetActive (true);
+				itemSlot.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<WeaponTable>.instance.GetData () [WeaponID].nameID].desc;
 			}
 		}
 		
@@ -178,10 +180,11 @@ public class AutomateMissionResultInfo : MonoBehaviour {
 				
 				int PartsType = CSVLoader<PartsTable> .instance.GetData () [PartsID].type;
 				
-				_ResultItemInfo_1.GetComponent<UISprite> ().spriteName = WeaponUseCharID.ToString () + "_" + PartsType.ToString ();
-				_ResultItemInfo_1.GetComponent<UISprite> ().MakePixelPerfect ();
-				_ResultItemInfo_1.SetActive (true);
-				_ResultItemInfo_1.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<PartsTable>.instance.GetData () [PartsID].nameID].desc;
+				GameObject itemSlot = (slotIndex++ == 0) ? _ResultItemInfo_1 : _ResultItemInfo_2;
+				itemSlot.GetComponent<UISprite> ().spriteName = WeaponUseCharID.ToString () + "_" + PartsType.ToString ();
+				itemSlot.GetComponent<UISprite> ().MakePixelPerfect ();
+				itemSlot.SetActive (true);
+				itemSlot.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<PartsTable>.instance.GetData () [PartsID].nameID].desc;
 			}
 		}
 		
@@ -192,10 +195,11 @@ public class AutomateMissionResultInfo : MonoBehaviour {
 				int TalisManID = _talismanID[i];
 				int ImageNum = CSVLoader<TalismanTable>.instance.GetData () [TalisManID]._id;
 				
-				_ResultItemInfo_1.GetComponent<UISprite> ().spriteName = "pendant_" + ImageNum.ToString ();
-				_ResultItemInfo_1.GetComponent<UISprite> ().MakePixelPerfect ();
-				_ResultItemInfo_1.SetActive (true);
-				_ResultItemInfo_1.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<TalismanTable>.instance.GetData () [TalisManID]._name].desc;
+				GameObject itemSlot = (slotIndex++ == 0) ? _ResultItemInfo_1 : _ResultItemInfo_2;
+				itemSlot.GetComponent<UISprite> ().spriteName = "pendant_" + ImageNum.ToString ();
+				itemSlot.GetComponent<UISprite> ().MakePixelPerfect ();
+				itemSlot.SetActive (true);
+				itemSlot.transform.FindChild ("Name").gameObject.GetComponent<UILabel> ().text = CSVLoader<GameTextTable>.instance.GetData () [CSVLoader<TalismanTable>.instance.GetData () [TalisManID]._name].desc;
 			}
 		}
 	}
