@@ -28,7 +28,7 @@ public class PatchManager : MonoSingleton<PatchManager>
 	
 	void StartPatchAssetbundle()
 	{	
-		string Filepath = "file://" + Application.dataPath + "Nevada-1.unity3d";
+		string Filepath = Path.Combine(Application.dataPath, "Nevada-1.unity3d");
 		string offerdata = ExtractHashData(Filepath);
 		
 		string DataPath = "Nevada-1";
@@ -79,6 +79,10 @@ public class PatchManager : MonoSingleton<PatchManager>
 		}
 		
 		string HashtablePath = pathForDocumentsFile("hashtable.bytes");
+		if(!File.Exists(HashtablePath))//no saved hashtable yet, start empty
+		{
+			return;
+		}
 		FileStream ReadStream = new FileStream(HashtablePath,FileMode.Open,FileAccess.Read);
 		BinaryReader binaryReader = new BinaryReader(ReadStream);
 		int count = binaryReader.ReadInt32();//Read Hashtable count
@@ -148,11 +152,11 @@ public class PatchManager : MonoSingleton<PatchManager>
 	{
 		string filename = temp_filename;
 		
-		string updatepath = "file://F:/" + filename + ".unity3d";
+		string updatepath = "F:/";
 		
 		string patch = pathForPatchFile();
 		
-		string jarPath = Path.Combine(updatepath,filename);
+		string jarPath = Path.Combine(updatepath,filename + ".unity3d");
 		string outPath = Path.Combine(patch,filename);
 		
 		if(!Directory.Exists(patch))//if directory is not exist, create the directory
