@@ -112,7 +112,7 @@ public class PCController : PlayerController
 		_CenterMark = Instantiate(pfObj) as GameObject;
 		if(_CenterMark != null)
 		{
-			return pfObj as GameObject;
+			return _CenterMark;
 		}
 		
 		return null;
