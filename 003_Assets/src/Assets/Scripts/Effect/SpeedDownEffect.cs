@@ -117,7 +117,7 @@ public class SpeedDownEffect : MonoBehaviour
 
 					float fTempDist = Vector2.Distance( new Vector2( tar.transform.position.x, tar.transform.position.z ), new Vector2( this.transform.position.x, this.transform.position.z ) );
 
-					if( fTempDist <= fSlowRange && _bSlowEnable ) // 적에게서 범위 안에 있을 때
+					if( _cont && fTempDist <= fSlowRange && _bSlowEnable ) // 적에게서 범위 안에 있을 때
 					{
 						_cont.SetSlowCondition( this.gameObject, fSlowRange, 0.5f );
 					}
