@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public class KakaoManager : MonoSingleton<KakaoManager> {
@@ -97,16 +98,29 @@ public class KakaoManager : MonoSingleton<KakaoManager> {
 				string fileName = "fileName.png";
 				string imagePath = Application.persistentDataPath + "/" + fileName;
 				{
+					if(System.IO.File.Exists(imagePath))
+					{
+						System.IO.File.Delete(imagePath);
+					}
 					Application.CaptureScreenshot(fileName);
 				}
-				Dictionary<string, string> placeholders = new Dictionary<string, string>(); placeholders.Add("nickname", "A Good Friend");
-				KakaoNativeExtension.Instance.SendImageMessage("196", friend.userid, imagePath, "itemid=01&count=1", placeholders , new KakaoResponseHandler.delegateSendImageMessageComplete(onSendImageMessageComplete), new KakaoResponseHandler.delegateSendImageMessageError(onSendImageMessageError));
+				StartCoroutine(SendImageMessageWhenCaptured(friend, imagePath));
 			}
 			else if(messageType == KakaoMessageType.GameMessage)
 			{
 				
 			}
 		}
+	}
+
+	private IEnumerator SendImageMessageWhenCaptured(KakaoFriends.Friend friend, string imagePath)
+	{
+		while(!System.IO.File.Exists(imagePath))
+		{
+			yield return null;
+		}
+		Dictionary<string, string> placeholders = new Dictionary<string, string>(); placeholders.Add("nickname", "A Good Friend");
+		KakaoNativeExtension.Instance.SendImageMessage("196", friend.userid, imagePath, "itemid=01&count=1", placeholders , new KakaoResponseHandler.delegateSendImageMessageComplete(onSendImageMessageComplete), new KakaoResponseHandler.delegateSendImageMessageError(onSendImageMessageError));
 	}
 
 	private void onSendMessageComplete()
