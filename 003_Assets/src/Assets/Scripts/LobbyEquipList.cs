@@ -208,6 +208,8 @@ public class LobbyEquipList : MonoSingleton<LobbyEquipList>
 					}
 					else
 					{
+						(MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[compulsorilyExchangedItemUID] as PartsItem)._useUID = -1;
+
 						string req = string.Format("{{\"Command\":10013, \"UserID\":\"{0}\", \"ITEMS\": [{{\"UID\":{1}, \"USEUID\":-1}}, {{\"UID\":{2}, \"USEUID\":{3} }}]}}" , 
 						                            MonoSingleton<UserDataMgr>.instance.userInfo.userID, compulsorilyExchangedItemUID, _selectUID, curequipWeapon);
 						
