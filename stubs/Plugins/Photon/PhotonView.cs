@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN 1.x PhotonView, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally (an exception
+// Stand-in for Photon PUN 1.x PhotonView, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally to methods marked [RPC] (an exception
 // inside one reaches PlayerLoop.Exceptions, as any other raised in a frame).
 using System;
 using System.Linq;
@@ -31,7 +31,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 		foreach (UnityEngine.MonoBehaviour mb in GetComponents<UnityEngine.MonoBehaviour>())
 			for (Type t = mb.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
 			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == methodName);
+				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == methodName && x.IsDefined(typeof(RPC)));
 				if (m == null) continue;
 				object[] args = m.GetParameters().Length == parameters.Length + 1 ? parameters.Append(info).ToArray() : parameters;
 				try { m.Invoke(mb, args); }

@@ -78,6 +78,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 			_view.RPC("RecvUserInfo", target, param);
 	}
 
+	[RPC]
 	void RecvUserInfo(int char0, int char1, int char2, int char3, int level, PhotonMessageInfo info)
 	{
 		SurvivalPlayerInfo user = ScriptableObject.CreateInstance<SurvivalPlayerInfo>();
@@ -104,6 +105,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvPlayerDisconnected", PhotonTargets.Others);
 	}
 
+	[RPC]
 	void RecvPlayerDisconnected(PhotonMessageInfo info)
 	{
 		RemoveUser(info.sender);
@@ -114,6 +116,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvGameReady", PhotonTargets.All, bReady);
 	}
 
+	[RPC]
 	void RecvGameReady(bool bReady, PhotonMessageInfo info)
 	{
 		if (roomUserInfo.ContainsKey(info.sender.ID))
@@ -126,6 +129,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvChangeMission", PhotonTargets.Others, mission);
 	}
 
+	[RPC]
 	void RecvChangeMission(int mission)
 	{
 		Zombie.SendProtocalMSG("OnRecvMissionInfo", mission);
@@ -136,6 +140,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvBanPlayer", PhotonTargets.All, uid);
 	}
 
+	[RPC]
 	void RecvBanPlayer(int uid)
 	{
 		Zombie.SendProtocalMSG("OnRecvBanPlayer", uid);
@@ -153,6 +158,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		SendGameStart();
 	}
 
+	[RPC]
 	void RecvGameStart(int mission)
 	{
 		if (PhotonNetwork.isMasterClient) PhotonNetwork.room.open = false;
@@ -177,6 +183,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvCharDead", PhotonTargets.All, charID);
 	}
 
+	[RPC]
 	void RecvCharDead(int charID, PhotonMessageInfo info)
 	{
 		Zombie.SendProtocalMSG("OnRecvCharDead", info.sender.ID, charID);
@@ -187,6 +194,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvCharRevival", PhotonTargets.All, charID);
 	}
 
+	[RPC]
 	void RecvCharRevival(int charID, PhotonMessageInfo info)
 	{
 		Zombie.SendProtocalMSG("OnRecvCharRevival", info.sender.ID, charID);
@@ -198,6 +206,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvUseItem", PhotonTargets.All, itemType, senderID, targetID);
 	}
 
+	[RPC]
 	void RecvUseItem(int itemType, int senderID, int targetID)
 	{
 		if (PhotonNetwork.player.ID == targetID)
@@ -211,6 +220,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvPlayerDead", PhotonTargets.All);
 	}
 
+	[RPC]
 	void RecvPlayerDead(PhotonMessageInfo info)
 	{
 		if (roomUserInfo.ContainsKey(info.sender.ID)) roomUserInfo[info.sender.ID]._dead = true;
@@ -224,6 +234,7 @@ public class PhotonProtocol : MonoSingleton<PhotonProtocol>
 		RPC("RecvGameOver", PhotonTargets.All);
 	}
 
+	[RPC]
 	void RecvGameOver()
 	{
 		if (PhotonNetwork.isMasterClient) PhotonNetwork.room.open = true;
