@@ -99,6 +99,8 @@ public class Skill_Slice : SkillObject
 				// 범위안에 들어올 테스트
 				while(fDist > 2.0f)
 				{
+					if(_playerController.GetTarget() == null)
+						break;
 					Transform opc1 = _playerController.GetTarget().transform.FindChild("OPC1");
 					Transform opc2 = _playerController.GetTarget().transform.FindChild("OPC2");
 					Transform opc3 = _playerController.GetTarget().transform.FindChild("OPC3");
@@ -121,6 +123,12 @@ public class Skill_Slice : SkillObject
 		yield return new WaitForSeconds(1.8f);
 		
 		_playerController.GetNav().avoidancePriority = 50;
+
+		if(_playerController.GetTarget() == null)
+		{
+			_bStart 	= false;
+			yield break;
+		}
 
 		Transform atk1 = _playerController.GetTarget().transform.FindChild("OPC1");
 		Transform atk2 = _playerController.GetTarget().transform.FindChild("OPC2");
