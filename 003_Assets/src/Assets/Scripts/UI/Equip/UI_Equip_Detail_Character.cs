@@ -166,6 +166,10 @@ public class UI_Equip_DetailCharacter : MonoBehaviour {
         {
             int _playerlevel = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._skillLevel;
 
+            ActiveSkillLv.enabled = true;
+            ActiveSkillName.enabled = true;
+            ActiveSkill_img.enabled = true;
+
             ActiveSkillLv.text = string.Format("[ce6ee7]SKILL LEVEL {0}/20", _playerlevel.ToString());
             ActiveSkill_img.spriteName = string.Format("ac{0}_{1}_nor", CSVLoader<SkillTable>.instance.GetData()[_playeractiveId].charID, _playerlevel);
             ActiveSkillName.text = CSVLoader<GameTextTable>.instance.GetData()[CSVLoader<SkillTable>.instance.GetData()[_playeractiveId].nameID].desc;
