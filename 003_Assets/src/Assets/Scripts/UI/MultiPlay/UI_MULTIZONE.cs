@@ -44,6 +44,7 @@ public class UI_MULTIZONE : MonoSingleton<UI_MULTIZONE>
         if (_IsReset)
 		{
             _ReadyTime = 20.0f;
+            _IsReady = false;
             OnRecvRoomInfo();
             _IsReset = false;
             _missionList.Clear();
@@ -346,7 +347,7 @@ public class UI_MULTIZONE : MonoSingleton<UI_MULTIZONE>
             startBtn.GetComponent<UISprite>().MakePixelPerfect();
             EventDelegate.Remove(startBtn.GetComponent<UIButton>().onClick, _EventDelegate);
 
-            if (PhotonProtocol.instance.roomUserInfo.ContainsKey(PhotonNetwork.player.ID) == PhotonProtocol.instance.roomUserInfo[PhotonNetwork.player.ID]._ready)
+            if (PhotonProtocol.instance.roomUserInfo.ContainsKey(PhotonNetwork.player.ID) && PhotonProtocol.instance.roomUserInfo[PhotonNetwork.player.ID]._ready)
             {
                 _EventDelegate = new EventDelegate(gameObject.GetComponent<UI_MULTIZONE>(), "ClickReadyCancel");
                 EventDelegate.Add(startBtn.GetComponent<UIButton>().onClick, _EventDelegate, false);
