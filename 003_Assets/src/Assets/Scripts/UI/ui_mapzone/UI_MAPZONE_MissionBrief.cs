@@ -47,6 +47,7 @@ public class UI_MAPZONE_MissionBrief : MonoBehaviour
 
     private bool _IsAutomate;
     public int _DispatchSquadID = -1;
+    private int _DispatchSquadLevel = 0;
 
     public void SetShowSquadLIst()
     {
@@ -72,6 +73,7 @@ public class UI_MAPZONE_MissionBrief : MonoBehaviour
         _DBtn_CharSprite.gameObject.GetComponent<UIButton>().pressedSprite = spritename;
 
         _DispatchSquadID = charid;
+        _DispatchSquadLevel = level;
         _DLevel_txt.text = "LV" + level.ToString();
         float proTime = 0.0f;
         switch ((Zombie.MISSION_LEVEL)_Level)
@@ -98,7 +100,7 @@ public class UI_MAPZONE_MissionBrief : MonoBehaviour
         {
             proTime = proTime - ((proTime * 25) / 100);
         }
-        else if (level >= 21 && level <= 30)
+        else if (level > 30)
         {
             proTime = proTime - ((proTime * 50) / 100);
         }
@@ -233,19 +235,19 @@ public class UI_MAPZONE_MissionBrief : MonoBehaviour
                         proTime = _HardReturnTime;
                         break;
                 }
-                if (_Level >= 1 && _Level <= 10)
+                if (_DispatchSquadLevel >= 1 && _DispatchSquadLevel <= 10)
                 {
                     proTime = proTime;
                 }
-                else if (_Level >= 11 && _Level <= 20)
+                else if (_DispatchSquadLevel >= 11 && _DispatchSquadLevel <= 20)
                 {
                     proTime = proTime - ((proTime * 10) / 100);
                 }
-                else if (_Level >= 21 && _Level <= 30)
+                else if (_DispatchSquadLevel >= 21 && _DispatchSquadLevel <= 30)
                 {
                     proTime = proTime - ((proTime * 25) / 100);
                 }
-                else if (_Level >= 21 && _Level <= 30)
+                else if (_DispatchSquadLevel > 30)
                 {
                     proTime = proTime - ((proTime * 50) / 100);
                 }
