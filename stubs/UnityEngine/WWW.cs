@@ -60,6 +60,7 @@ namespace UnityEngine
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
 		}
 
+		public void LoadImageIntoTexture(Texture2D tex) { }
 		public void Dispose() { }
 	}
 }

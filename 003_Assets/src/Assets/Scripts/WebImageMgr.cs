@@ -14,6 +14,7 @@ public class WebImageMgr : MonoSingleton<WebImageMgr>
 		WWW www = new WWW(url);
 		yield return www;
 		Texture2D tex = string.IsNullOrEmpty(www.error) ? new Texture2D(2, 2, TextureFormat.ARGB32, false, false) : null;
+		if (tex != null) www.LoadImageIntoTexture(tex);
 		if (target != null) target.SendMessage("CompleteImage", tex, SendMessageOptions.DontRequireReceiver);
 	}
 }
