@@ -529,7 +529,10 @@ public class CharController : MonoBehaviour {
 				{
 					_hitMeshes[i].sharedMaterial = _orgMaterials[i];
 				}
-                ai.ChangeState(AI_BASE.AISTATE.DEAD);				
+                if (ai != null)
+                {
+                    ai.ChangeState(AI_BASE.AISTATE.DEAD);
+                }
 			}
 			else
 			{	
