@@ -17,6 +17,5 @@ public class GameOverZone : MonoBehaviour
 
 	private void Update ()
 	{
-		MonoSingleton<MainLogic>.instance.GameFail();
 	}
 }
