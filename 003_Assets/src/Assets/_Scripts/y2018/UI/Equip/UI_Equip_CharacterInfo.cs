@@ -134,12 +134,12 @@ public class UI_Equip_CharacterInfo : MonoSingleton<UI_Equip_CharacterInfo> {
 
         int WeaponIndex = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(P_index)._weapon1ID;
         int TalismanIndex = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(P_index)._talismanUID;
-        WeaponItem weaponItem = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[WeaponIndex] as WeaponItem;
+        WeaponItem weaponItem = WeaponIndex != -1 ? MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[WeaponIndex] as WeaponItem : null;
 
-        int PartsAIndex = weaponItem._parts0UID;
-        int PartsBIndex = weaponItem._parts1UID;
-        int PartsCIndex = weaponItem._parts2UID;
-        int PartsDIndex = weaponItem._parts3UID;
+        int PartsAIndex = weaponItem != null ? weaponItem._parts0UID : -1;
+        int PartsBIndex = weaponItem != null ? weaponItem._parts1UID : -1;
+        int PartsCIndex = weaponItem != null ? weaponItem._parts2UID : -1;
+        int PartsDIndex = weaponItem != null ? weaponItem._parts3UID : -1;
 
         // weapon slot
         if(WeaponIndex != -1)
@@ -260,26 +260,26 @@ public class UI_Equip_CharacterInfo : MonoSingleton<UI_Equip_CharacterInfo> {
 
         //Character Weapon
         int weaponID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._weapon1ID;
-        WeaponItem weaponItem = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponID] as WeaponItem;
+        WeaponItem weaponItem = weaponID != -1 ? MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponID] as WeaponItem : null;
 
         // Stat Point
         int statPoint = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._statPoint;
         // Character HP
         int characterHP = CSVLoader<CharTable>.instance.GetData()[characterID].health;
         // Character ATK
-        int characterATK = CSVLoader<CharTable>.instance.GetData()[characterID].damage + (int)weaponItem.weaponAttack;
+        int characterATK = CSVLoader<CharTable>.instance.GetData()[characterID].damage + (weaponItem != null ? (int)weaponItem.weaponAttack : 0);
         // Character Def
         float characterDef = CSVLoader<CharTable>.instance.GetData()[characterID].defense;
         // Character Agi
         float characterAgi = CSVLoader<CharTable>.instance.GetData()[characterID].speed;
         // Character Critical
-        float characterCri = CSVLoader<CharTable>.instance.GetData()[characterID].critical + weaponItem.weaponCritical;
+        float characterCri = CSVLoader<CharTable>.instance.GetData()[characterID].critical + (weaponItem != null ? weaponItem.weaponCritical : 0);
         // Weapon AmMo
-        float weaponAmmo = weaponItem.weaponAMMO;
+        float weaponAmmo = weaponItem != null ? weaponItem.weaponAMMO : 0;
         // Weapon Range
-        float weaponRange = weaponItem.weaponRange;
+        float weaponRange = weaponItem != null ? weaponItem.weaponRange : 0;
         // Weapon Rof
-        float weaponRof = weaponItem.weaponROF;
+        float weaponRof = weaponItem != null ? weaponItem.weaponROF : 0;
         // Character HP Point
         float characterHPPoint = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._hpPoint;
         // Character Attack Point
@@ -470,24 +470,24 @@ public class UI_Equip_CharacterInfo : MonoSingleton<UI_Equip_CharacterInfo> {
         int gameId = CSVLoader<CharTable>.instance.GetData()[characterID].name_Id;
         //Character Weapon
         int weaponID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._weapon1ID;
-        WeaponItem weaponItem = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponID] as WeaponItem;
+        WeaponItem weaponItem = weaponID != -1 ? MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponID] as WeaponItem : null;
 
         // Character HP
         int characterHP = CSVLoader<CharTable>.instance.GetData()[characterID].health;
         // Character ATK
-        int characterATK = CSVLoader<CharTable>.instance.GetData()[characterID].damage + (int)weaponItem.weaponAttack;
+        int characterATK = CSVLoader<CharTable>.instance.GetData()[characterID].damage + (weaponItem != null ? (int)weaponItem.weaponAttack : 0);
         // Character Def
         float characterDef = CSVLoader<CharTable>.instance.GetData()[characterID].defense;
         // Character Agi
         float characterAgi = CSVLoader<CharTable>.instance.GetData()[characterID].speed;
         // Character Critical
-        float characterCri = CSVLoader<CharTable>.instance.GetData()[characterID].critical + weaponItem.weaponCritical;
+        float characterCri = CSVLoader<CharTable>.instance.GetData()[characterID].critical + (weaponItem != null ? weaponItem.weaponCritical : 0);
         // Weapon AmMo
-        float weaponAmmo = weaponItem.weaponAMMO;
+        float weaponAmmo = weaponItem != null ? weaponItem.weaponAMMO : 0;
         // Weapon Range
-        float weaponRange = weaponItem.weaponRange;
+        float weaponRange = weaponItem != null ? weaponItem.weaponRange : 0;
         // Weapon Rof
-        float weaponRof = weaponItem.weaponROF;
+        float weaponRof = weaponItem != null ? weaponItem.weaponROF : 0;
         // Character HP Point
         float characterHPPoint = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(_playerIndex)._hpPoint;
         // Character Attack Point
