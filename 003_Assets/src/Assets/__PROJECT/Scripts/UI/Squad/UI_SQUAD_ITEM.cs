@@ -301,13 +301,13 @@ public class UI_SQUAD_ITEM : UnityEngine.MonoBehaviour
         
         
         float idCheckedWeaponStatus = 0;
-        if (!MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems().ContainsKey(_ItemID) == true)
+        if (!MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems().ContainsKey(_ItemUID) == true)
         {
             idCheckedWeaponStatus = (CSVLoader<WeaponTable>.instance.GetData()[this._ItemID].damege_min + CSVLoader<WeaponTable>.instance.GetData()[this._ItemID].damege_max) * 0.5f;
         }
         else
         {
-            int tempUID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[this._ItemID].uID;
+            int tempUID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[this._ItemUID].uID;
             WeaponItem idCheckedWeapon = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[tempUID] as WeaponItem;
             int idCheckedWeaponID = idCheckedWeapon._weaponID;
             float idCheckedPartStat = -1;
