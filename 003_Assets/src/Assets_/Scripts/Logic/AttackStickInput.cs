@@ -40,8 +40,8 @@ public class AttackStickInput : MonoBehaviour
     {
         _Players = MonoSingleton<MainLogic>.instance.GetPlayers();
 
-        _fScreenWidth = 1334;
-        _fScreenHeight = (Screen.height / (float)Screen.width) * _fScreenWidth; 
+        _fScreenWidth = Screen.width;
+        _fScreenHeight = Screen.height;
 
 		_backTex = GetComponent<UISprite>();
 		_defaultRect  = new Rect(transform.localPosition.x - _backTex.localSize.x * 0.5f, transform.localPosition.y - _backTex.localSize.y * 0.5f, _backTex.localSize.x, _backTex.localSize.y);
@@ -277,7 +277,7 @@ public class AttackStickInput : MonoBehaviour
 
         if (_touchPad)
         {
-			transform.localPosition = new Vector3(_defaultRect.center.x  - _fScreenWidth * 0.5f, _defaultRect.center.y - _fScreenHeight * 0.5f, transform.position.z);
+			transform.localPosition = new Vector3((_defaultRect.center.x  - _fScreenWidth * 0.5f) * defaultWidth / _fScreenWidth, (_defaultRect.center.y - _fScreenHeight * 0.5f) * defaultWidth / _fScreenWidth, transform.position.z);
             if (_barTex) _barTex.transform.localPosition = new Vector3(transform.localPosition.x + _position.x * _fBarLength, transform.localPosition.y + _position.y * _fBarLength, transform.localPosition.z);
         }
         else
