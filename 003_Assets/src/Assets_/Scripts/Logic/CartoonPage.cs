@@ -223,6 +223,7 @@ public class CartoonPage : MonoBehaviour
                 if (arrPage[ii].GetComponent<PageData>() != null && arrPage[ii].GetComponent<UITweener>() != null)
                 {
 					_currentPage = ii;
+					_CurrentPage = arrPage[ii];
 					
 					arrPage[ii].SetActive(true);
 					arrPage[ii].GetComponent<UITweener>().Reset();
