@@ -169,6 +169,8 @@ public class SoundMGR: MonoSingleton<SoundMGR>
 		if(IsBGMSound)
 		{
 			IsBGMSound = false;
+			ClearbgmStorage(1);
+			ClearbgmStorage(2);
 		}
 		
 		else
