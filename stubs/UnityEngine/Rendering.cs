@@ -69,6 +69,7 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { }
+		public void Release() { }
 	}
 
 	public class Camera : Behaviour

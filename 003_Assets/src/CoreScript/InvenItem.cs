@@ -16,6 +16,7 @@ public class InvenItem : MonoBehaviour
     private string _spriteName = string.Empty;
     private bool _selected = false;
     private GameObject _target = null;
+    private RenderTexture _photoTex = null;
 
     public int itemType 
     {
@@ -147,6 +148,12 @@ public class InvenItem : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        if (_photoTex != null)
+            _photoTex.Release();
+    }
+
     public void OnSuccedPhoto()
     {
         if (_itemImage != null)
@@ -169,7 +176,13 @@ public class InvenItem : MonoBehaviour
 			
 			if( photoCam )
 			{
+                if (_photoTex != null)
+                {
+                    _photoTex.Release();
+                    Destroy(_photoTex);
+                }
                 RenderTexture photoTex = new RenderTexture(256, 256, 24, RenderTextureFormat.ARGB32);
+                _photoTex = photoTex;
                 photoTex.filterMode = FilterMode.Bilinear;
                 Material phothmat = new Material(_itemImage.material);
                 _itemImage.material = phothmat;
