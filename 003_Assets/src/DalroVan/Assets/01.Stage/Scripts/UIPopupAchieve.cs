@@ -6,7 +6,7 @@ public class UIPopupAchieve : MonoBehaviour {
 	public UIGrid grid;
 	public GameObject gridItem;
 	public UILabel count;
-	private bool reset;
+	private bool reset = true;
 
 	void OnEnable()
 	{
