@@ -280,6 +280,8 @@ public class UIStageMGR : MonoSingleton<UIStageMGR>
 			obj.gameObject.SetActive( false );
 		}
 		arrStage = arrStage0;
+		_stageCount = arrStage.Length;
+		if( _curStage >= _stageCount ) _curStage = _stageCount - 1;
 		arrStage[_curStage].gameObject.SetActive( true );
 	}
 
@@ -290,6 +292,8 @@ public class UIStageMGR : MonoSingleton<UIStageMGR>
 			obj.gameObject.SetActive( false );
 		}
 		arrStage = arrStage1;
+		_stageCount = arrStage.Length;
+		if( _curStage >= _stageCount ) _curStage = _stageCount - 1;
 		arrStage[_curStage].gameObject.SetActive( true );
 	}
 
@@ -300,6 +304,8 @@ public class UIStageMGR : MonoSingleton<UIStageMGR>
 			obj.gameObject.SetActive( false );
 		}
 		arrStage = arrStage2;
+		_stageCount = arrStage.Length;
+		if( _curStage >= _stageCount ) _curStage = _stageCount - 1;
 		arrStage[_curStage].gameObject.SetActive( true );
 	}
 
@@ -310,6 +316,8 @@ public class UIStageMGR : MonoSingleton<UIStageMGR>
 			obj.gameObject.SetActive( false );
 		}
 		arrStage = arrStage3;
+		_stageCount = arrStage.Length;
+		if( _curStage >= _stageCount ) _curStage = _stageCount - 1;
 		arrStage[_curStage].gameObject.SetActive( true );
 	}
 
