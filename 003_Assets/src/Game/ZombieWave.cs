@@ -104,7 +104,6 @@ public class ZombieWave : MonoSingleton<ZombieWave> {
 		Zombie.instance.SetMission(CSVLoader<MapPveTable>.instance.GetData()[_nCurMapID].mapID);
 
 		LoadingScene.instance.nextScene = CSVLoader<MapPveTable>.instance.GetData()[_nCurMapID].prefabPath;
-		LoadingScene.instance.nextScene = "game_Test";		// test
 		LoadingScene.instance.run(false);
 
 	}
