@@ -91,7 +91,7 @@ public class Mission_Type05 : Mission_Base
 		// item find
 
 		// kill zombie
-		MaxZombieCnt = clearKillCnt[0];
+		MaxZombieCnt = clearKillCnt.Length > 0 ? clearKillCnt[0] : 0;
 		CurRemainZombieCnt = 0;
 		
 		_nClearObjTypeCnt = clearKillObjName.Length;
