@@ -15,7 +15,7 @@ public class UI_LOBBY_SquadList : MonoBehaviour {
 	void Update () {
 	}
 
-	void OnEable ()
+	void OnEnable ()
 	{
 		OnRecvCharacterALL ();
 	}
