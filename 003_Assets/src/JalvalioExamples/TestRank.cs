@@ -17,6 +17,7 @@ namespace Jalvalio.Examples
 			base.Init(authid, authseq);
 			
 			sendRankInfoPacket();
+			sendRankExtraPacket();
 		}
 		private long remaintime = 0;
 		private float lasttime = 0; 
