@@ -37,7 +37,7 @@ public class IntroSubTable : CSVLoader<IntroSubTable> {
 
         for (int i = 0; i < this._text.Length; ++i)
         {
-            string[] split = this._text[i].Split(new char[] { ',' });
+            string[] split = this._text[i].IndexOf('\t') >= 0 ? this._text[i].Split(new char[] { '\t' }) : this._text[i].Split(new char[] { ',' }, 7);
 
             if (split.Length <= 1)
             {
