@@ -598,7 +598,7 @@ public class PatchScene : MonoBehaviour
 				if(hashtable.ContainsKey(newhashdata) == false)
 				{
 					//이 부분에서 다운로드
-					FileDownloadInGroup(newhashdata);
+					FileDownloadInGroup(_NewPatchTable[newhashdata]);
 
 					//패치 작업 후, HashTable의 갱신이 필요한 데이터 등록
 					if(patchedhashtable == null)
