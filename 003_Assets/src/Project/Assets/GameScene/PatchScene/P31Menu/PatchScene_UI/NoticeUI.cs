@@ -48,6 +48,7 @@ public class NoticeUI : MonoBehaviour
                 set
                 {
                         _text.text = value;
+                        ShowRegular();
                         if (_text.text == string.Empty)
                         {
                                 gameObject.SetActive(false);
@@ -67,6 +68,7 @@ public class NoticeUI : MonoBehaviour
                 set
                 {
                         _text.text = value;
+                        ShowRegular();
                         if (_text.text == string.Empty)
                         {
                                 gameObject.SetActive(false);
@@ -88,6 +90,7 @@ public class NoticeUI : MonoBehaviour
                 set
                 {
                         _text.text = value;
+                        ShowRegular();
                         if (_text.text == string.Empty)
                         {
                                 gameObject.SetActive(false);
@@ -109,6 +112,7 @@ public class NoticeUI : MonoBehaviour
                 set
                 {
                         _text.text = value;
+                        ShowRegular();
                         if (_text.text == string.Empty)
                         {
                                 gameObject.SetActive(false);
@@ -130,6 +134,7 @@ public class NoticeUI : MonoBehaviour
                 set
                 {
                         _text.text = value;
+                        ShowRegular();
                         if (_text.text == string.Empty)
                         {
                                 gameObject.SetActive(false);
@@ -211,5 +216,13 @@ public class NoticeUI : MonoBehaviour
         void OnClickNO()
         {
                 msg = string.Empty;
+        }
+
+        private void ShowRegular()
+        {
+                _SimpleBack.SetActive(false);
+                _simpletext.gameObject.SetActive(false);
+                _text.gameObject.SetActive(true);
+                _back.SetActive(true);
         }
 }
