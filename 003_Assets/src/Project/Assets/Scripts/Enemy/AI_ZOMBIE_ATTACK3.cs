@@ -41,7 +41,7 @@ public class AI_ZOMBIE_ATTACK3 : AI_ZOMBIE_ATTACK2 {
             }else if(distance0>_attackRange && distance0<_attack2Range){
                 ChangeState(AISTATE.ATTACK);
 				yield break;
-            }else if(distance0>_attack3Range){
+            }else if(distance0<=_attack3Range && _attack3Cooltime<=0){
                 ChangeState(AISTATE.ATTACK);
 				yield break;
             }
@@ -107,7 +107,7 @@ public class AI_ZOMBIE_ATTACK3 : AI_ZOMBIE_ATTACK2 {
 					yield return StartCoroutine(_controller.AttackMode2());
 				}
                 _attack2Cooltime = Random.Range(_attack2CooltimeMin, _attack2CooltimeMax);
-            }else if(distance0>_attack3Range && _attack3Cooltime<=0){
+            }else if(distance0<=_attack3Range && _attack3Cooltime<=0){
                 transform.rotation = Quaternion.LookRotation((_attackTarget.transform.position - transform.position).normalized);
                 if(_isAutoAttack) {
                     attackState=3;
