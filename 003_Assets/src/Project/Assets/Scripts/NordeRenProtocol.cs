@@ -162,7 +162,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
             }
         }
 
-		int rGRADE_List = UnityEngine.Random.Range(0, GRADE_List.Count -1);
+		int rGRADE_List = UnityEngine.Random.Range(0, GRADE_List.Count);
 
 		int A = CSVLoader<RandomWeaponTable>.instance.GetData()[GRADE_List[rGRADE_List]].Atk * 100;
 		int AM = CSVLoader<RandomWeaponTable>.instance.GetData()[GRADE_List[rGRADE_List]].Amm * 100;
@@ -247,7 +247,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
             }
         }
 
-		int rGRADE_List = UnityEngine.Random.Range(0, GRADE_List.Count -1);
+		int rGRADE_List = UnityEngine.Random.Range(0, GRADE_List.Count);
 
 		int VALUE = (int)(CSVLoader<RandomPartsTable>.instance.GetData()[GRADE_List[rGRADE_List]].Value * 100.0f);
 
