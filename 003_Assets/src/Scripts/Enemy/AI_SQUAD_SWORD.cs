@@ -234,6 +234,7 @@ public class AI_SQUAD_SWORD : AI_SQUAD_NORMAL
 				atTarget = _attackTarget;
 				_controller.navMesh.Stop();
 				yield return new WaitForSeconds(0.3f);
+				continue;
 			}
 			
 			
@@ -913,7 +914,7 @@ public class AI_SQUAD_SWORD : AI_SQUAD_NORMAL
 					{
 						_controller.SetAniFlag(CharController.ANIFLAG.FORWARD, false);
 						ChangeState(AISTATE.FORCIBLYATTACK);
-						break;
+						yield break;
 					}
 					
 					_controller.SetAniFlag(CharController.ANIFLAG.RUN, false);
