@@ -118,7 +118,8 @@ public class SquadInfo : MonoBehaviour
         SetSquad();
 
         //스킬변경 쿨감소 텍스트
-        UILabel label = GameObject.Find("GameMain").GetComponent<MissionResultUI>()._LeaderCool;
+        GameObject goGameMain = GameObject.Find("GameMain");
+        UILabel label = goGameMain ? goGameMain.GetComponent<MissionResultUI>()._LeaderCool : null;
         if (label)
         {
             ChangeCoolTimeLabel = label;
@@ -129,7 +130,8 @@ public class SquadInfo : MonoBehaviour
 
     void Update()
     {
-        leaderChangePad.enabled = true;
+        if (leaderChangePad)
+            leaderChangePad.enabled = true;
 
         float v = 0;
         float h = 0;
@@ -143,7 +145,8 @@ public class SquadInfo : MonoBehaviour
         //버튼 쿨타임이 아닐때
         if(IsChangeble)
         {
-            ChangeCoolTimeLabel.gameObject.SetActive(false);
+            if (ChangeCoolTimeLabel)
+                ChangeCoolTimeLabel.gameObject.SetActive(false);
             ChangeLeader(h, v);
 
             //리더 교체 쿨타임 0 일때
@@ -168,8 +171,11 @@ public class SquadInfo : MonoBehaviour
         else
         {
             leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
-            ChangeCoolTimeLabel.gameObject.SetActive(true);
-            ChangeCoolTimeLabel.text = ((int)ChangeCoolTime + 1).ToString();
+            if (ChangeCoolTimeLabel)
+            {
+                ChangeCoolTimeLabel.gameObject.SetActive(true);
+                ChangeCoolTimeLabel.text = ((int)ChangeCoolTime + 1).ToString();
+            }
             ChangeCoolTime -= Time.deltaTime;
 
             if (ChangeCoolTime <= 0)
@@ -225,6 +231,11 @@ public class SquadInfo : MonoBehaviour
 
     void RenewalSquadInfo()
     {
+        if (readerSkillID == -1)
+        {
+            ResetSquadInfo();
+            return;
+        }
         _rorAttack      = CSVLoader<ReaderSkillTable>.instance.GetData()[readerSkillID].attack;
         _rorDefence     = CSVLoader<ReaderSkillTable>.instance.GetData()[readerSkillID].defence;
         _rorCritical    = CSVLoader<ReaderSkillTable>.instance.GetData()[readerSkillID].critical;
@@ -266,6 +277,10 @@ public class SquadInfo : MonoBehaviour
         {
             readerSkillID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(ReaderSlotNum)._passiveID;
             _isReady = true;
+        }
+        else
+        {
+            readerSkillID = -1;
         }
         leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
         RenewalSquadInfo();
@@ -334,6 +349,10 @@ public class SquadInfo : MonoBehaviour
             {
                 readerSkillID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(ReaderSlotNum)._passiveID;
                 _isReady = true;
+            }
+            else
+            {
+                readerSkillID = -1;
             }
             leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
             RenewalSquadInfo();
@@ -411,6 +430,10 @@ public class SquadInfo : MonoBehaviour
         {
             readerSkillID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(ReaderSlotNum)._passiveID;
             _isReady = true;
+        }
+        else
+        {
+            readerSkillID = -1;
         }
         leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
         RenewalSquadInfo();
