@@ -328,7 +328,7 @@ public class SubPCController : PlayerController
                 if (bFastReturn)
                 {
                     _retreat = false;
-                    _navMesh.SetDestination(_target.position);
+                    _navMesh.SetDestination(_target ? _target.position : _player.transform.position);
                     _navMesh.acceleration = 600f;
                     _navMesh.angularSpeed = 600f;
                     _navMesh.speed = 6.75f;
@@ -336,7 +336,7 @@ public class SubPCController : PlayerController
                     _animator.SetBool(_forwardFlag, false);
                     _animator.SetBool(_runFlag, true);
 
-                    if (Vector3.Distance(_transform.position, _target.position) < 1f)
+                    if (Vector3.Distance(_transform.position, _target ? _target.position : _player.transform.position) < 1f)
                         bFastReturn = false;
                 }
                 else
@@ -352,7 +352,7 @@ public class SubPCController : PlayerController
                         }
                         else
                         {
-                            _navMesh.SetDestination(_target.position);
+                            _navMesh.SetDestination(_target ? _target.position : _player.transform.position);
                         }
 
                         _navMesh.acceleration = 13.6f;
