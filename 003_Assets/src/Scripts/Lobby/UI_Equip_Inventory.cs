@@ -137,6 +137,7 @@ public class UI_Equip_Inventory : MonoSingleton<UI_Equip_Inventory> {
 		MonoSingleton<NordeRenProtocol>.instance.SendDelItem(_selectItemUID);
 		MonoSingleton<NordeRenProtocol>.instance.SendUserItemAdd(E_NORDEREN_ITEM_USERDATA.E_ITEM_DOLLAR, cprice);
 		_itemList.Remove( _selectItemUID );
+		_selectItemUID = -1;
 
 	}
 	void OnClickItem(GameObject obj)
