@@ -121,11 +121,19 @@ public class UILobbySelectMode : MonoBehaviour {
 	
 	void OnJoinedLobby()
 	{
-		PhotonNetwork.JoinRandomRoom();
+		if( makeRoom )
+		{
+			OnPhotonRandomJoinFailed();
+		}
+		else
+		{
+			PhotonNetwork.JoinRandomRoom();
+		}
 	}
 	
 	void OnSelectMultiMode()
 	{
+		makeRoom = false;
 		PhotonNetwork.playerName = MonoSingleton<UserDataMgr>.instance.userInfo.userNickname;
 		
 		PhotonNetwork.ConnectUsingSettings( "1.0" );
@@ -145,6 +153,10 @@ public class UILobbySelectMode : MonoBehaviour {
 		if( PhotonNetwork.connected == false )
 		{
 			PhotonNetwork.ConnectUsingSettings( "1.0" );
+		}
+		else
+		{
+			OnJoinedLobby();
 		}
 	}
 	
