@@ -545,8 +545,8 @@ public class UIPageManager : MonoBehaviour
 			PhotonNetwork.Disconnect();
 		}
 		
-		this.PageSelect(Page.P_MAIN);	
 		CloseAllPopup();
+		this.PageSelect(Page.P_MAIN);	
 	}
 	
 	private void PageSelectEQUIP()
@@ -598,7 +598,7 @@ public class UIPageManager : MonoBehaviour
 	
 	private void PopupMAP() 
 	{
-		PageSelect(Page.Pop_MAP);
+		popSelect(Page.Pop_MAP);
 	}		
 	
 	private void PopupPurchase() 
@@ -694,7 +694,7 @@ public class UIPageManager : MonoBehaviour
 		Page curPage = PageStack.Peek(); 
 		
 
-		if(PhotonNetwork.connected)
+		if(!isPop && PhotonNetwork.connected)
 		{
 			if(PhotonNetwork.room != null)
 				PhotonNetwork.LeaveRoom();	
@@ -719,7 +719,7 @@ public class UIPageManager : MonoBehaviour
 			else		
 			{		
 				PageStack.Pop();
-				Page page = PageStack.Pop();
+				Page page = PageStack.Count > 0 ? PageStack.Pop() : Page.P_MAIN;
 				PageSelect(page);
 			}
 		
