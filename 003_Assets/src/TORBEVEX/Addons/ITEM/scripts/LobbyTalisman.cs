@@ -46,6 +46,13 @@ public class LobbyTalisman : MonoBehaviour
 	
 	void OnClickEquip()
 	{
+		int 		charIndex	= UserDataMgr.instance.userGameInfo.GetPlayerIndex( LobbyChar.instance.curCharID ) ;
+		int 		prevUID		= UserDataMgr.instance.userGameInfo.GetPlayer( charIndex )._talismanUID ;
+		if( prevUID >= 0 && UserDataMgr.instance.userGameInfo.GetItems().ContainsKey( prevUID ) )
+		{
+			( UserDataMgr.instance.userGameInfo.GetItems()[ prevUID ] as TalismanItem )._useUID = 0 ;
+		}
+		UserDataMgr.instance.userGameInfo.GetPlayer( charIndex )._talismanUID = _selectUID ;
 		( UserDataMgr.instance.userGameInfo.GetItems()[ _selectUID ] as TalismanItem )._useUID = LobbyChar.instance.curCharID ;
 		selectUID = _selectUID;
 		string		_sendMsg	= string.Format( "{{\"Command\":10013, \"UserID\":\"{0}\", \"ITEMS\": [{{\"UID\":{1}, \"USEUID\":{2} }}]}}"
