@@ -24,7 +24,7 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 
 	void Awake()
 	{
-		if(m_Instance == null)
+		if(m_Instance == null || m_Instance == this)
 		{
 			m_Instance = this as T;
 			m_Instance.Init();
