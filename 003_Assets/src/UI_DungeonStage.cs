@@ -63,8 +63,6 @@ public class UI_DungeonStage : MonoBehaviour
                 isClear = true;
             }
 
-             isClear = true;
-
             if (isClear)
             {
                 button.GetComponent<UIImageButton>().enabled = true;
