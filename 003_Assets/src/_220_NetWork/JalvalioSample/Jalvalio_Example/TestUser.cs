@@ -98,7 +98,7 @@ namespace Jalvalio.Examples
 
 
             // 유저 데이터 변경
-            if (GUILayout.Button("변경"))
+            if (GUILayout.Button("변경") && this.mTempPacket is UserInfoPacket)
             {
                 UserInfoPacket mPacket = (UserInfoPacket)this.mTempPacket;
                 mNAME = mPacket.getNickName();
