@@ -455,7 +455,7 @@ public class Zombie : MonoSingleton<Zombie>
 		{
 			NordeRenProtocol.instance.GetHeartTime();
 		}
-		if(Input.GetKeyUp(KeyCode.PageUp))
+		if(Debug.isDebugBuild && Input.GetKeyUp(KeyCode.PageUp))
 		{
 			NordeRenProtocol.instance.SendUserItemAdd(E_NORDEREN_ITEM_USERDATA.E_ITEM_CANFOOD, 1);
 		}
@@ -488,7 +488,7 @@ public class Zombie : MonoSingleton<Zombie>
 				MonoSingleton<NordeRenProtocol>.instance.SetMissionTime(temp_time);
 				Debug.Log("-----SetMissionTime OK-----");
 				_IsServerMissionTimeSet = false;
-				yield return null;
+				yield break;
 			}
 		}
 	}
@@ -511,7 +511,7 @@ public class Zombie : MonoSingleton<Zombie>
 				MonoSingleton<NordeRenProtocol>.instance.SetHeartTime(temp_time);
 				Debug.Log("-----SetHeartTime OK-----");
 				_IsServerHeartTimeSet = false;
-				yield return null;
+				yield break;
 			}
 		}
 	}
