@@ -186,6 +186,8 @@ public class NPCController : CharController
         _healthValue = _maxHealth;
         _isHit = false;
         _isAttack = false;
+        _IsIceEffect = false;
+        _navMesh.avoidancePriority = 50;
         _animatorPleyTime = 0f;
         if (_animator)
         {
