@@ -491,11 +491,11 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
                                         playerInfo._critical = (int)(CSVLoader<CharTable>.instance.GetData()[playerInfo._charID].critical + playerInfo._criticalPoint * CSVLoader<CharTable>.instance.GetData()[playerInfo._charID].criticalUp);
                                         playerInfo._speed = (int)(CSVLoader<CharTable>.instance.GetData()[playerInfo._charID].speed + playerInfo._speedPoint * CSVLoader<CharTable>.instance.GetData()[playerInfo._charID].speedUp);
 
-                                        for (int j = 1; j < 40; j++)
+                                        for (int j = 1; j <= 40; j++)
                                         {
                                             if (CSVLoader<ExpTable>.instance.GetData()[j].Exp <= playerInfo._exp)
                                             {
-                                                if (CSVLoader<ExpTable>.instance.GetData()[j + 1].Exp > playerInfo._exp)
+                                                if (!CSVLoader<ExpTable>.instance.GetData().ContainsKey(j + 1) || CSVLoader<ExpTable>.instance.GetData()[j + 1].Exp > playerInfo._exp)
                                                 {
                                                     playerInfo._level = j;
                                                     playerInfo._statPoint = j - 1;
@@ -544,11 +544,11 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
                                         UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._critical = (int)(CSVLoader<CharTable>.instance.GetData()[cID].critical + UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._criticalPoint * CSVLoader<CharTable>.instance.GetData()[cID].criticalUp);
                                         UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._speed = (int)(CSVLoader<CharTable>.instance.GetData()[cID].speed + UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._speedPoint * CSVLoader<CharTable>.instance.GetData()[cID].speedUp);
 
-                                        for (int j = 1; j < 40; j++)
+                                        for (int j = 1; j <= 40; j++)
                                         {
                                             if (CSVLoader<ExpTable>.instance.GetData()[j].Exp <= UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._exp)
                                             {
-                                                if (CSVLoader<ExpTable>.instance.GetData()[j + 1].Exp > UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._exp)
+                                                if (!CSVLoader<ExpTable>.instance.GetData().ContainsKey(j + 1) || CSVLoader<ExpTable>.instance.GetData()[j + 1].Exp > UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._exp)
                                                 {
                                                     UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._level = j;
                                                     UserDataMgr.instance.userGameInfo.GetPlayer(pIndex)._statPoint = j - 1;
