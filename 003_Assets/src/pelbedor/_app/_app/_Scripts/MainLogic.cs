@@ -1364,7 +1364,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -1411,6 +1411,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -1870,7 +1871,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 
 		for( int i = 0; i < _pc.Length; ++i )
 		{
-			if( i != 0 )
+			if( i != 0 && _pc[ i ] != null )
 			{
 				_pc[i].GetComponent<SubPCController>().SetSquardStand( true );
 			}
@@ -2654,7 +2655,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 
         for( int i = 0; i < _pc.Length; ++i )
         {
-            if( i != 0 )
+            if( i != _playerIndex && _pc[ i ] != null )
             {
                 _pc[i].GetComponent<SubPCController>().SetSquardStand(true);
             }
@@ -3141,7 +3142,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 		
 		for ( int i = 0; i < _pc.Length; ++i )
 		{
-			if( _pc[ i ].tag != "Player" )
+			if( _pc[ i ] != null && _pc[ i ].tag != "Player" )
 			{
 				_pc[ i ].GetComponent< AI_SQUAD_NORMAL >().LeaderGameObject = _player;
 			}
