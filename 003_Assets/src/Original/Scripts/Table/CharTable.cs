@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class CharTable : CSVLoader<CharTable> {    
 	
@@ -77,17 +78,17 @@ public class CharTable : CSVLoader<CharTable> {
 			int.TryParse(split[4], out n); data.sex 						= 	n;				
 			int.TryParse(split[5], out n); data.damage	 					= 	n;					
 			
-			float.TryParse(split[6], out f); data.defense 					= 	f;			
-			float.TryParse(split[7], out f); data.critical 					= 	f;			
+			float.TryParse(split[6], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.defense 					= 	f;			
+			float.TryParse(split[7], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.critical 					= 	f;			
 			
 			int.TryParse(split[8], out n); data.health	 					= 	n;					
 			
-			float.TryParse(split[9], out f); data.speed 					= 	f;			
-			float.TryParse(split[10], out f); data.damageUp 				= 	f;						
-			float.TryParse(split[11], out f); data.defenseUp 				= 	f;						
-			float.TryParse(split[12], out f); data.criticalUp 				= 	f;						
-			float.TryParse(split[13], out f); data.healthUp	 				= 	f;					
-			float.TryParse(split[14], out f); data.speedUp	 				= 	f;									
+			float.TryParse(split[9], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.speed 					= 	f;			
+			float.TryParse(split[10], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.damageUp 				= 	f;						
+			float.TryParse(split[11], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.defenseUp 				= 	f;						
+			float.TryParse(split[12], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.criticalUp 				= 	f;						
+			float.TryParse(split[13], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.healthUp	 				= 	f;					
+			float.TryParse(split[14], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.speedUp	 				= 	f;									
 			
 			int.TryParse(split[15], out n); data.score						= 	n;					
 			int.TryParse(split[16], out n); data.type						= 	n;								

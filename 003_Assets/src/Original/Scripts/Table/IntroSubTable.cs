@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class IntroSubTable : CSVLoader<IntroSubTable> {
     public struct subData
@@ -66,8 +67,8 @@ public class IntroSubTable : CSVLoader<IntroSubTable> {
             float f;
 
             int.TryParse(split[1], out n); data.order = n;
-            float.TryParse(split[2], out f); data.posX = f;
-            float.TryParse(split[3], out f); data.posY = f;
+            float.TryParse(split[2], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.posX = f;
+            float.TryParse(split[3], NumberStyles.Float, CultureInfo.InvariantCulture, out f); data.posY = f;
             int.TryParse(split[4], out n); data.pivot = n;
             int.TryParse(split[5], out n); data.linkline = n;
             

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 리더 레벨별 좀비 강화 % (npcstatdesign)
 public class NpcStatDesignTable : CSVLoader<NpcStatDesignTable> {
@@ -34,8 +35,8 @@ public class NpcStatDesignTable : CSVLoader<NpcStatDesignTable> {
 				continue;
 
 			sData data = new sData();
-			float.TryParse(split[1], out data.APL);
-			float.TryParse(split[2], out data.HPL);
+			float.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out data.APL);
+			float.TryParse(split[2], NumberStyles.Float, CultureInfo.InvariantCulture, out data.HPL);
 			_data.Add(key, data);
 		}
 		return true;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 부품 상자 결과 (randomparts), 키 = 등급 줄
 public class RandomPartsTable : CSVLoader<RandomPartsTable> {
@@ -35,7 +36,7 @@ public class RandomPartsTable : CSVLoader<RandomPartsTable> {
 
 			sData data = new sData();
 			int.TryParse(split[1], out data.ItemID);
-			float.TryParse(split[2], out data.Value);
+			float.TryParse(split[2], NumberStyles.Float, CultureInfo.InvariantCulture, out data.Value);
 			_data.Add(key, data);
 		}
 		return true;

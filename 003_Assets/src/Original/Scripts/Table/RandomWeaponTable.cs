@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 무기 상자 결과 (randomweapons), 키 = 등급 줄
 public class RandomWeaponTable : CSVLoader<RandomWeaponTable> {
@@ -41,7 +42,7 @@ public class RandomWeaponTable : CSVLoader<RandomWeaponTable> {
 			int.TryParse(split[2], out data.Atk);
 			int.TryParse(split[3], out data.Amm);
 			int.TryParse(split[4], out data.Cri);
-			float.TryParse(split[5], out data.Rng);
+			float.TryParse(split[5], NumberStyles.Float, CultureInfo.InvariantCulture, out data.Rng);
 			_data.Add(key, data);
 		}
 		return true;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 리더(패시브) 스킬 테이블 (leaderskill)
 public class ReaderSkillTable : CSVLoader<ReaderSkillTable> {
@@ -52,14 +53,14 @@ public class ReaderSkillTable : CSVLoader<ReaderSkillTable> {
 			int.TryParse(split[4], out data.descID);
 			int.TryParse(split[5], out data.gamedescID);
 			int.TryParse(split[6], out data.price);
-			float.TryParse(split[7], out data.attack);
-			float.TryParse(split[8], out data.defence);
-			float.TryParse(split[9], out data.critical);
-			float.TryParse(split[10], out data.itemrange);
-			float.TryParse(split[11], out data.skillcool);
-			float.TryParse(split[12], out data.hp);
-			float.TryParse(split[13], out data.itemheal);
-			float.TryParse(split[14], out data.regenHp);
+			float.TryParse(split[7], NumberStyles.Float, CultureInfo.InvariantCulture, out data.attack);
+			float.TryParse(split[8], NumberStyles.Float, CultureInfo.InvariantCulture, out data.defence);
+			float.TryParse(split[9], NumberStyles.Float, CultureInfo.InvariantCulture, out data.critical);
+			float.TryParse(split[10], NumberStyles.Float, CultureInfo.InvariantCulture, out data.itemrange);
+			float.TryParse(split[11], NumberStyles.Float, CultureInfo.InvariantCulture, out data.skillcool);
+			float.TryParse(split[12], NumberStyles.Float, CultureInfo.InvariantCulture, out data.hp);
+			float.TryParse(split[13], NumberStyles.Float, CultureInfo.InvariantCulture, out data.itemheal);
+			float.TryParse(split[14], NumberStyles.Float, CultureInfo.InvariantCulture, out data.regenHp);
 			_data.Add(key, data);
 		}
 		return true;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 액티브 스킬 테이블 (ZP_Skill), 키 = 캐릭터 * 10 + 레벨
 public class SkillTable : CSVLoader<SkillTable> {
@@ -53,11 +54,11 @@ public class SkillTable : CSVLoader<SkillTable> {
 			int.TryParse(split[4], out data.descID);
 			int.TryParse(split[5], out data.equipPos);
 			int.TryParse(split[6], out data.attackDir);
-			float.TryParse(split[7], out data.range);
-			float.TryParse(split[8], out data.angle);
+			float.TryParse(split[7], NumberStyles.Float, CultureInfo.InvariantCulture, out data.range);
+			float.TryParse(split[8], NumberStyles.Float, CultureInfo.InvariantCulture, out data.angle);
 			data.movement = split[9] == "1";
-			float.TryParse(split[10], out data.durationTime);
-			float.TryParse(split[11], out data.coolTime);
+			float.TryParse(split[10], NumberStyles.Float, CultureInfo.InvariantCulture, out data.durationTime);
+			float.TryParse(split[11], NumberStyles.Float, CultureInfo.InvariantCulture, out data.coolTime);
 			int.TryParse(split[12], out data.amount);
 			int.TryParse(split[13], out data.count);
 			int.TryParse(split[14], out data.price);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 // 무기 테이블 (ZP_Weapons)
 public class WeaponTable : CSVLoader<WeaponTable> {
@@ -47,8 +48,8 @@ public class WeaponTable : CSVLoader<WeaponTable> {
 			int.TryParse(split[3], out data.equipPos);
 			int.TryParse(split[4], out data.damege_min);
 			int.TryParse(split[5], out data.damege_max);
-			float.TryParse(split[6], out data.range);
-			float.TryParse(split[7], out data.rateOfFire);
+			float.TryParse(split[6], NumberStyles.Float, CultureInfo.InvariantCulture, out data.range);
+			float.TryParse(split[7], NumberStyles.Float, CultureInfo.InvariantCulture, out data.rateOfFire);
 			int.TryParse(split[8], out data.critical);
 			int.TryParse(split[9], out data.ammoCap);
 			data.prefabPath = split[10];

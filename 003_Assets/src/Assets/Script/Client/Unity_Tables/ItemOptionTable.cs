@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class ItemOptionTable : CSVLoader<ItemOptionTable>
@@ -94,7 +95,7 @@ public class ItemOptionTable : CSVLoader<ItemOptionTable>
 
                     for (int j = 0; j < (int)E_ITEM_OPTION.E_OPTION_MAX; j++)
                     {
-                        float.TryParse(temp_data[j+4], out value);
+                        float.TryParse(temp_data[j+4], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                         temp.optionValue[j] = value;
                     }
 

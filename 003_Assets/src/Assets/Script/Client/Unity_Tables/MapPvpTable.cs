@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MapPvpTable : CSVLoader<MapPvpTable>
 {
@@ -76,25 +77,25 @@ public class MapPvpTable : CSVLoader<MapPvpTable>
                         temp.prefabPath = temp_data[4];
                         temp.npcPrefab = temp_data[5];
 
-                        float.TryParse(temp_data[6], out floatValue);
+                        float.TryParse(temp_data[6], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vStartPos.x = floatValue;
 
-                        float.TryParse(temp_data[7], out floatValue);
+                        float.TryParse(temp_data[7], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vStartPos.y = floatValue;
 
-                        float.TryParse(temp_data[8], out floatValue);
+                        float.TryParse(temp_data[8], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vStartPos.z = floatValue;
 
-                        float.TryParse(temp_data[9], out floatValue);
+                        float.TryParse(temp_data[9], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vCamera.x = floatValue;
 
-                        float.TryParse(temp_data[10], out floatValue);
+                        float.TryParse(temp_data[10], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vCamera.y = floatValue;
 
-                        float.TryParse(temp_data[11], out floatValue);
+                        float.TryParse(temp_data[11], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.vCamera.z = floatValue;
 
-                        float.TryParse(temp_data[12], out floatValue);
+                        float.TryParse(temp_data[12], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                         temp.camera_dist = floatValue;
 
                         _data.Add(key, temp);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 //맵환경데이터표
 public class MapTable : CSVLoader<MapTable>
@@ -79,16 +80,16 @@ public class MapTable : CSVLoader<MapTable>
                     temp.indicatePrefab = temp_data[4];
                     temp.musicPath = temp_data[5];
 					
-					float.TryParse(temp_data[6], out floatValue);
+					float.TryParse(temp_data[6], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.camera_x = floatValue;
 					
-					float.TryParse(temp_data[7], out floatValue);
+					float.TryParse(temp_data[7], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.camera_y = floatValue;
 					
-					float.TryParse(temp_data[8], out floatValue);
+					float.TryParse(temp_data[8], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.camera_z = floatValue;
 					
-                    float.TryParse(temp_data[9], out floatValue);
+                    float.TryParse(temp_data[9], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.camera_dist = floatValue;
 
                     int.TryParse(temp_data[10], out intValue);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 //맵환경데이터표
 public class MissionMapTable : CSVLoader<MissionMapTable>
@@ -78,25 +79,25 @@ public class MissionMapTable : CSVLoader<MissionMapTable>
                     temp.ObstaclePrefabPath = temp_data[2];
 					temp.IndicatePrefabPath = temp_data[3];
 
-					float.TryParse(temp_data[4], out floatValue);
+					float.TryParse(temp_data[4], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.Cam_X = floatValue;
 					
-					float.TryParse(temp_data[5], out floatValue);
+					float.TryParse(temp_data[5], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.Cam_Y = floatValue;
 					
-					float.TryParse(temp_data[6], out floatValue);
+					float.TryParse(temp_data[6], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.Cam_Z = floatValue;
 					
-                    float.TryParse(temp_data[7], out floatValue);
+                    float.TryParse(temp_data[7], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.Cam_Dist = floatValue;
 					
-					float.TryParse(temp_data[8], out floatValue);
+					float.TryParse(temp_data[8], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.stPosX = floatValue;
 					
-					float.TryParse(temp_data[9], out floatValue);
+					float.TryParse(temp_data[9], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.stPosY = floatValue;
 					
-					float.TryParse(temp_data[10], out floatValue);
+					float.TryParse(temp_data[10], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 					temp.stPosZ = floatValue;
 					
                     int.TryParse(temp_data[11], out intValue);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 //미션표
 public class MissionTable : CSVLoader<MissionTable>
@@ -134,36 +135,36 @@ public class MissionTable : CSVLoader<MissionTable>
                     }
                     //----------------------------------------------------------------------------
 
-                    float.TryParse(temp_data[19], out floatValue);
+                    float.TryParse(temp_data[19], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.stPosX = floatValue;
 
-                    float.TryParse(temp_data[20], out floatValue);
+                    float.TryParse(temp_data[20], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.stPosY = floatValue;
 
-                    float.TryParse(temp_data[21], out floatValue);
+                    float.TryParse(temp_data[21], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.stPosZ = floatValue;
 
                     int.TryParse(temp_data[22], out intValue);
                     temp.charID1 = intValue;
 
-                    float.TryParse(temp_data[23], out floatValue);
+                    float.TryParse(temp_data[23], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.charLevel[0] = floatValue;
 
                     int.TryParse(temp_data[24], out intValue);
                     temp.charID2 = intValue;
 
-                    float.TryParse(temp_data[25], out floatValue);
+                    float.TryParse(temp_data[25], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.charLevel[1] = floatValue;
 
                     int.TryParse(temp_data[26], out intValue);
                     temp.charID3 = intValue;
 
-                    float.TryParse(temp_data[27], out floatValue);
+                    float.TryParse(temp_data[27], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
                     temp.charLevel[2] = floatValue;
 
                     int.TryParse(temp_data[28], out intValue);
                     temp.charID4 = intValue;
-                    float.TryParse(temp_data[29], out floatValue);
+                    float.TryParse(temp_data[29], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
 
                     temp.charLevel[3] = floatValue;
 
