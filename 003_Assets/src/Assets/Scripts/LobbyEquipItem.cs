@@ -7,6 +7,7 @@ public class LobbyEquipItem : MonoBehaviour
 	public UITexture _itemImage;
 	public UILabel _itemImageUsed;
 	private GameObject _target;
+	private RenderTexture _photoTex;
 	public UILabel[] _optionName;
 	public UILabel[] _optionValue;
 	public GameObject[] _optionLevel;
@@ -46,6 +47,12 @@ public class LobbyEquipItem : MonoBehaviour
 		}		
 	}
 	
+	void OnDestroy()
+	{
+		if(_photoTex != null)
+			_photoTex.Release();
+	}
+
 	public void OnSuccedPhoto()
 	{
 		if(_itemImage != null)
@@ -73,6 +80,7 @@ public class LobbyEquipItem : MonoBehaviour
 			if(photoCam)
 			{ 
 				RenderTexture photoTex = new RenderTexture(256, 256, 24, RenderTextureFormat.ARGB32);
+				_photoTex = photoTex;
 
                 photoTex.filterMode = FilterMode.Bilinear;
                 Material phothmat = new Material(_itemImage.material);
