@@ -333,6 +333,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMapRight()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission++;
         if (_missionList.Count <= _currentMission)
             _currentMission = 0;
@@ -347,6 +349,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMap()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission++;
         if (_missionList.Count <= _currentMission)
             _currentMission = 0;

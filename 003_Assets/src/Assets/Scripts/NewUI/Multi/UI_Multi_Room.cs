@@ -291,6 +291,8 @@ public class UI_Multi_Room : MonoBehaviour {
 
 	void OnChangeMap()
 	{
+		if(_missionList.Count == 0)
+			return;
 		_currentMission++;
 
 		if(_currentMission >= _missionList.Count)
