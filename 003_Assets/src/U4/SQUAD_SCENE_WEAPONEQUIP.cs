@@ -19,12 +19,12 @@ public class UI_SQUAD_WEAPONEQUIP : MonoBehaviour
     int weaponUID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(MonoSingleton<UI_SQUAD>.instance.playerIndex)._weapon1ID;
     int pendantUID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(MonoSingleton<UI_SQUAD>.instance.playerIndex)._talismanUID;
 
-    WeaponItem equipWeapon = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponUID] as WeaponItem;
-    int weaponID = equipWeapon._weaponID;
-    int parts0UID = equipWeapon._parts0UID;
-    int parts1UID = equipWeapon._parts1UID;
-    int parts2UID = equipWeapon._parts2UID;
-    int parts3UID = equipWeapon._parts3UID;
+    WeaponItem equipWeapon = weaponUID != -1 ? MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponUID] as WeaponItem : null;
+    int weaponID = equipWeapon != null ? equipWeapon._weaponID : -1;
+    int parts0UID = equipWeapon != null ? equipWeapon._parts0UID : -1;
+    int parts1UID = equipWeapon != null ? equipWeapon._parts1UID : -1;
+    int parts2UID = equipWeapon != null ? equipWeapon._parts2UID : -1;
+    int parts3UID = equipWeapon != null ? equipWeapon._parts3UID : -1;
 
     if (weaponID != -1)
     {

@@ -19,6 +19,8 @@ public class UI_SQUAD_WEAPONSTATUS : MonoBehaviour
   public void InitWeaponStatus()
   {
     int weaponUID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(MonoSingleton<UI_SQUAD>.instance.playerIndex)._weapon1ID;
+    if (weaponUID == -1)
+      return;
 
     WeaponItem equipWeapon = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[weaponUID] as WeaponItem;
     int weaponID = equipWeapon._weaponID;
