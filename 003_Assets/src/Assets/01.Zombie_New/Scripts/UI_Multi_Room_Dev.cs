@@ -137,6 +137,7 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
 
             _ReadyTime = 30.0f;
+            _IsReady = PhotonProtocol.instance.roomUserInfo.ContainsKey(PhotonNetwork.player.ID) && PhotonProtocol.instance.roomUserInfo[PhotonNetwork.player.ID]._ready;
             OnRecvRoomInfo();
             isReset = false;
             _missionList.Clear();
