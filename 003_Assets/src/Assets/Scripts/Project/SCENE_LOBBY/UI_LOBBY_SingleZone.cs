@@ -31,7 +31,7 @@ public class UI_LOBBY_SingleZone : MonoBehaviour {
             if (MonoSingleton<UserDataMgr>.instance.userGameInfo.cannedFood >= Zombie.instance.MaxHeartCnt)
             {
                 MonoSingleton<NordeRenProtocol>.instance.SendUserItemConsume(E_NORDEREN_ITEM_USERDATA.E_ITEM_CANFOOD, Zombie.instance.NecessaryHeartCnt);
-                StartCoroutine(Zombie.instance.SetHeartTime());
+                Zombie.instance.StartCoroutine(Zombie.instance.SetHeartTime());
             }
             else
             {
