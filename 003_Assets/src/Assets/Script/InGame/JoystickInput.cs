@@ -160,9 +160,10 @@ public class JoystickInput : MonoBehaviour
         for ( int i = 0; i < iCount; ++i )
 		{
 			Touch curTouch = Input.GetTouch( i );
+			Vector2 touchPos = curTouch.position * ( _fScreenWidth / ( float )Screen.width );
 			
 			// 존 밖이면 continue
-			if ( _touchZone.Contains( curTouch.position ) == false &&
+			if ( _touchZone.Contains( touchPos ) == false &&
 				 _lastFingerId != curTouch.fingerId )
 			{
 				continue;
@@ -200,13 +201,13 @@ public class JoystickInput : MonoBehaviour
 			{
                 if( _touchPad == true )
                 {
-                    _position.x = ( curTouch.position.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
-                    _position.y = ( curTouch.position.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
+                    _position.x = ( touchPos.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
+                    _position.y = ( touchPos.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
 		        }
                 else
                 {
-                    _position.x = ( curTouch.position.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
-                    _position.y = ( curTouch.position.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
+                    _position.x = ( touchPos.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
+                    _position.y = ( touchPos.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
                 }
 				if( curTouch.phase == TouchPhase.Ended || curTouch.phase == TouchPhase.Canceled )
 				{
