@@ -201,8 +201,8 @@ public class LeaderChangeStickInput : MonoBehaviour
 			{
                 if( _touchPad == true )
                 {
-                    _position.x = ( touchPos.x - _defaultRect.center.x) / _guiTouchOffset.x;
-                    _position.y = ( touchPos.y - _defaultRect.center.y) / _guiTouchOffset.y;
+                    _position.x = ( touchPos.x - (_defaultRect.center.x + _fScreenWidth *0.5f )) / _guiTouchOffset.x;
+                    _position.y = ( touchPos.y - (_defaultRect.center.y + _fScreenHeight*0.5f) ) / _guiTouchOffset.y;
 		        }
                 else
                 {
@@ -233,7 +233,7 @@ public class LeaderChangeStickInput : MonoBehaviour
 
         if( _touchPad == true )
         {
-            gameObject.transform.localPosition = new Vector3( _defaultRect.center.x - _fScreenWidth * 0.5f, _defaultRect.center.y  - _fScreenHeight * 0.5f , gameObject.transform.position.z );
+            gameObject.transform.localPosition = new Vector3( _defaultRect.center.x, _defaultRect.center.y, gameObject.transform.position.z );
             
 			if( _barTex )
 			{

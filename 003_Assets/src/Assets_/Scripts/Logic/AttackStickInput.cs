@@ -249,8 +249,8 @@ public class AttackStickInput : MonoBehaviour
                 // Override the tracked finger's position
 	            if (_touchPad == true)
                 {
-	                _position.x = (touch.position.x - _defaultRect.center.x) / _guiTouchOffset.x;
-	                _position.y = (touch.position.y - _defaultRect.center.y) / _guiTouchOffset.y;
+	                _position.x = (touch.position.x - (_defaultRect.center.x + _fScreenWidth * 0.5f)) / _guiTouchOffset.x;
+	                _position.y = (touch.position.y - (_defaultRect.center.y + _fScreenHeight * 0.5f)) / _guiTouchOffset.y;
 	            }
                 else
                 {
@@ -277,7 +277,7 @@ public class AttackStickInput : MonoBehaviour
 
         if (_touchPad)
         {
-			transform.localPosition = new Vector3((_defaultRect.center.x  - _fScreenWidth * 0.5f) * defaultWidth / _fScreenWidth, (_defaultRect.center.y - _fScreenHeight * 0.5f) * defaultWidth / _fScreenWidth, transform.position.z);
+			transform.localPosition = new Vector3(_defaultRect.center.x * defaultWidth / _fScreenWidth, _defaultRect.center.y * defaultWidth / _fScreenWidth, transform.position.z);
             if (_barTex) _barTex.transform.localPosition = new Vector3(transform.localPosition.x + _position.x * _fBarLength, transform.localPosition.y + _position.y * _fBarLength, transform.localPosition.z);
         }
         else
