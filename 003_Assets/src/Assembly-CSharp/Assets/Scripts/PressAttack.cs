@@ -42,7 +42,8 @@ public class PressAttack : MonoBehaviour {
         {
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
             }
         }
     }
@@ -57,7 +58,8 @@ public class PressAttack : MonoBehaviour {
         {
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
             }
         }
     }

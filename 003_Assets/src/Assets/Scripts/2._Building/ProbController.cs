@@ -134,7 +134,7 @@ public class ProbController : MonoBehaviour  {
 		GameObject[] temp_players = MonoSingleton<MainLogic>.instance.GetPlayers();
 		foreach(GameObject player in temp_players)
 		{
-			if(player.GetComponent<CharController>().navMesh.enabled == true)
+			if(player && player.GetComponent<CharController>().navMesh.enabled == true)
 			{
 				player.GetComponent<CharController>().navMesh.enabled = false;
 			}

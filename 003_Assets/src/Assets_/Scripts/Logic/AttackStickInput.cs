@@ -162,7 +162,8 @@ public class AttackStickInput : MonoBehaviour
 
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
             }
         }
     }
@@ -178,7 +179,8 @@ public class AttackStickInput : MonoBehaviour
         {
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
             }
         }
     }
