@@ -1766,7 +1766,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 					
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -1813,6 +1813,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 				
 				attackAni.ResetEquip();
@@ -2189,7 +2190,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -2236,6 +2237,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -2534,7 +2536,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -2581,6 +2583,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -2954,7 +2957,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 		
 		for( int i = 0; i < _pc.Length; i++ )
 		{
-			if( _pc[ i ].tag != "Player" )
+			if( _pc[ i ] != null && _pc[ i ].tag != "Player" )
 			{
 				_pc[i].GetComponent< AI_SQUAD_NORMAL >().LeaderGameObject = _player;
 			}
