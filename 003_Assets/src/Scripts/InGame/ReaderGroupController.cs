@@ -170,7 +170,8 @@ public class SquadInfo : MonoBehaviour
         //버튼 쿨타임일때
         else
         {
-            leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
+            if (leaderChangePad)
+                leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
             if (ChangeCoolTimeLabel)
             {
                 ChangeCoolTimeLabel.gameObject.SetActive(true);
@@ -282,7 +283,8 @@ public class SquadInfo : MonoBehaviour
         {
             readerSkillID = -1;
         }
-        leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
+        if (leaderChangePad)
+            leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
         RenewalSquadInfo();
         SetLeaderMark(num);//스쿼드 선장 아이콘 추가
         SetLeaderEffect();
@@ -435,7 +437,8 @@ public class SquadInfo : MonoBehaviour
         {
             readerSkillID = -1;
         }
-        leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
+        if (leaderChangePad)
+            leaderChangePad.GetComponent<LeaderChangeStickInput>().ResetJoystick();
         RenewalSquadInfo();
         SetLeaderMark(ReaderSlotNum);//스쿼드 선장 아이콘 추가
         SetLeaderEffect();
