@@ -268,14 +268,14 @@ public class OPCController : PlayerController {
 							_animator.SetBool(_attackFlag, false);
 						}
 						else {				
-							_navMesh.SetDestination(_target.position);
+							_navMesh.SetDestination(_target ? _target.position : _player.transform.position);
 							_navMesh.speed = 4.0f;
 							_navMesh.acceleration = 60.0f;
 							_animator.SetBool(_attackFlag, false);
 							
 							if(_pcController.IsAttack()) {
 								_movement = true;
-								kTargetPos = _target.position;
+								kTargetPos = _target ? _target.position : _player.transform.position;
 							}
 						}
 					} else if(_pcController.IsAttack() || bSkillUse) {
@@ -294,7 +294,7 @@ public class OPCController : PlayerController {
 					} else {
 						// navigation
 						if(_navMesh) {
-							_navMesh.SetDestination(_target.position);
+							_navMesh.SetDestination(_target ? _target.position : _player.transform.position);
 							_navMesh.speed = 4.0f;
 							_navMesh.acceleration = 60.0f;
 							_animator.SetBool(_attackFlag, false);
