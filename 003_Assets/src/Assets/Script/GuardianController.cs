@@ -109,7 +109,8 @@ public class GuardianController : NPCController
 					_isHit = false;
 					StopAllCoroutines();					
 					_hitMesh.sharedMaterial = _orgMaterial;
-					ai.ChangeState( AI_BASE.AISTATE.DEAD);
+					if ( ai )
+						ai.ChangeState( AI_BASE.AISTATE.DEAD);
 			}	
 			else
 			{

@@ -634,7 +634,8 @@ public class NPCController : CharController
                 }
 
 
-                ai.ChangeState(AI_BASE.AISTATE.DEAD);
+                if (ai)
+                    ai.ChangeState(AI_BASE.AISTATE.DEAD);
             }
             else
             {
@@ -687,7 +688,8 @@ public class NPCController : CharController
                     _hitMesh.sharedMaterial = _orgMaterial;
                 }
 
-                ai.ChangeState(AI_BASE.AISTATE.DEAD);
+                if (ai)
+                    ai.ChangeState(AI_BASE.AISTATE.DEAD);
             }
             else
             {
