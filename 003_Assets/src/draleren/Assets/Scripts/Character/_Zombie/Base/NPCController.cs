@@ -187,6 +187,8 @@ public class NPCController : CharController
         _isHit = false;
         _isAttack = false;
         _IsIceEffect = false;
+        _IsThunderEffect = false;
+        _IsPoisonEffect = false;
         _navMesh.avoidancePriority = 50;
         _animatorPleyTime = 0f;
         if (_animator)
