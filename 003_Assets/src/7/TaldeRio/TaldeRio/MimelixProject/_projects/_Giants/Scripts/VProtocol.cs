@@ -164,11 +164,11 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>  {
 				tempPlayerInfo._speed		= (int)(CSVLoader<CharTable>.instance.GetData()[tempPlayerInfo._charID].speed + ((float)tempPlayerInfo._speedPoint*CSVLoader<CharTable>.instance.GetData()[tempPlayerInfo._charID].speedUp));
 				tempPlayerInfo._bulletUID	= (int)data["CHAR"][i]["ABOX"];
 
-				for(int j=1 ; j<40 ; j++)
+				for(int j=1 ; j<=40 ; j++)
 				{
 					if(CSVLoader<ExpTable>.instance.GetData()[j].Exp <= tempPlayerInfo._exp)
 					{
-						if(CSVLoader<ExpTable>.instance.GetData()[j+1].Exp > tempPlayerInfo._exp)
+						if(!CSVLoader<ExpTable>.instance.GetData().ContainsKey(j+1) || CSVLoader<ExpTable>.instance.GetData()[j+1].Exp > tempPlayerInfo._exp)
 						{
 							tempPlayerInfo._level	= j;
 							tempPlayerInfo._statPoint = j-1;
@@ -757,11 +757,11 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>  {
 						{
 							tempPlayerInfo._exp = charExp;
 
-							for(int j=1 ; j<40 ; j++)
+							for(int j=1 ; j<=40 ; j++)
 							{
 								if(CSVLoader<ExpTable>.instance.GetData()[j].Exp <= tempPlayerInfo._exp)
 								{
-									if(CSVLoader<ExpTable>.instance.GetData()[j+1].Exp > tempPlayerInfo._exp)
+									if(!CSVLoader<ExpTable>.instance.GetData().ContainsKey(j+1) || CSVLoader<ExpTable>.instance.GetData()[j+1].Exp > tempPlayerInfo._exp)
 									{
 										tempPlayerInfo._level	= j;
 										tempPlayerInfo._statPoint = j-1;
