@@ -88,6 +88,9 @@ namespace Tests.Lobby
 			Assert.Equal(before, FMOD_Manager.instance.FindPlayingBGMEngine() == null);
 			Click(bgm);														// and back
 			Assert.Equal(before, GameOption.instance.bBGMSound);
+			Click("UIPageManager/PageSelectMAIN");							// home with the popup open, then the back key:
+			Player.Scene.Find("UIPageManager").SendMessage("BackPage");		// on the main page it asks to exit
+			Until(() => Player.Scene.Find("UIPageManager/UI_BG_Popup_bg_02") != null);
 		}
 
 		[Fact]
@@ -236,6 +239,22 @@ namespace Tests.Lobby
 			Assert.Equal(4000, User.bucks);
 			Assert.Equal(0, User.wbox1_Cnt);
 			Assert.Equal(Desc(CSVLoader<WeaponTable>.instance.GetData()[weapon._weaponID].nameID), Text("UI_SHOP/ItemPopup/_ItemInfoPopup/ItemName"));
+		}
+
+		[Fact]
+		public void BuyABoxAfterCancellingAnother()
+		{
+			var before = User.GetItems().Keys.ToHashSet();
+			Click("UI_COMMON/Shop");
+			Click("UI_SHOP/Boxes/BuyItemWeapon1");							// product 13: the notice asks, cancel
+			Click("NoticePopup(Clone)/Cancel");
+			Click("UI_SHOP/Boxes/BuyItemParts1");							// product 16: the notice asks, OK
+			Click("NoticePopup(Clone)/OK_Right");
+
+			Until(() => User.GetItems().Keys.Any(k => !before.Contains(k)) && User.bucks == 4000);
+			Assert.IsType<PartsItem>(User.GetItems().Single(p => !before.Contains(p.Key)).Value);	// the parts box, opened: one part
+			Assert.Equal(0, User.wbox1_Cnt);
+			Assert.Equal(0, User.pbox1_Cnt);
 		}
 
 		[Fact]
