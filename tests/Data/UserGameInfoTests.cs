@@ -43,10 +43,12 @@ namespace Tests.Data
 			Assert.Equal(-1, info.GetCharSlotNum(110));
 
 			Assert.True(info.SetSlot(1, -1));
+			Assert.Equal(2, info.GetCharSlotNum(102));	// found past the empty slot
 			Assert.True(info.SetSlot(2, -1));
 			Assert.True(info.SetSlot(3, -1));
 			Assert.False(info.SetSlot(0, -1));	// the leader is the last one left
 			Assert.Equal(3, info.GetSlotIndex(0));
+			Assert.Equal(-1, info.GetCharSlotNum(102));	// out of the squad now
 
 			Assert.False(info.SelectSlot(1));
 			Assert.True(info.AddSlot());

@@ -101,5 +101,18 @@ namespace Tests.InGame
 			Assert.True(Battle.Until(() => Zombie.instance._IsMissionResult == Zombie.MISSION_RESULT.CLEAR, 60));
 			Assert.Equal("", string.Join(" | ", PlayerLoop.Exceptions));
 		}
+
+		[Fact]
+		public void ASquadOfThreeWithItsLastSlotEmptyTakesTheFieldAndShootsWithTheAttackButton()
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (101, 209), (102, 205), (104, 204));	// the fourth slot empty (-1)
+			GameObject[] squad = MainLogic.instance.GetPlayers().Where(p => p != null).ToArray();
+			Assert.Equal(new[] { 101, 102, 104 }, squad.Select(p => p.GetComponent<PlayerController>().UID));
+			Assert.True(Battle.Until(() => squad.Skip(1).All(h => h.GetComponent<AI_SQUAD_NORMAL>().LeaderGameObject == Battle.Leader.gameObject), 5));
+
+			GameObject.Find("GameMain/_BtnAttackUI").SendMessage("OnPress", true);		// the attack button held down
+			Assert.True(Battle.Until(() => MainLogic.instance.GetKillCount() > 0, 30), string.Join(" | ", PlayerLoop.Exceptions));
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
 	}
 }
