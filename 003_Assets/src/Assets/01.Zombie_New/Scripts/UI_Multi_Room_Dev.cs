@@ -137,6 +137,7 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
 
             _ReadyTime = 30.0f;
+            _IsReady = PhotonProtocol.instance.roomUserInfo.ContainsKey(PhotonNetwork.player.ID) && PhotonProtocol.instance.roomUserInfo[PhotonNetwork.player.ID]._ready;
             OnRecvRoomInfo();
             isReset = false;
             _missionList.Clear();
@@ -315,6 +316,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMapLeft()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission--;
         if(_currentMission < 0)
         {
@@ -331,6 +334,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMapRight()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission++;
         if (_missionList.Count <= _currentMission)
             _currentMission = 0;
@@ -345,6 +350,8 @@ public class UI_Multi_Room_Dev : MonoBehaviour
 
     void OnChangeMap()
     {
+        if (_missionList.Count == 0)
+            return;
         _currentMission++;
         if (_missionList.Count <= _currentMission)
             _currentMission = 0;

@@ -40,8 +40,8 @@ public class AttackStickInput : MonoBehaviour
     {
         _Players = MonoSingleton<MainLogic>.instance.GetPlayers();
 
-        _fScreenWidth = 1334;
-        _fScreenHeight = (Screen.height / (float)Screen.width) * _fScreenWidth; 
+        _fScreenWidth = Screen.width;
+        _fScreenHeight = Screen.height;
 
 		_backTex = GetComponent<UISprite>();
 		_defaultRect  = new Rect(transform.localPosition.x - _backTex.localSize.x * 0.5f, transform.localPosition.y - _backTex.localSize.y * 0.5f, _backTex.localSize.x, _backTex.localSize.y);
@@ -162,7 +162,8 @@ public class AttackStickInput : MonoBehaviour
 
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = true;
             }
         }
     }
@@ -178,7 +179,8 @@ public class AttackStickInput : MonoBehaviour
         {
             for (int i = 0; i < _Players.Length; i++)
             {
-                _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
+                if (_Players[i] != null)
+                    _Players[i].GetComponent<AI_BASE>()._IsAttackPress = false;
             }
         }
     }
@@ -249,8 +251,8 @@ public class AttackStickInput : MonoBehaviour
                 // Override the tracked finger's position
 	            if (_touchPad == true)
                 {
-	                _position.x = (touch.position.x - _defaultRect.center.x) / _guiTouchOffset.x;
-	                _position.y = (touch.position.y - _defaultRect.center.y) / _guiTouchOffset.y;
+	                _position.x = (touch.position.x - (_defaultRect.center.x + _fScreenWidth * 0.5f)) / _guiTouchOffset.x;
+	                _position.y = (touch.position.y - (_defaultRect.center.y + _fScreenHeight * 0.5f)) / _guiTouchOffset.y;
 	            }
                 else
                 {
@@ -277,7 +279,7 @@ public class AttackStickInput : MonoBehaviour
 
         if (_touchPad)
         {
-			transform.localPosition = new Vector3(_defaultRect.center.x  - _fScreenWidth * 0.5f, _defaultRect.center.y - _fScreenHeight * 0.5f, transform.position.z);
+			transform.localPosition = new Vector3(_defaultRect.center.x * defaultWidth / _fScreenWidth, _defaultRect.center.y * defaultWidth / _fScreenWidth, transform.position.z);
             if (_barTex) _barTex.transform.localPosition = new Vector3(transform.localPosition.x + _position.x * _fBarLength, transform.localPosition.y + _position.y * _fBarLength, transform.localPosition.z);
         }
         else

@@ -1364,7 +1364,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -1411,6 +1411,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -1765,7 +1766,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 					
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -1812,6 +1813,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 				
 				attackAni.ResetEquip();
@@ -1870,7 +1872,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 
 		for( int i = 0; i < _pc.Length; ++i )
 		{
-			if( i != 0 )
+			if( i != 0 && _pc[ i ] != null )
 			{
 				_pc[i].GetComponent<SubPCController>().SetSquardStand( true );
 			}
@@ -2188,7 +2190,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -2235,6 +2237,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -2533,7 +2536,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 				if( MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID > 0 )
 				{
 					GameObject prefab_weapon = null;
-					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID].prefabPath );
+					prefab_weapon = ( GameObject ) Resources.Load( CSVLoader<WeaponTable>.instance.GetData()[( ( WeaponItem ) MonoSingleton<UserDataMgr>.instance.userGameInfo.GetItems()[MonoSingleton<UserDataMgr>.instance.userGameInfo.GetSlot(i)._weapon2ID] )._weaponID].prefabPath );
 					GameObject weapon = ( GameObject ) Instantiate( prefab_weapon ) as GameObject;
 
 					// 캐릭터 위치/회전/크기 값 설정.
@@ -2580,6 +2583,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 					{
 						weaponObject._partsLevel[ 3 ] = 1;
 					}
+					weaponObject.UpdateParts();
 				}
 
 				attackAni.ResetEquip();
@@ -2654,7 +2658,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 
         for( int i = 0; i < _pc.Length; ++i )
         {
-            if( i != 0 )
+            if( i != _playerIndex && _pc[ i ] != null )
             {
                 _pc[i].GetComponent<SubPCController>().SetSquardStand(true);
             }
@@ -2953,7 +2957,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 		
 		for( int i = 0; i < _pc.Length; i++ )
 		{
-			if( _pc[ i ].tag != "Player" )
+			if( _pc[ i ] != null && _pc[ i ].tag != "Player" )
 			{
 				_pc[i].GetComponent< AI_SQUAD_NORMAL >().LeaderGameObject = _player;
 			}
@@ -3141,7 +3145,7 @@ public class MainLogic : MonoSingleton<MainLogic>
 		
 		for ( int i = 0; i < _pc.Length; ++i )
 		{
-			if( _pc[ i ].tag != "Player" )
+			if( _pc[ i ] != null && _pc[ i ].tag != "Player" )
 			{
 				_pc[ i ].GetComponent< AI_SQUAD_NORMAL >().LeaderGameObject = _player;
 			}

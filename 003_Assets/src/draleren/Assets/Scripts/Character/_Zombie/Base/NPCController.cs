@@ -186,6 +186,10 @@ public class NPCController : CharController
         _healthValue = _maxHealth;
         _isHit = false;
         _isAttack = false;
+        _IsIceEffect = false;
+        _IsThunderEffect = false;
+        _IsPoisonEffect = false;
+        _navMesh.avoidancePriority = 50;
         _animatorPleyTime = 0f;
         if (_animator)
         {
@@ -632,7 +636,8 @@ public class NPCController : CharController
                 }
 
 
-                ai.ChangeState(AI_BASE.AISTATE.DEAD);
+                if (ai)
+                    ai.ChangeState(AI_BASE.AISTATE.DEAD);
             }
             else
             {
@@ -685,7 +690,8 @@ public class NPCController : CharController
                     _hitMesh.sharedMaterial = _orgMaterial;
                 }
 
-                ai.ChangeState(AI_BASE.AISTATE.DEAD);
+                if (ai)
+                    ai.ChangeState(AI_BASE.AISTATE.DEAD);
             }
             else
             {
