@@ -200,7 +200,7 @@ namespace UnityEngine
 			if (c.owner == null || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); return false; }
 			switch (c.waitFor)
 			{
-				case WaitForSeconds w: return Time.time >= c.resumeAt;
+				case WaitForSeconds: return Time.time >= c.resumeAt;
 				case WWW w: return w.isDone;
 				case Coroutine other: return other.done;
 				default: return Time.frameCount > c.yieldFrame;

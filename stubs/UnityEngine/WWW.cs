@@ -23,7 +23,7 @@ namespace UnityEngine
 		public int size => isDone ? _bytes.Length : 0;
 		public float progress => isDone ? 1f : length > 0 ? (float)received / length : 0f;
 
-		public WWW(string url) : this(url, (byte[])null, null) { }
+		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{

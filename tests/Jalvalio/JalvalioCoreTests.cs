@@ -136,7 +136,7 @@ namespace Tests.Jalvalio
 			});
 			try
 			{
-				var manager = StartManager(port);
+				StartManager(port);
 				var calls = new List<BasePacket>();
 				var login = new LoginPacket();
 				login.setLoginid("u1");

@@ -387,7 +387,7 @@ public class SubPCController : PlayerController
                                                 continue;
                                             }
 
-                                            Vector3 temp_dir = (o.transform.position - ((PCController)_pcController).transform.position).normalized;
+                                            Vector3 temp_dir = (o.transform.position - _pcController.transform.position).normalized;
                                             fDistTemp = Vector3.Distance(o.transform.position, _transform.position);
                                             
                                             if ( fDistTemp < (_attackInfo.GetMainWeapon().GetRange() * 1.5f) && (fDistTemp < fTargetDist) )
@@ -430,10 +430,10 @@ public class SubPCController : PlayerController
                                             continue;
                                         }
 
-                                        Vector3 temp_dir = (o.transform.position - ((PCController)_pcController).transform.position).normalized;
+                                        Vector3 temp_dir = (o.transform.position - _pcController.transform.position).normalized;
                                         if (Vector3.Dot(_pcController.GetAttackDir(), temp_dir) > 0.92f)
                                         {
-                                            fDistTemp = Vector3.Distance(o.transform.position, ((PCController)_pcController).transform.position);
+                                            fDistTemp = Vector3.Distance(o.transform.position, _pcController.transform.position);
                                             if (fDistTemp < _attackInfo.GetMainWeapon().GetRange() * 1.5f && fDistTemp < fTargetDist)
                                             {
                                                 fTargetDist = fDistTemp;
@@ -454,7 +454,7 @@ public class SubPCController : PlayerController
                                                 continue;
                                             }
 
-                                            fDistTemp = Vector3.Distance(npc1.transform.position, ((PCController)_pcController).transform.position);
+                                            fDistTemp = Vector3.Distance(npc1.transform.position, _pcController.transform.position);
                                             if (_attackInfo.GetMainWeapon().GetRange() * 1.5f > fDistTemp && fDistTemp < fTargetDist)
                                             {
                                                 fTargetDist = fDistTemp;

@@ -6,8 +6,6 @@ public class GridItemAdder : MonoBehaviour {
 
     public GameObject addItem()
     {
-        GameObject newItem = NGUITools.AddChild(gameObject, itemPrefab);
- 
-        return newItem;
+        return NGUITools.AddChild(gameObject, itemPrefab);
     }
 }

@@ -365,7 +365,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
         if (packet.getError() != 0)
         {
             Jalvalio.Utils.Log.d("CALLBACK ERROR", Jalvalio.Utils.Util.parseString(packet.getError()));
-            switch ((int)packet.getError())
+            switch (packet.getError())
             {
 			case 10003:
 				_mostMSG = string.Format("{{\"Command\":10020, \"UserID\":\"{0}\"}}", MonoSingleton<UserDataMgr>.instance.userInfo.userID); //서버 문제로 인한 메인으로
@@ -385,7 +385,7 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>
                 ObjectInfo info = getInfoPacket.getResult(index);
                 if (info.getmObjectType() == 8)
                 {
-                    MonoSingleton<Zombie>.instance.ChargedTime = (long)info.getDataToLong("VALUE");
+                    MonoSingleton<Zombie>.instance.ChargedTime = info.getDataToLong("VALUE");
                 }
             }
         }

@@ -53,26 +53,26 @@ public class UI_LOBBY_MapTile : MonoBehaviour {
     void SetMissionToTile()
     {        
         int LocationIndex = 0;
-        for (int i = 0; i < (int)_SanFranciscos.Length; i++)
+        for (int i = 0; i < _SanFranciscos.Length; i++)
         {  
             _SanFranciscos[i].GetComponent<UI_LOBBY_Tile>()._TileNum = LocationIndex;
             LocationIndex++;
         }
         
-        for (int i = 0; i < (int)_Nevadas.Length; i++)
+        for (int i = 0; i < _Nevadas.Length; i++)
         {     
             _Nevadas[i].GetComponent<UI_LOBBY_Tile>()._TileNum = LocationIndex;
             LocationIndex++;
         }
         
-        for (int i = 0; i < (int)_LAs.Length; i++)
+        for (int i = 0; i < _LAs.Length; i++)
         {   
             _LAs[i].GetComponent<UI_LOBBY_Tile>()._TileNum = LocationIndex;
             LocationIndex++;
         }      
        
 
-        for (int i = 0; i < (int)_SanDiegos.Length; i++)
+        for (int i = 0; i < _SanDiegos.Length; i++)
         {        
             _SanDiegos[i].GetComponent<UI_LOBBY_Tile>()._TileNum = LocationIndex;
             LocationIndex++;

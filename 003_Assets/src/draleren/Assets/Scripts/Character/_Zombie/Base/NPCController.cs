@@ -708,13 +708,11 @@ public class NPCController : CharController
 
     private string GetGageSpriteName()
     {
-        string charName = "zombie_blood";
-        return charName;
+        return "zombie_blood";
     }
     private string GetLevelSpriteName()
     {
-        string charlev = "zombie_lv" + _level;
-        return charlev;
+        return "zombie_lv" + _level;
     }
 
     protected bool ItemDropp()
