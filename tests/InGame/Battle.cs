@@ -253,7 +253,7 @@ namespace Tests.InGame
 			// The skills (SkillTable.prefabPath): each character's skill class, as its effects name the job (CharTable order).
 			Type[] skills = { typeof(Skill_AimShot), typeof(Skill_Grinder), typeof(Skill_DBAmmo), typeof(Skill_SprayShot), typeof(Skill_Bandage), typeof(Skill_Decoy),
 				typeof(Skill_BBQ), typeof(Skill_Sword), typeof(Skill_Tesla), typeof(Skill_ThrowAxe), typeof(Skill_Survivalist), typeof(Skill_TNT) };
-			if (path.StartsWith("Prefab/skill/skill_")) return p => p.AddComponent(skills[int.Parse(name.Substring(6)) - 101]);
+			if (path.StartsWith("Prefab/skill/skill_")) return p => p.AddComponent(skills[int.Parse(name.Substring(6)) - (int)DefineStorage.TYPE_CHAR.CHAR_MIN]);
 			return null;
 		}
 

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using Jalvalio;
 using Jalvalio.Base;
+using Jalvalio.Constants;
 using Jalvalio.Net.Protocol;
 using Jalvalio.Packet;
 using Jalvalio.Utils;
@@ -63,7 +64,7 @@ namespace Tests.Jalvalio
 		{
 			var packet = new LoginPacket();
 			packet.setXml(SoapEnvelope.parse(SoapEnvelope.wrap("<logout error=\"0\"/>")));
-			Assert.Equal(-2, packet.getError());
+			Assert.Equal(ErrorCode.ERROR_PARSE, packet.getError());
 			Assert.Equal("", packet.getAuthID());
 		}
 
@@ -167,7 +168,7 @@ namespace Tests.Jalvalio
 			packet.setmCallbackResult(p => calls++);
 			JalvalioManager.Instance().addRequest(packet);
 			Assert.True(PlayerLoop.RunUntil(() => calls == 1));
-			Assert.Equal(-1, packet.getError());
+			Assert.Equal(ErrorCode.ERROR_NETWORK, packet.getError());
 			Assert.Equal("", packet.getTime());
 			Assert.Equal(string.Empty, packet.getTag());
 		}

@@ -262,7 +262,7 @@ namespace Tests.Lobby
 		{
 			const string page = "UI_SHOP/Inventory/SupplyBoxList";
 			var box = new ItemsDataPacket();
-			box.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1008, 0, 1);			// a parts box, as a mission's reward leaves one
+			box.addItem(ItemsDataPacket.OPERATOR_SET, 1, (int)E_NORDEREN_ITEM_USERDATA.E_ITEM_PARTSBOX1_CNT, 0, 1);			// a parts box, as a mission's reward leaves one
 			Send(box);
 			Net.SendUserDataInfo();
 			Until(() => User.pbox1_Cnt == 1);

@@ -30,9 +30,9 @@ namespace Tests.Lobby
 			c.setDataToInt("EXP", 600);										// level 4: three stat points
 			Send(Objects(c));
 			var items = new ItemsDataPacket();
-			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 1, 0, 1000);		// gold
-			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 2, 0, 5000);		// bucks
-			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, 3, 0, 20);		// hearts (canned food)
+			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, (int)E_NORDEREN_ITEM_USERDATA.E_ITEM_GOLD, 0, 1000);		// gold
+			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, (int)E_NORDEREN_ITEM_USERDATA.E_ITEM_DOLLAR, 0, 5000);		// bucks
+			items.addItem(ItemsDataPacket.OPERATOR_SET, 1, (int)E_NORDEREN_ITEM_USERDATA.E_ITEM_CANFOOD, 0, 20);		// hearts (canned food)
 			Send(items);
 			Load();
 		}
