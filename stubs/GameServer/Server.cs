@@ -73,8 +73,8 @@ namespace GameServer
             }
         }
 
-        // Routing: GET /files/<NAME> (fileinfo downloads), POST /<UrlName>?wsdl (Jalvalio packets).
-        // The game's JSON command server (POST /) gets its route here, beside the SOAP one.
+        // Routing: GET /files/<NAME> (fileinfo downloads), POST /<UrlName>?wsdl (Jalvalio packets), POST / (the game's JSON
+        // commands, Backend.Command).
         void Handle(HttpListenerContext ctx)
         {
             var req = ctx.Request;
