@@ -68,10 +68,10 @@ namespace Player
 				case "type": if (!GUIRecorder.Type(n, a.Length > 1 ? a[1] : "")) Console.WriteLine("no text field " + a[0]); return 0;
 				case "toggle": if (!GUIRecorder.Toggle(n)) Console.WriteLine("no toggle " + rest); return 0;
 				case "send":
-					string[] s3 = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-					GameObject go = s3.Length > 1 ? Scene.Find(s3[0]) : null;
+					string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+					GameObject go = parts.Length > 1 ? Scene.Find(parts[0]) : null;
 					if (go == null) Console.WriteLine("no object " + rest);
-					else go.SendMessage(s3[1], s3.Length > 2 ? s3[2] : null, SendMessageOptions.RequireReceiver);
+					else go.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null, SendMessageOptions.RequireReceiver);
 					return 0;
 				default: Console.WriteLine(Help); return 0;
 			}
