@@ -112,8 +112,9 @@ namespace Tests.InGame
 		}
 
 		// What the animator controllers' clips do (they are art): a squad member's attack layer plays its ATTACK or RELOAD
-		// state while the parameter is on, and the attack clip sends its fire event three times a second; a zombie's or a
-		// hunter dog's swing lasts a second and sends its hit event halfway; its death clip reaches its END state.
+		// state while the parameter is on, and the attack clip sends its fire and hit events three times a second (a blade,
+		// the chef's PizzaCutter, cuts on the hit: WeaponObject.EventAttack, empty for a gun); a zombie's or a hunter dog's
+		// swing lasts a second and sends its hit event halfway; its death clip reaches its END state.
 		static readonly Dictionary<CharController, float> swings = new Dictionary<CharController, float>();
 		static void Clips()
 		{
@@ -122,7 +123,7 @@ namespace Tests.InGame
 				Animator a = shooter.GetComponent<Animator>();
 				string state = a.GetBool("RELOAD") ? "RELOAD" : a.GetBool("ATTACK") ? "ATTACK" : "IDLE";
 				a.SetStateInfo(1, state, 0f, false, "ATTACKLAYER." + state);
-				if (state == "ATTACK" && Time.frameCount % 10 == 0) shooter.eventFire(0);
+				if (state == "ATTACK" && Time.frameCount % 10 == 0) { shooter.eventFire(0); shooter.eventHit(0); }
 			}
 			foreach (CharController zombie in Object.FindObjectsOfType<CharController>().Where(c => c is NPCController || c is HunterDogController))
 			{
