@@ -1,5 +1,5 @@
-// Stand-in for Photon PUN 1.x PhotonView, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally to methods marked [RPC] (an exception
-// inside one reaches PlayerLoop.Exceptions, as any other raised in a frame).
+// Stand-in for Photon PUN 1.x PhotonView, PhotonTargets and PhotonMessageInfo: RPCs are delivered locally, to methods
+// marked [RPC] (an exception inside one reaches PlayerLoop.Exceptions, as any other raised in a frame).
 using System;
 using System.Linq;
 using System.Reflection;
