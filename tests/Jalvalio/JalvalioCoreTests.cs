@@ -40,6 +40,19 @@ namespace Tests.Jalvalio
 		}
 
 		[Fact]
+		public void AFriendRequestIsLoggedUnderItsOwnTypeBelowTheAppsTypes()
+		{
+			var packet = new UserLogDataPacket();
+			Assert.True(packet.addLogFriendRequest("friend7"));
+			Assert.False(packet.addLog(UserLogDataPacket.MIN_TYPE - 1, "other"));
+
+			var logs = SoapEnvelope.parse(packet.getXml()).GetElementsByTagName("log");
+			Assert.Equal(1, logs.Count);
+			Assert.Equal("1", SecretManager.decryptURL(((XmlElement)logs[0]).GetAttribute("type")));
+			Assert.Equal("friend7", SecretManager.decryptURL(((XmlElement)logs[0]).GetAttribute("name")));
+		}
+
+		[Fact]
 		public void AnswerFillsErrorTimeGettersAndRows()
 		{
 			var packet = new ItemsInfoPacket();

@@ -14,6 +14,7 @@ namespace Jalvalio.Packet
         public const string PACKET_URLNAME = "User";
 
         public const int MIN_TYPE = 1000;
+        public const int TYPE_FRIEND_REQUEST = 1;
 
         public override string getElementSubName()
         {
@@ -32,7 +33,7 @@ namespace Jalvalio.Packet
 
         public bool addLog(int type, string name, string message, long lparam, long rparam)
         {
-            if (MIN_TYPE > type)
+            if (MIN_TYPE > type && TYPE_FRIEND_REQUEST != type)
             {
                 return false;
             }
@@ -58,7 +59,7 @@ namespace Jalvalio.Packet
 
         public bool addLogFriendRequest(string friendloginid)
         {
-            return addLog(1, friendloginid);
+            return addLog(TYPE_FRIEND_REQUEST, friendloginid);
         }
     }
 }
