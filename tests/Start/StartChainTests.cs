@@ -106,6 +106,8 @@ namespace Tests.Start
 			Assert.Equal("a1", Admin.userAuthID);
 			Assert.True(net.protocol("{\"REQCODE\":10030, \"ERROR_CODE\":0, \"ENERGY\":7}"));
 			Assert.Equal(7, User.energy);
+			Assert.True(net.protocol("{\"REQCODE\":10002, \"ERROR_CODE\":0, \"NICKNAME\":\"Bob\"}"));
+			Assert.Equal("Bob", Admin.userNickname);
 			Assert.False(net.protocol("{\"REQCODE\":10099, \"ERROR_CODE\":0}"));
 		}
 

@@ -78,7 +78,8 @@ public partial class NordeRenProtocol : MonoSingleton<NordeRenProtocol>  {
 			}
 			
 			MonoSingleton<UserDataMgr>.instance.userInfo.userNickname	= data["NICKNAME"].ToString();
-			MonoSingleton<UserDataMgr>.instance.userInfo.userNickname = SystemInfo.deviceName;
+			if (MonoSingleton<UserDataMgr>.instance.userInfo.userNickname == string.Empty)
+				MonoSingleton<UserDataMgr>.instance.userInfo.userNickname = SystemInfo.deviceName;
 			
 			SendProtocalMSG("OnRecvUserInfo");
 			Debug.Log ("Succes User Info");
