@@ -179,6 +179,7 @@ namespace Tests.InGame
 				p.AddComponent<NavMeshAgent>();
 				p.AddComponent<AI_SQUAD_NORMAL>();
 				p.AddComponent<AttackAnimation>()._equipPos1 = PrefabPart(p, "hand").transform;
+				if (name == "FIREFIGHTER") p.AddComponent<FirefighterSkillEffect>();	// the effects his skill (Skill_ThrowAxe) lights
 			};
 			// The zombies: the AI comes before the controller (CharController.Awake picks the AI up).
 			if (path.StartsWith("Prefab/npc/zombie_")) return p =>

@@ -73,6 +73,21 @@ namespace Tests.InGame
 		}
 
 		[Fact]
+		public void TheFirefighterStrikesWithHisAttackUntilHisSkillDoublesItAndAgainWhenItEnds()
+		{
+			Battle.Open(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (110, 209), (101, 209), (104, 204), (105, 208));	// no weapon is his own: a rifle
+			PCController leader = Battle.Leader;
+			int attack = leader.GetAttck();
+			Assert.True(attack > 0);
+			Skilllauncher button = LeadersSkillButton();
+			Assert.IsType<Skill_ThrowAxe>(button._skill);
+			button.SendMessage("LauncherSkill");					// the button's UIButtonMessage
+			Assert.True(Battle.Until(() => leader.GetAttck() == attack * 2, 5));
+			Assert.True(Battle.Until(() => leader.GetAttck() == attack, button._skill._fDurationTime + 5));
+			Assert.Empty(PlayerLoop.Exceptions);
+		}
+
+		[Fact]
 		public void TheSoldiersShellFallsWithTheLaunchersPower()
 		{
 			LeaderUsesSkillBesideAZombie(103, 212);

@@ -32,11 +32,10 @@ public class Skill_ThrowAxe : SkillObject {
 				_runningTime = 0.0f;
 			}
 
-		}
-		
-		if( _runningTime <= 0.0f )
-		{
-			SkillEnd();
+			if( _runningTime <= 0.0f )
+			{
+				SkillEnd();
+			}
 		}
 	}
 
