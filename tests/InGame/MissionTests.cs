@@ -114,5 +114,20 @@ namespace Tests.InGame
 			Assert.True(Battle.Until(() => MainLogic.instance.GetKillCount() > 0, 30), string.Join(" | ", PlayerLoop.Exceptions));
 			Assert.Empty(PlayerLoop.Exceptions);
 		}
+
+		[Fact]
+		public void ATalismanRewardHeldDownOnTheResultScreenShowsItsOwnStats()
+		{
+			Battle.Record(E_PLAY_MODE.E_PLAY_RANDOMMISSION, (101, 209), (102, 205), (103, 212), (104, 204));
+			Zombie.instance.randomreward.Add(new RandomMissionRewardTable.sReward { type = RandomMissionRewardTable.E_TYPE_REWARD.E_TYPE_TALISMAN, NO = 1 });
+			Application.LoadLevel("result_Test");
+			RewardItemPressingInfo reward = null;
+			Assert.True(Battle.Until(() => (reward = Object.FindObjectOfType<RewardItemPressingInfo>()) != null && reward._ItemType == RewardItemPressingInfo.ITEMTYPE.TALISMAN));
+			reward.gameObject.SendMessage("OnPress", true);
+			Assert.True(Battle.Until(() => reward._DescObject.activeSelf, 2));
+			RewardItemInfo info = reward._DescObject.GetComponent<RewardItemInfo>();
+			TalismanStatTable.sData stat = CSVLoader<TalismanStatTable>.instance.GetData()[1];
+			Assert.Equal(new[] { stat.hp, stat.def, stat.cbt, stat.agi }.Select(v => v.ToString()), new[] { info._HP_txt.text, info._DEF_txt.text, info._EVA_txt.text, info._REC_txt.text });
+		}
 	}
 }

@@ -120,11 +120,11 @@ public class RewardItemInfo : MonoBehaviour {
 			
 			_HP_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].hp.ToString();
 			
-			_DEF_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].hp.ToString();
+			_DEF_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].def.ToString();
 			
-			_EVA_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].hp.ToString();
+			_EVA_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].cbt.ToString();
 			
-			_REC_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].hp.ToString();
+			_REC_txt.text = CSVLoader<TalismanStatTable>.instance.GetData()[rewardid].agi.ToString();
 			
 			break;
 		}
