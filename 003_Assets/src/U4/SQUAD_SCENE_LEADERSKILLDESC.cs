@@ -18,7 +18,7 @@ public class UI_SQUAD_LEADERSKILLDESC : MonoBehaviour
   {
     int playerIndex = MonoSingleton<UI_SQUAD>.instance.playerIndex;
     int skillID = MonoSingleton<UserDataMgr>.instance.userGameInfo.GetPlayer(playerIndex)._passiveID;
-    int charID = CSVLoader<ReaderSkillTable>.instance.GetData()[skillID].charID;
+    int charID = skillID > 0 ? CSVLoader<ReaderSkillTable>.instance.GetData()[skillID].charID : 0;
 
     if (skillID > 0)
     {
