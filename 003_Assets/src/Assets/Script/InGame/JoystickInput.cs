@@ -183,7 +183,6 @@ public class JoystickInput : MonoBehaviour
                         if ( Physics.Raycast( ray, out hit, Mathf.Infinity, p31LayerMask ) )
                         {
 							ResetJoystick();
-							_lastFingerId = curTouch.fingerId;
                             return;
                         }
                     }

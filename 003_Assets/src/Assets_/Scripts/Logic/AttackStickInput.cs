@@ -234,7 +234,6 @@ public class AttackStickInput : MonoBehaviour
                         if(Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask))
                         {
                             ResetJoystick();
-                            _lastFingerId = touch.fingerId;
                             return;
                         }
                     }
