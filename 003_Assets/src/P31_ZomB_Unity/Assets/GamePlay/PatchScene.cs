@@ -276,6 +276,14 @@ public class PatchScene : MonoBehaviour
 		//2. 만약, HashTable이 갱신된 상황이라면, 해시 테이블은 갱신이 필요함
 		if(patchedhashtable != null)
 		{
+			//바뀌지 않은 파일도 해시 테이블에 남김
+			foreach(string serverhash in MonoSingleton<Zombie>.instance.patchList.Keys)
+			{
+				if(hashtable.ContainsKey(serverhash) == true)
+				{
+					patchedhashtable.Add(serverhash, hashtable[serverhash]);
+				}
+			}
 			SaveHashTable();
 		}
 		ClearTable();
@@ -620,6 +628,14 @@ public class PatchScene : MonoBehaviour
 			//패치 작업 후, HashTable의 갱신이 필요한 데이터 등록
 			if(patchedhashtable != null)
 			{
+				//바뀌지 않은 파일도 해시 테이블에 남김
+				foreach(string newhashdata in _NewPatchTable.Keys)
+				{
+					if(hashtable.ContainsKey(newhashdata) == true)
+					{
+						patchedhashtable.Add(newhashdata, hashtable[newhashdata]);
+					}
+				}
 				SaveHashTable();
 			}
 		}
